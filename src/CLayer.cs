@@ -1,0 +1,7 @@
+/// <summary>
+/// Layer name; the spelling must match the project layer exactly.
+/// </summary>
+public class CLayer {
+
+	public const string ENVIRONMETN_PARTICLES = "environmentParticles";
+}

@@ -1,0 +1,131 @@
+using UnityEngine;
+
+public class CharacterStateBentIdle : ICharacterState {
+	private ICharacterBehavior _b;
+
+	public CharacterStateBentIdle(ICharacterBehavior b) {
+		_b = b;
+	}
+	
+	public int ID {
+		get { return CState.BENT_IDLE; }
+	}
+
+	public void Init() {
+		_b.character.legs.freezeRotation = true;
+	}
+
+	public void Kick() {
+		_b.KickBent ();
+	}
+
+	public void Push () {
+	}
+
+	public void SawHalf() {
+		_b.SawHalf();
+	}
+
+	public void UnPush() { }
+	
+	public void Dispose() { }
+	
+	public void Land() { }
+
+	public void Clone() {
+		_b.Clone();
+	}
+	
+	public void Fall() {
+		_b.Fall();
+	}
+	
+	public void Fire() {
+		_b.Fire();
+	}
+	
+	public void FixedUpdate() { }
+	
+	public void Hit() {
+		_b.character.Remove();
+	}
+	
+	public void Idle() { }
+	
+	public void Inactive() { }
+	
+	public void Jump() { }
+	
+	public void StopFire() {
+		_b.StopFire();
+	}
+
+	/// <summary>
+	/// Same ceiling probe as the bent walking state, but the exits lead to Idle and CrouchIdle.
+	/// </summary>
+	public void Update() {
+		Vector2 right = new Vector2(_b.character.position.x + 0.5f , _b.character.position.y);
+		Vector2 left = new Vector2(_b.character.position.x - 0.5f , _b.character.position.y);
+		Vector2 down = new Vector2(_b.character.position.x, _b.character.position.y + 0.3f);
+		
+		float distance = CHeightLimits.STAND_HEIGHT + 0.2f;
+		
+		int walkCont = 0;
+		int crouchCont = 0;
+		
+		RaycastHit2D ray1 = Physics2D.Raycast(right, Vector2.up, distance, Main.instance.characterRycastMask);
+		if (ray1.collider != null) {
+			if (ray1.fraction != 0) {
+				if (ray1.distance >= CHeightLimits.STAND_HEIGHT) {
+					walkCont++;
+				} else if (ray1.distance <= CHeightLimits.BENT_HEIGHT) {
+					crouchCont++;
+				}
+			}
+		} else {
+			walkCont++;
+		}
+		
+		RaycastHit2D ray0 = Physics2D.Raycast(left, Vector2.up, distance, Main.instance.characterRycastMask);
+		if (ray0.collider != null) {
+			if (ray0.fraction != 0) {
+				if (ray0.distance >= CHeightLimits.STAND_HEIGHT) {
+					walkCont++;
+				} else if (ray0.distance <= CHeightLimits.BENT_HEIGHT) {
+					crouchCont++;
+				}
+			}
+		} else {
+			walkCont++;
+		}
+
+		if (walkCont == 2) {
+			_b.Idle();
+		}
+		if (crouchCont > 0) {
+			_b.CrouchIdle();
+		}
+	}
+	
+	public void Walk() {
+		_b.Bent();
+	}
+
+	public void Freeze() {
+		_b.Freeze();
+	}
+	
+	public void Turn(Vector3 scale) {
+		_b.character.scale = scale;
+	}
+
+	public void OnFrozenFloor() {
+		_b.OnFrozenFloor ();
+	}
+	
+	public void OnFrozenFloorExit() {}
+	
+	public void OnWindAreaEnter() {}
+	
+	public void OnWindAreaExit() {}
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+namespace ProGrids
+{
+	/**
+	 *	Holds a reference to an axis.  None should be treated as an erronous state.
+	 */
+	public enum Axis
+	{
+		None	= 0,
+		/// <summary>
+		/// X, Y, Z and NegX are single bits: 1, 2, 4 and 8.
+		/// </summary>
+		X 		= 1 << 0,
+		Y 		= 1 << 1,
+		Z 		= 1 << 2,
+		NegX 	= 1 << 3,
+		NegY 	= 22,
+		NegZ 	= 50,
+	}
+	
+	public enum SnapUnit
+	{
+		Meter = 0,
+		Centimeter = 1,
+		Millimeter = 2,
+		Inch = 3,
+		Foot = 4,
+		Yard = 5,
+		Parsec = 6,
+	}
+}
