@@ -21,7 +21,7 @@ public class ActionPopup : Entity
 		
 		if(joystick == true)
 		{
-			string spriteStr = ControlsManager.instance.GetControllerGlyphForAction(RewiredConsts.Action.Hit);
+			string spriteStr = ControlsManager.instance.GetControllerGlyphForAction(RewiredActions.Gameplay_Action);
 			
 			// When no glyph is found, the sprite already set stays in place.
 			if(spriteStr != null)
@@ -31,7 +31,7 @@ public class ActionPopup : Entity
 		}
 		else
 		{
-			KeyCode key = ControlsManager.instance.GetKeyCodeForAction(RewiredConsts.Action.Hit);
+			KeyCode key = ControlsManager.instance.GetKeyCodeForAction(RewiredActions.Gameplay_Action);
 			
 			_text.text = key.ToString();
 			

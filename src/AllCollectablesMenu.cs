@@ -56,7 +56,7 @@ public class AllCollectablesMenu : Menu
 
     public override void Step()
     {
-        if(ControlsManager.instance.systemPlayer.GetButtonDown(Actions.Back) || ControlsManager.instance.systemPlayer.GetButtonDown(Actions.Pause))
+        if(ControlsManager.instance.systemPlayer.GetButtonDown(RewiredActions.UI_Cancel) || ControlsManager.instance.systemPlayer.GetButtonDown(RewiredActions.UI_Menu))
         {
             Exit();
         }

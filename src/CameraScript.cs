@@ -79,7 +79,7 @@ public class CameraScript : MonoBehaviour {
     /// Train mode reads _target.position.y, so the target must be set before this is called.
     /// </summary>
     public void SetType(CharacterStart.CameraMode mode) {
-        if (mode == CharacterStart.CameraMode.GENERAL) {
+        if (mode == CharacterStart.CameraMode.general) {
             UpdateBehavior = UpdateGeneral;
         } else {
             UpdateBehavior = UpdateTrain;

@@ -67,7 +67,7 @@ public class Character : Entity, ICharacter, IControllable, IWindable
 		if (type == GunProps.GunType.disabled)
 		{
 			_gun = gameobject.AddComponent<CharacterGunDisabled>();
-		} else if (type == GunProps.GunType.normal)
+		} else if (type == GunProps.GunType.generic)
 		{
 			_gun = gameobject.AddComponent<CharacterGun>();
 		} else if (type == GunProps.GunType.distant)
@@ -187,7 +187,7 @@ public class Character : Entity, ICharacter, IControllable, IWindable
 		// Death is delayed until the icon tween finishes; CancelSuicide before then keeps the
 		// character alive.
 		_suicideIcon.OnComplete += ApplySuicide;
-		_suicideIcon.Tween();
+		_suicideIcon.Tween(1f);
 	}
 
 	void ApplySuicide()

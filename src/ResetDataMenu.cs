@@ -57,19 +57,19 @@ public class ResetDataMenu : Menu
 
         // Down moves to the next button and Up to the previous one; Back and Pause both close the
         // menu the same way No does.
-        if(ControlsManager.instance.systemPlayer.GetButtonDown(Actions.Down))
+        if(ControlsManager.instance.systemPlayer.GetButtonDown(RewiredActions.UI_ScrollDown))
         {
             _buttonList.Next();
         }
-        if(ControlsManager.instance.systemPlayer.GetButtonDown(Actions.Up))
+        if(ControlsManager.instance.systemPlayer.GetButtonDown(RewiredActions.UI_ScrollUp))
         {
             _buttonList.Prev();
         }
-        if(ControlsManager.instance.systemPlayer.GetButtonDown(Actions.Back) || ControlsManager.instance.systemPlayer.GetButtonDown(Actions.Pause))
+        if(ControlsManager.instance.systemPlayer.GetButtonDown(RewiredActions.UI_Cancel) || ControlsManager.instance.systemPlayer.GetButtonDown(RewiredActions.UI_Menu))
         {
             Exit();
         }
-        if(ControlsManager.instance.systemPlayer.GetButtonDown(Actions.A))
+        if(ControlsManager.instance.systemPlayer.GetButtonDown(RewiredActions.UI_Select))
         {
             _buttonList.SelectCurrent();
         }

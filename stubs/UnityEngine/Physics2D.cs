@@ -1,0 +1,356 @@
+// Stand-in for Unity's 2D physics, plain: box colliders, bodies under gravity with forces and
+// torque, fixed joints, a dynamic body stopped by static colliders, rolling, trigger enter and exit
+// messages and raycasts against collider bounds.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Rigidbody2D : Component
+    {
+        public float mass = 1f;
+        public float gravityScale = 1f;
+        public float drag;
+        public float angularDrag = 0.05f;
+        public Vector2 velocity;
+        public float angularVelocity;
+        public bool isKinematic;
+        public bool freezeRotation;
+
+        internal Vector2 _force;
+        internal float _torque;
+
+        public float rotation
+        {
+            get { return transform.rotation.eulerAngles.z; }
+            set { transform.rotation = Quaternion.Euler(0, 0, value); }
+        }
+
+        public void AddForce(Vector2 force) { _force += force; }
+
+        public void AddTorque(float torque) { _torque += torque; }
+
+        /// <summary>
+        /// From the body's own box, or a unit box when it has none.
+        /// </summary>
+        internal float inertia
+        {
+            get
+            {
+                BoxCollider2D box = GetComponent<BoxCollider2D>();
+                Vector3 s = box != null ? box.bounds.size : Vector3.one;
+                return Math.Max(mass * (s.x * s.x + s.y * s.y) / 12f, 1e-4f);
+            }
+        }
+    }
+
+    public class Collider2D : Behaviour
+    {
+        public bool isTrigger;
+        public Vector2 offset;
+
+        public virtual Bounds bounds => new Bounds(transform.TransformPoint(offset), Vector3.zero);
+
+        public Rigidbody2D attachedRigidbody
+        {
+            get
+            {
+                for (Transform t = transform; t != null; t = t.parent)
+                {
+                    Rigidbody2D body = t.GetComponent<Rigidbody2D>();
+                    if (body != null) return body;
+                }
+                return null;
+            }
+        }
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size = new Vector2(1, 1);
+
+        public override Bounds bounds
+        {
+            get
+            {
+                Vector3 s = transform.lossyScale;
+                return new Bounds(transform.TransformPoint(offset), new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), 0));
+            }
+        }
+    }
+
+    public class Joint2D : Behaviour
+    {
+        private Rigidbody2D _connectedBody;
+        internal Vector3 _offset;
+
+        /// <summary>
+        /// The connected body is kept at the offset it has from this body when it is connected.
+        /// </summary>
+        public Rigidbody2D connectedBody
+        {
+            get { return _connectedBody; }
+            set
+            {
+                _connectedBody = value;
+                if (value != null) _offset = value.transform.position - transform.position;
+            }
+        }
+    }
+
+    public class AnchoredJoint2D : Joint2D { }
+
+    public class FixedJoint2D : AnchoredJoint2D { }
+
+    public struct RaycastHit2D
+    {
+        public Collider2D collider;
+        public Vector2 point;
+        public float distance;
+        public float fraction;
+
+        public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
+    }
+
+    public static class Physics2D
+    {
+        private const float EPSILON = 1e-4f;
+
+        public static Vector2 gravity = new Vector2(0, -9.81f);
+
+        private static HashSet<(Collider2D, Collider2D)> _touching = new HashSet<(Collider2D, Collider2D)>();
+
+        /// <summary>
+        /// The nearest collider on the layers of the mask that the ray meets within distance,
+        /// triggers included; a ray that starts inside a collider hits it with fraction 0.
+        /// </summary>
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
+        {
+            RaycastHit2D best = new RaycastHit2D();
+            float bestT = float.MaxValue;
+            Vector2 dir = direction.magnitude > 0 ? direction / direction.magnitude : direction;
+            foreach (Collider2D c in ActiveColliders())
+            {
+                if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
+                Bounds b = c.bounds;
+                float t = RayBox(origin, dir, b.min, b.max);
+                if (t < 0 || t > distance || t >= bestT) continue;
+                bestT = t;
+                best = new RaycastHit2D { collider = c, point = origin + dir * t, distance = t, fraction = distance > 0 ? t / distance : 0 };
+            }
+            return best;
+        }
+
+        private static float RayBox(Vector2 o, Vector2 d, Vector3 min, Vector3 max)
+        {
+            if (o.x >= min.x && o.x <= max.x && o.y >= min.y && o.y <= max.y) return 0;
+            float tMin = 0, tMax = float.MaxValue;
+            for (int axis = 0; axis < 2; axis++)
+            {
+                float oa = axis == 0 ? o.x : o.y, da = axis == 0 ? d.x : d.y;
+                float lo = axis == 0 ? min.x : min.y, hi = axis == 0 ? max.x : max.y;
+                if (Math.Abs(da) < 1e-9f)
+                {
+                    if (oa < lo || oa > hi) return -1;
+                    continue;
+                }
+                float t1 = (lo - oa) / da, t2 = (hi - oa) / da;
+                tMin = Math.Max(tMin, Math.Min(t1, t2));
+                tMax = Math.Min(tMax, Math.Max(t1, t2));
+                if (tMin > tMax) return -1;
+            }
+            return tMin;
+        }
+
+        private static List<Collider2D> ActiveColliders()
+        {
+            List<Collider2D> list = Engine.Live<Collider2D>();
+            list.RemoveAll(c => !c.enabled || !c.gameObject.activeInHierarchy);
+            return list;
+        }
+
+        /// <summary>
+        /// One fixed step: forces and gravity, joints, rolling, motion stopped by static colliders,
+        /// then trigger enter and exit messages.
+        /// </summary>
+        internal static void Step(float dt)
+        {
+            List<Rigidbody2D> bodies = Engine.Live<Rigidbody2D>();
+            bodies.RemoveAll(b => !b.gameObject.activeInHierarchy);
+            List<Collider2D> colliders = ActiveColliders();
+
+            foreach (Rigidbody2D b in bodies)
+            {
+                if (!b.isKinematic)
+                {
+                    b.velocity += (gravity * b.gravityScale + b._force / b.mass) * dt;
+                    b.velocity *= 1f / (1f + b.drag * dt);
+                    b.angularVelocity += b._torque / b.inertia * dt * Mathf.Rad2Deg;
+                    b.angularVelocity *= 1f / (1f + b.angularDrag * dt);
+                }
+                if (b.freezeRotation) b.angularVelocity = 0;
+                b._force = Vector2.zero;
+                b._torque = 0;
+            }
+
+            foreach (List<Rigidbody2D> group in Groups(bodies))
+            {
+                Rigidbody2D driver = group.Find(b => !b.isKinematic);
+                if (driver == null)
+                {
+                    foreach (Rigidbody2D b in group) b.transform.position += (Vector3)(b.velocity * dt);
+                    continue;
+                }
+                float m = 0;
+                Vector2 p = Vector2.zero;
+                foreach (Rigidbody2D b in group)
+                {
+                    m += b.mass;
+                    p += b.velocity * b.mass;
+                }
+                Vector2 v = p / m;
+                List<Collider2D> own = colliders.FindAll(c => !c.isTrigger && group.Contains(c.attachedRigidbody));
+                List<Collider2D> statics = colliders.FindAll(c => !c.isTrigger && !group.Contains(c.attachedRigidbody) && (c.attachedRigidbody == null || c.attachedRigidbody.isKinematic));
+
+                foreach (Rigidbody2D b in group)
+                {
+                    BoxCollider2D wheel = b.GetComponent<BoxCollider2D>();
+                    if (b.freezeRotation || b.angularVelocity == 0 || wheel == null || wheel.isTrigger) continue;
+                    float probe = -EPSILON * 10;
+                    if (Blocked(new List<Collider2D> { wheel }, statics, 1, probe) != probe)
+                        v.x = -b.angularVelocity * Mathf.Deg2Rad * wheel.bounds.extents.y;
+                }
+
+                float dx = Blocked(own, statics, 0, v.x * dt);
+                if (dx != v.x * dt) v.x = 0;
+                Move(group, new Vector3(dx, 0, 0));
+                float dy = Blocked(own, statics, 1, v.y * dt);
+                if (dy != v.y * dt) v.y = 0;
+                Move(group, new Vector3(0, dy, 0));
+
+                foreach (Rigidbody2D b in group)
+                {
+                    b.velocity = v;
+                    if (b.angularVelocity != 0 && b.transform.childCount == 0) b.transform.Rotate(0, 0, b.angularVelocity * dt);
+                }
+            }
+
+            foreach (FixedJoint2D joint in Engine.Live<FixedJoint2D>())
+            {
+                if (joint.connectedBody != null && joint.enabled && joint.gameObject.activeInHierarchy)
+                    joint.connectedBody.transform.position = joint.transform.position + joint._offset;
+            }
+
+            Triggers(ActiveColliders());
+        }
+
+        private static void Move(List<Rigidbody2D> group, Vector3 delta)
+        {
+            if (delta.x == 0 && delta.y == 0) return;
+            foreach (Rigidbody2D b in group) b.transform.position += delta;
+        }
+
+        /// <summary>
+        /// How far the colliders can move along the axis before they meet a static collider; those
+        /// that already overlap one do not stop them.
+        /// </summary>
+        private static float Blocked(List<Collider2D> own, List<Collider2D> statics, int axis, float move)
+        {
+            if (move == 0) return 0;
+            foreach (Collider2D c in own)
+            {
+                Bounds a = c.bounds;
+                foreach (Collider2D s in statics)
+                {
+                    Bounds b = s.bounds;
+                    if (Overlap(a, b, Vector3.zero)) continue;
+                    Vector3 shift = axis == 0 ? new Vector3(move, 0, 0) : new Vector3(0, move, 0);
+                    if (!Overlap(a, b, shift)) continue;
+                    float aLo = axis == 0 ? a.min.x : a.min.y, aHi = axis == 0 ? a.max.x : a.max.y;
+                    float bLo = axis == 0 ? b.min.x : b.min.y, bHi = axis == 0 ? b.max.x : b.max.y;
+                    move = move > 0 ? Math.Max(0, Math.Min(move, bLo - aHi)) : Math.Min(0, Math.Max(move, bHi - aLo));
+                }
+            }
+            return move;
+        }
+
+        private static bool Overlap(Bounds a, Bounds b, Vector3 shift)
+        {
+            Vector3 a0 = a.min + shift, a1 = a.max + shift, b0 = b.min, b1 = b.max;
+            return a0.x < b1.x - EPSILON && a1.x > b0.x + EPSILON && a0.y < b1.y - EPSILON && a1.y > b0.y + EPSILON;
+        }
+
+        /// <summary>
+        /// Bodies held together by fixed joints move as one.
+        /// </summary>
+        private static List<List<Rigidbody2D>> Groups(List<Rigidbody2D> bodies)
+        {
+            List<List<Rigidbody2D>> groups = new List<List<Rigidbody2D>>();
+            foreach (Rigidbody2D b in bodies) groups.Add(new List<Rigidbody2D> { b });
+            foreach (FixedJoint2D joint in Engine.Live<FixedJoint2D>())
+            {
+                if (!joint.enabled || !joint.gameObject.activeInHierarchy || joint.connectedBody == null) continue;
+                List<Rigidbody2D> a = groups.Find(g => g.Contains(joint.GetComponent<Rigidbody2D>()));
+                List<Rigidbody2D> c = groups.Find(g => g.Contains(joint.connectedBody));
+                if (a == null || c == null || a == c) continue;
+                a.AddRange(c);
+                groups.Remove(c);
+            }
+            return groups;
+        }
+
+        private static void Triggers(List<Collider2D> colliders)
+        {
+            HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
+            Rigidbody2D[] bodies = colliders.ConvertAll(c => c.attachedRigidbody).ToArray();
+            Bounds[] bounds = colliders.ConvertAll(c => c.bounds).ToArray();
+            for (int i = 0; i < colliders.Count; i++)
+            {
+                for (int j = i + 1; j < colliders.Count; j++)
+                {
+                    if (!colliders[i].isTrigger && !colliders[j].isTrigger) continue;
+                    if (bodies[i] == null && bodies[j] == null) continue;
+                    if (bodies[i] != null && bodies[i] == bodies[j]) continue;
+                    if (!bounds[i].Intersects(bounds[j])) continue;
+                    now.Add((colliders[i], colliders[j]));
+                }
+            }
+            HashSet<(Collider2D, Collider2D)> before = _touching;
+            _touching = now;
+            foreach ((Collider2D a, Collider2D b) in before)
+            {
+                if (!now.Contains((a, b)) && !now.Contains((b, a))) Notify("OnTriggerExit2D", a, b);
+            }
+            foreach ((Collider2D a, Collider2D b) in now)
+            {
+                if (!before.Contains((a, b)) && !before.Contains((b, a))) Notify("OnTriggerEnter2D", a, b);
+            }
+        }
+
+        private static void Notify(string message, Collider2D a, Collider2D b)
+        {
+            Send(message, a, b);
+            Send(message, b, a);
+        }
+
+        private static void Send(string message, Collider2D to, Collider2D other)
+        {
+            if (to._destroyed || !to.gameObject.activeInHierarchy) return;
+            List<GameObject> targets = new List<GameObject> { to.gameObject };
+            Rigidbody2D body = to.attachedRigidbody;
+            if (body != null && body.gameObject != to.gameObject) targets.Add(body.gameObject);
+            foreach (GameObject go in targets)
+            {
+                foreach (Component c in go._components.ToArray())
+                {
+                    if (c is MonoBehaviour mb && mb._awake && !mb._destroyed) Engine.Send(mb, message, other);
+                }
+            }
+        }
+
+        internal static void Reset()
+        {
+            _touching.Clear();
+        }
+    }
+}
