@@ -34,7 +34,7 @@ public static class Program
         new Thread(ReadKeys) { IsBackground = true }.Start();
         Scenes.Boot(folder);
 
-        string shown = null;
+        string shown = "";
         int errors = 0;
         Stopwatch clock = Stopwatch.StartNew();
         long frame = 0;
@@ -92,19 +92,26 @@ public static class Program
                 if (key != KeyCode.None) _typed.Enqueue(key);
             }
         }
-        int c;
-        while ((c = Console.In.Read()) >= 0)
+        // Piped input comes in chunks: an escape byte that ends a chunk is the Escape key, one
+        // followed by '[' starts an arrow.
+        Stream input = Console.OpenStandardInput();
+        byte[] buffer = new byte[256];
+        int count;
+        while ((count = input.Read(buffer, 0, buffer.Length)) > 0)
         {
-            if (c == 27 && Console.In.Peek() == '[')
+            for (int i = 0; i < count; i++)
             {
-                Console.In.Read();
-                c = Console.In.Read();
-                KeyCode arrow = c == 'A' ? KeyCode.UpArrow : c == 'B' ? KeyCode.DownArrow : c == 'C' ? KeyCode.RightArrow : c == 'D' ? KeyCode.LeftArrow : KeyCode.None;
-                if (arrow != KeyCode.None) _typed.Enqueue(arrow);
-                continue;
+                if (buffer[i] == 27 && i + 2 < count && buffer[i + 1] == '[')
+                {
+                    char c = (char)buffer[i + 2];
+                    i += 2;
+                    KeyCode arrow = c == 'A' ? KeyCode.UpArrow : c == 'B' ? KeyCode.DownArrow : c == 'C' ? KeyCode.RightArrow : c == 'D' ? KeyCode.LeftArrow : KeyCode.None;
+                    if (arrow != KeyCode.None) _typed.Enqueue(arrow);
+                    continue;
+                }
+                KeyCode key = ToKeyCode(0, (char)buffer[i]);
+                if (key != KeyCode.None) _typed.Enqueue(key);
             }
-            KeyCode key = ToKeyCode(0, (char)c);
-            if (key != KeyCode.None) _typed.Enqueue(key);
         }
     }
 

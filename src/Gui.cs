@@ -20,7 +20,7 @@ public class Gui : Menu
     
     private void Awake()
     {
-        _id = "gameOverMenu";
+        _id = "guiMenu";
     }
 
     /// <summary>

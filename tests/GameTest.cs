@@ -1,0 +1,52 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Boots the start's scenes with a save folder of the test's own, and gives the input a player
+/// would: keys held for some frames.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly string folder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
+    protected GameTest()
+    {
+        Directory.CreateDirectory(folder);
+    }
+
+    public virtual void Dispose()
+    {
+        Assert.Empty(Engine.exceptions);
+        Engine.Reset();
+        Directory.Delete(folder, true);
+    }
+
+    protected string SavePath => Path.Combine(folder, "saves.sav");
+
+    /// <summary>
+    /// Boots and runs frames until the main menu has opened.
+    /// </summary>
+    protected void Boot()
+    {
+        Scenes.Boot(folder);
+        Scenes.Frames(80);
+    }
+
+    protected static void Frames(int count) => Scenes.Frames(count);
+
+    protected static void Press(KeyCode key, int frames = 2)
+    {
+        Input.SetKey(key, true);
+        Scenes.Frames(frames);
+        Input.SetKey(key, false);
+        Scenes.Frames(2);
+    }
+
+    protected static Menu Top => View.TopMenu();
+
+    protected static string Block => View.CurrentBlock(Top).name;
+
+    protected static string Highlighted => View.Label(View.Highlighted(View.CurrentBlock(Top)));
+}
