@@ -23,6 +23,7 @@ public static class Program
     private static readonly ConcurrentQueue<KeyCode> _typed = new ConcurrentQueue<KeyCode>();
     private static readonly Dictionary<KeyCode, int> _held = new Dictionary<KeyCode, int>();
     private static readonly Dictionary<KeyCode, long> _lastTyped = new Dictionary<KeyCode, long>();
+    private static int _click;
 
     public static void Main(string[] args)
     {
@@ -34,7 +35,7 @@ public static class Program
         new Thread(ReadKeys) { IsBackground = true }.Start();
         Scenes.Boot(folder);
 
-        string shown = "";
+        string[] shown = new string[0];
         int errors = 0;
         Stopwatch clock = Stopwatch.StartNew();
         long frame = 0;
@@ -43,12 +44,13 @@ public static class Program
             PressTypedKeys(clock.ElapsedMilliseconds);
             Engine.Frame(1f / 60f);
             for (; errors < Engine.exceptions.Count; errors++) Console.Error.WriteLine(Engine.exceptions[errors].Message);
-            string view = View.Describe();
-            if (view != shown)
+            // Each line of the view (the menu, the level) is printed when it changes.
+            string[] view = View.Describe().Split('\n');
+            foreach (string line in view)
             {
-                Console.WriteLine(view);
-                shown = view;
+                if (line != "" && Array.IndexOf(shown, line) < 0) Console.WriteLine(line);
             }
+            shown = view;
             frame++;
             long wait = frame * 1000 / 60 - clock.ElapsedMilliseconds;
             if (wait > 0) Thread.Sleep((int)wait);
@@ -64,8 +66,18 @@ public static class Program
             _held.Remove(key);
             Input.SetKey(key, false);
         }
+        if (_click > 0 && --_click == 0) Input.SetMouse(new Vector3(-10000, -10000, 0), false);
         while (_typed.TryDequeue(out KeyCode key))
         {
+            List<Collider2D> clickables = View.Clickables(View.TopMenu());
+            int n = key - KeyCode.Alpha1;
+            if (n >= 0 && n < clickables.Count)
+            {
+                // Where the code reads only the mouse, a digit clicks the button listed with it.
+                Input.SetMouse(View.ToScreen(clickables[n].bounds.center), true);
+                _click = SHORT_HOLD;
+                continue;
+            }
             bool repeat = _held.ContainsKey(key) && _lastTyped.TryGetValue(key, out long last) && now - last < 100;
             _lastTyped[key] = now;
             if (_held.ContainsKey(key) && !repeat)

@@ -34,7 +34,37 @@ public abstract class GameTest : IDisposable
         Scenes.Frames(80);
     }
 
+    /// <summary>
+    /// A player who has seen the intro and completed no level chooses level n (1 to 4) in the
+    /// main menu; the character has landed when this returns.
+    /// </summary>
+    protected void PlayLevel(int n)
+    {
+        File.WriteAllText(SavePath, "{\"sawSpeech\": true, \"lastCompletedLevelNum\": 0}");
+        Boot();
+        Press(KeyCode.Return);
+        for (int i = 1; i < n; i++) Press(KeyCode.DownArrow);
+        Press(KeyCode.Return);
+        Frames(90);
+    }
+
+    protected static ICharacter Character => Gameplay.instance.player.character;
+
+    protected static string State => View.State(Character);
+
     protected static void Frames(int count) => Scenes.Frames(count);
+
+    protected static void Hold(KeyCode key, int frames)
+    {
+        Input.SetKey(key, true);
+        Scenes.Frames(frames);
+    }
+
+    protected static void Release(KeyCode key, int frames = 2)
+    {
+        Input.SetKey(key, false);
+        Scenes.Frames(frames);
+    }
 
     protected static void Press(KeyCode key, int frames = 2)
     {

@@ -107,7 +107,7 @@ namespace UnityEngine
             _pending.Clear();
             foreach (Component c in pending)
             {
-                if (!c._destroyed && c.gameObject.activeInHierarchy) Awaken(c);
+                if (!c._engineDestroyed && c.gameObject.activeInHierarchy) Awaken(c);
             }
         }
 
@@ -165,7 +165,7 @@ namespace UnityEngine
             _toDestroy.Clear();
         }
 
-        private static bool IsRunning(MonoBehaviour mb) => !mb._destroyed && mb._awake && mb.enabled && mb.gameObject.activeInHierarchy;
+        private static bool IsRunning(MonoBehaviour mb) => !mb._engineDestroyed && mb._awake && mb.enabled && mb.gameObject.activeInHierarchy;
 
         private static void SendAll(string message)
         {
@@ -239,13 +239,13 @@ namespace UnityEngine
             {
                 mb._awake = true;
                 Send(mb, "Awake");
-                if (mb.enabled && !mb._destroyed && mb.gameObject.activeInHierarchy) Send(mb, "OnEnable");
+                if (mb.enabled && !mb._engineDestroyed && mb.gameObject.activeInHierarchy) Send(mb, "OnEnable");
             }
         }
 
         internal static void ActiveChanged(GameObject go, bool was)
         {
-            if (go._isAsset || go._destroyed) return;
+            if (go._isAsset || go._engineDestroyed) return;
             bool now = go.activeInHierarchy;
             if (was == now || _loading > 0) return;
             if (now) Activate(go);
@@ -257,7 +257,7 @@ namespace UnityEngine
             if (!go.activeSelf) return;
             foreach (Component c in go._components.ToArray())
             {
-                if (!(c is MonoBehaviour mb) || mb._destroyed || !go.activeInHierarchy) continue;
+                if (!(c is MonoBehaviour mb) || mb._engineDestroyed || !go.activeInHierarchy) continue;
                 if (!mb._awake) Awaken(mb);
                 else if (mb.enabled) Send(mb, "OnEnable");
             }
@@ -280,7 +280,7 @@ namespace UnityEngine
 
         private static void DestroyNow(Object o)
         {
-            if (o._destroyed) return;
+            if (o._engineDestroyed) return;
             if (o is GameObject go)
             {
                 if (go._isAsset) return;
@@ -296,7 +296,7 @@ namespace UnityEngine
 
         private static void DestroyTree(GameObject go)
         {
-            go._destroyed = true;
+            go._engineDestroyed = true;
             _objects.Remove(go);
             foreach (Component c in go._components) Forget(c);
             foreach (Transform child in go.transform) DestroyTree(child.gameObject);
@@ -304,7 +304,7 @@ namespace UnityEngine
 
         private static void Forget(Component c)
         {
-            c._destroyed = true;
+            c._engineDestroyed = true;
             _live.Remove(c);
             _pending.Remove(c);
             _routines.RemoveAll(r => r.owner == c);
@@ -359,7 +359,7 @@ namespace UnityEngine
         {
             foreach (Routine r in _routines.ToArray())
             {
-                if (r.done || r.owner._destroyed) continue;
+                if (r.done || r.owner._engineDestroyed) continue;
                 bool ready;
                 if (fixedStep) ready = r.wait is WaitForFixedUpdate;
                 else if (r.wait is WaitForFixedUpdate) ready = false;
@@ -380,7 +380,7 @@ namespace UnityEngine
         {
             foreach (Timer t in _timers.ToArray())
             {
-                if (Time.time < t.at - 1e-6f || t.owner._destroyed) continue;
+                if (Time.time < t.at - 1e-6f || t.owner._engineDestroyed) continue;
                 _timers.Remove(t);
                 if (!Send(t.owner, t.method)) Debug.Log("Trying to Invoke method: " + t.owner.GetType().Name + "." + t.method + " couldn't be called.");
             }
@@ -395,7 +395,7 @@ namespace UnityEngine
             List<T> list = new List<T>();
             foreach (Component c in _live)
             {
-                if (c is T t && !c._destroyed) list.Add(t);
+                if (c is T t && !c._engineDestroyed) list.Add(t);
             }
             return list;
         }
@@ -419,7 +419,7 @@ namespace UnityEngine
                 {
                     foreach (Component c in added)
                     {
-                        if (!c._destroyed && c.gameObject.activeInHierarchy) Awaken(c);
+                        if (!c._engineDestroyed && c.gameObject.activeInHierarchy) Awaken(c);
                     }
                 }
             }

@@ -15,7 +15,7 @@ namespace UnityEngine
     public class Object
     {
         private string _name;
-        internal bool _destroyed;
+        internal bool _engineDestroyed;
 
         public virtual string name
         {
@@ -26,7 +26,7 @@ namespace UnityEngine
         /// <summary>
         /// Unity's null rule: a destroyed object compares equal to null.
         /// </summary>
-        private static bool IsNull(Object o) => ReferenceEquals(o, null) || o._destroyed;
+        private static bool IsNull(Object o) => ReferenceEquals(o, null) || o._engineDestroyed;
 
         public static bool operator ==(Object a, Object b)
         {

@@ -143,7 +143,6 @@ namespace UnityEngine
 
         private static float RayBox(Vector2 o, Vector2 d, Vector3 min, Vector3 max)
         {
-            if (o.x >= min.x && o.x <= max.x && o.y >= min.y && o.y <= max.y) return 0;
             float tMin = 0, tMax = float.MaxValue;
             for (int axis = 0; axis < 2; axis++)
             {
@@ -159,7 +158,9 @@ namespace UnityEngine
                 tMax = Math.Min(tMax, Math.Max(t1, t2));
                 if (tMin > tMax) return -1;
             }
-            return tMin;
+            // A ray that only touches a face, or leaves from it, misses: a resting body keeps a
+            // contact gap, as in Unity.
+            return tMax <= EPSILON ? -1 : tMin;
         }
 
         private static List<Collider2D> ActiveColliders()
@@ -335,7 +336,7 @@ namespace UnityEngine
 
         private static void Send(string message, Collider2D to, Collider2D other)
         {
-            if (to._destroyed || !to.gameObject.activeInHierarchy) return;
+            if (to._engineDestroyed || !to.gameObject.activeInHierarchy) return;
             List<GameObject> targets = new List<GameObject> { to.gameObject };
             Rigidbody2D body = to.attachedRigidbody;
             if (body != null && body.gameObject != to.gameObject) targets.Add(body.gameObject);
@@ -343,7 +344,7 @@ namespace UnityEngine
             {
                 foreach (Component c in go._components.ToArray())
                 {
-                    if (c is MonoBehaviour mb && mb._awake && !mb._destroyed) Engine.Send(mb, message, other);
+                    if (c is MonoBehaviour mb && mb._awake && !mb._engineDestroyed) Engine.Send(mb, message, other);
                 }
             }
         }
