@@ -36,5 +36,6 @@ public class Collectable : Entity {
 		Remove ();
 
 		UIManager.instance.Add("collectableMenu");
+		UIManager.instance.collectableMenu.ShowCollectable(_id);
 	}
 }

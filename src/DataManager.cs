@@ -127,9 +127,13 @@ public class DataManager : MonoBehaviour
 		ik.Clear();
 	}
 	
+	/// <summary>
+	/// Progress and collected items go back to the defaults that Init writes for a new save.
+	/// </summary>
 	public void ResetData()
 	{
-		
+		File.Delete(Application.persistentDataPath + "/saves.sav");
+		Init();
 	}
 	
 	public void LoadDefaultControls()
@@ -175,14 +179,25 @@ public class DataManager : MonoBehaviour
 		set { _data["sawSpeech"] = value; }
 	}
 	
+	/// <summary>
+	/// The collectables are the saved flags other than sawSpeech.
+	/// </summary>
 	public int Collected
 	{
-		get { return 0;}
+		get
+		{
+			int collected = 0;
+			foreach (string key in _bools.Keys)
+			{
+				if (key != "sawSpeech" && GetCollectableStatus(key)) collected++;
+			}
+			return collected;
+		}
 	}
 	
 	public int TotalCollectable
 	{
-		get { return 0; }
+		get { return _bools.Count - 1; }
 	}
 	
 	public int LastCompletedLevelNum

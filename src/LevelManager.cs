@@ -103,6 +103,7 @@ public class LevelManager : MonoBehaviour
 	public void Load(int num)
 	{
 		UIManager.instance.DestroyAll();
+		DataManager.instance.ResetTempValues();
 		LoadGameplay(num, Vector3.zero, -1);
 	}
 	

@@ -8,6 +8,12 @@ public class MainMenuBlock : MenuBlock
     [SerializeField]
     private Button _options;
     [SerializeField]
+    private Button _credits;
+    [SerializeField]
+    private Button _trophees;
+    [SerializeField]
+    private Button _resetData;
+    [SerializeField]
     private Button _exit;
 
     public override void Init()
@@ -16,12 +22,15 @@ public class MainMenuBlock : MenuBlock
 
         _start.OnClick += OnStart;
         _options.OnClick += OnOptions;
+        _credits.OnClick += OnCredits;
+        _trophees.OnClick += OnTrophees;
+        _resetData.OnClick += OnResetData;
         _exit.OnClick += ToExit;
     }
 
     /// <summary>
-    /// These handlers are not subscribed in Init, so credits, trophies, reset and level select
-    /// cannot be reached from this block.
+    /// Init subscribes the credits, trophies and reset handlers. OnLevels has no button: start
+    /// already reaches the levels block, and "levelsMenu" is not a registered menu.
     /// </summary>
     private void OnCredits(Button button)
     {

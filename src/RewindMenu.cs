@@ -78,6 +78,7 @@ public class RewindMenu : Menu
         _screens.gameObject.SetActive(true);
         _button.SetSprite("rewind_rewind");
 
+        _frame = 1;
         PlayFrame();
     }
 
@@ -86,7 +87,6 @@ public class RewindMenu : Menu
         _screens.SetSprite("scr" + _frame);
 
         // _frame starts at 1, so frames scr1 to scr7 show 0.1 seconds apart, then the menu exits.
-        // _frame is never reset, so a second enable on the same instance exits at once.
         if(++_frame < 8)
         {
             DOVirtual.DelayedCall(0.1f, PlayFrame).SetUpdate(true);

@@ -31,6 +31,7 @@ public class UIManager : MonoBehaviour {
 	private Gui _guiMenu;
 	private PauseMenu _pauseMenu;
 	private TypeKeyMenu _typeKeyMenu;
+	private CollectableMenu _collectableMenu;
 	private static UIManager _instance;
 	private List<Menu> _menuStack;
 	private IList<string> _menusToAdd;
@@ -49,7 +50,7 @@ public class UIManager : MonoBehaviour {
 		_dictionary = new Dictionary<string, Menu>();
 		Menu menu;
 
-		// Only these six menus are registered. Add or Remove with any other name throws in
+		// Only these ten menus are registered. Add or Remove with any other name throws in
 		// LateUpdate on the dictionary lookup.
 		GameObject go = Instantiate(Resources.Load("prefabs/ui/mainMenu")) as GameObject;
 		menu = go.GetComponent<Menu>();
@@ -77,6 +78,27 @@ public class UIManager : MonoBehaviour {
 		menu = pauseGo.GetComponent<Menu>();
 		menu.Init();
 		_dictionary.Add(PAUSE_MENU, menu);
+
+		go = Instantiate(Resources.Load("prefabs/ui/collectableMenu")) as GameObject;
+		menu = go.GetComponent<Menu>();
+		menu.Init();
+		_dictionary.Add(COLLECTABLE_MENU, menu);
+		_collectableMenu = go.GetComponent<CollectableMenu>();
+
+		go = Instantiate(Resources.Load("prefabs/ui/allCollectablesMenu")) as GameObject;
+		menu = go.GetComponent<Menu>();
+		menu.Init();
+		_dictionary.Add(All_COLLECTABLES_MENU, menu);
+
+		go = Instantiate(Resources.Load("prefabs/ui/creditsMenu")) as GameObject;
+		menu = go.GetComponent<Menu>();
+		menu.Init();
+		_dictionary.Add(CREDITS_MENU, menu);
+
+		go = Instantiate(Resources.Load("prefabs/ui/resetDataMenu")) as GameObject;
+		menu = go.GetComponent<Menu>();
+		menu.Init();
+		_dictionary.Add(RESET_DATA_MENU, menu);
 
 		go = Instantiate(Resources.Load("prefabs/ui/typeKeyMenu")) as GameObject;
 		menu = go.GetComponent<Menu>();
@@ -235,6 +257,7 @@ public class UIManager : MonoBehaviour {
 	public tk2dSprite fadeWhite {get{return _fadeWhite;}}
 	public tk2dSprite fadeBlack{get{return _fadeBlack;}}
 	public TypeKeyMenu typeKeyMenu {get {return _typeKeyMenu;}}
+	public CollectableMenu collectableMenu {get {return _collectableMenu;}}
 
 
 

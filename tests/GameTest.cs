@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -46,6 +47,20 @@ public abstract class GameTest : IDisposable
         for (int i = 1; i < n; i++) Press(KeyCode.DownArrow);
         Press(KeyCode.Return);
         Frames(90);
+    }
+
+    /// <summary>
+    /// Adds an object to the OBJECTS of a placeholder level before it is loaded, as a level
+    /// designer would: named name, at (x, 0.5), with a trigger box.
+    /// </summary>
+    protected static T AddToLevel<T>(int level, string name, float x) where T : Entity
+    {
+        GameObject asset = ((List<GameObject>)View.Field(LevelManager.instance, "_levels"))[level];
+        foreach (Transform child in asset.transform)
+        {
+            if (child.name == "OBJECTS") return Engine.BuildAsset(() => Prefab.Box(Prefab.Go(name, child.gameObject, x, 0.5f), 1, 1).gameObject.AddComponent<T>());
+        }
+        return null;
     }
 
     protected static ICharacter Character => Gameplay.instance.player.character;

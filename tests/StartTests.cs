@@ -21,7 +21,9 @@ public class StartTests : GameTest
         Assert.Equal("optionsBlock", Block);
         Press(KeyCode.Escape);
         Assert.Equal("mainBlock", Block);
-        Press(KeyCode.DownArrow);
+        Press(KeyCode.UpArrow);
+        Press(KeyCode.UpArrow);
+        Assert.Equal("Exit", Highlighted);
         Press(KeyCode.Return);
         Assert.True(Application.quitRequested);
     }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The six menus that UIManager loads. Each root is saved inactive and sits at the UI camera's
+/// The ten menus that UIManager loads. Each root is saved inactive and sits at the UI camera's
 /// resting position (0, 50); a local position is a place on the screen (32 x 18 units).
 /// </summary>
 public static class Menus
@@ -17,8 +17,9 @@ public static class Menus
         GameObject root = UiPrefab.Root("mainMenu");
 
         GameObject go = Prefab.Go("mainBlock", root);
-        List<GardeVo.Button> b = UiPrefab.Column(go, UiPrefab.ROW, "start", "options", "exit");
-        MenuBlock main = UiPrefab.Block<MainMenuBlock>(go, null, b, "_start", b[0], "_options", b[1], "_exit", b[2]);
+        List<GardeVo.Button> b = UiPrefab.Column(go, 3.75f, "start", "options", "credits", "trophees", "resetData", "exit");
+        MenuBlock main = UiPrefab.Block<MainMenuBlock>(go, null, b, "_start", b[0], "_options", b[1], "_credits", b[2], "_trophees", b[3],
+            "_resetData", b[4], "_exit", b[5]);
         MenuBlock[] options = UiPrefab.OptionBlocks(root, main, -18);
 
         go = Prefab.Go("levelsBlock", root, 32, 0, false);
@@ -130,6 +131,62 @@ public static class Menus
     {
         GameObject root = UiPrefab.Root("typeKeyMenu");
         UiPrefab.Menu<TypeKeyMenu>(root);
+        return root;
+    }
+
+    /// <summary>
+    /// The picked collectable over the progress line, the close button (mobile) or text (PC), and
+    /// the joystick glyphs for close and show all.
+    /// </summary>
+    [Resource("prefabs/ui/collectableMenu")]
+    private static GameObject BuildCollectableMenu()
+    {
+        GameObject root = UiPrefab.Root("collectableMenu");
+        tk2dTextMesh closeText = UiPrefab.Text("close", root, 0, -6.5f);
+        closeText.gameObject.AddComponent<Inscription>();
+        UiPrefab.Menu<CollectableMenu>(root, "_collectable", UiPrefab.Sprite("collectable", root, 0, 1), "_progress", UiPrefab.Text("progress", root, 0, -3),
+            "_close", UiPrefab.Button("close", root, 0, -5), "_closeText", closeText.gameObject,
+            "_closeIcon", UiPrefab.Sprite("closeIcon", root, -2, -6.5f), "_showAllIcon", UiPrefab.Sprite("showAllIcon", root, 4, -6.5f));
+        return root;
+    }
+
+    /// <summary>
+    /// One icon per collectable id of the save file, in a row over the progress line.
+    /// </summary>
+    [Resource("prefabs/ui/allCollectablesMenu")]
+    private static GameObject BuildAllCollectablesMenu()
+    {
+        GameObject root = UiPrefab.Root("allCollectablesMenu");
+        string[] ids = { "stanley_cup", "radio", "medkit", "crowbar", "inside" };
+        List<CollectableIcon> icons = new List<CollectableIcon>();
+        for (int i = 0; i < ids.Length; i++)
+        {
+            GameObject go = Prefab.Go(ids[i], root, i * 4 - 8, 1);
+            icons.Add(Prefab.Add<CollectableIcon>(go, "_bg", UiPrefab.Sprite("bg", go, 0, 0), "_icon", UiPrefab.Sprite("icon", go, 0, 0), "_id", ids[i]));
+        }
+        UiPrefab.Menu<AllCollectablesMenu>(root, "_progress", UiPrefab.Text("progress", root, 0, -3), "_icons", icons);
+        return root;
+    }
+
+    [Resource("prefabs/ui/creditsMenu")]
+    private static GameObject BuildCreditsMenu()
+    {
+        GameObject root = UiPrefab.Root("creditsMenu");
+        UiPrefab.Sprite("credits", root, 0, 0);
+        UiPrefab.Menu<CreditsMenu>(root);
+        return root;
+    }
+
+    /// <summary>
+    /// The question over yes and no; the menu steps its own button list.
+    /// </summary>
+    [Resource("prefabs/ui/resetDataMenu")]
+    private static GameObject BuildResetDataMenu()
+    {
+        GameObject root = UiPrefab.Root("resetDataMenu");
+        UiPrefab.Text("resetDataQuestion", root, 0, 1.5f).gameObject.AddComponent<Inscription>();
+        List<GardeVo.Button> b = UiPrefab.Column(root, 0, "yes", "no");
+        UiPrefab.Menu<ResetDataMenu>(root, "_buttonList", Prefab.Add<ButtonList>(root, "_list", b), "_yes", b[0], "_no", b[1]);
         return root;
     }
 }
