@@ -43,10 +43,29 @@ public abstract class GameTest : IDisposable
     {
         File.WriteAllText(SavePath, "{\"sawSpeech\": true, \"lastCompletedLevelNum\": 0}");
         Boot();
+        ChooseLevel(n);
+    }
+
+    /// <summary>
+    /// From the main block with start highlighted.
+    /// </summary>
+    protected static void ChooseLevel(int n)
+    {
         Press(KeyCode.Return);
         for (int i = 1; i < n; i++) Press(KeyCode.DownArrow);
         Press(KeyCode.Return);
         Frames(90);
+    }
+
+    /// <summary>
+    /// The pause menu's button that leaves the level for the main menu.
+    /// </summary>
+    protected static void QuitToMainMenu()
+    {
+        Press(KeyCode.Escape);
+        Press(KeyCode.DownArrow);
+        Press(KeyCode.DownArrow);
+        Press(KeyCode.Return);
     }
 
     /// <summary>

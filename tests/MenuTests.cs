@@ -65,9 +65,7 @@ public class MenuTests : GameTest
                 Press(KeyCode.Escape);
                 Press(KeyCode.UpArrow);
             }
-            Press(KeyCode.Return);
-            Press(KeyCode.Return);
-            Frames(90);
+            ChooseLevel(1);
             float x = Character.position.x;
             Hold(KeyCode.Q, 30);
             Release(KeyCode.Q);
@@ -75,10 +73,7 @@ public class MenuTests : GameTest
             Hold(KeyCode.LeftArrow, 30);
             Assert.Equal("Idle", State);
             Release(KeyCode.LeftArrow);
-            Press(KeyCode.Escape);
-            Press(KeyCode.DownArrow);
-            Press(KeyCode.DownArrow);
-            Press(KeyCode.Return);
+            QuitToMainMenu();
             Press(KeyCode.DownArrow);
             Press(KeyCode.Return);
             Press(KeyCode.Return);
@@ -101,9 +96,7 @@ public class MenuTests : GameTest
         Boot();
         Prefab.Set(AddToLevel<Collectable>(0, "radio", -8), "_id", "radio");
         Prefab.Set(AddToLevel<Collectable>(0, "medkit", -6), "_id", "medkit");
-        Press(KeyCode.Return);
-        Press(KeyCode.Return);
-        Frames(90);
+        ChooseLevel(1);
 
         Hold(KeyCode.RightArrow, 40);
         Assert.Equal("collectableMenu", Top.id);
@@ -133,13 +126,8 @@ public class MenuTests : GameTest
         Frames(20);
         Assert.Equal(1, Time.timeScale);
 
-        Press(KeyCode.Escape);
-        Press(KeyCode.DownArrow);
-        Press(KeyCode.DownArrow);
-        Press(KeyCode.Return);
-        Press(KeyCode.Return);
-        Press(KeyCode.Return);
-        Frames(10);
+        QuitToMainMenu();
+        ChooseLevel(1);
         Transform objects = null;
         foreach (Transform child in LevelManager.instance.level.transform) if (child.name == "OBJECTS") objects = child;
         foreach (Transform item in objects) Assert.False(item.name == "radio" && item.gameObject.activeSelf);
@@ -192,14 +180,8 @@ public class MenuTests : GameTest
         Assert.Equal(1, LevelManager.instance.levelNum);
         Assert.Equal(2, Character.gun.capsules);
 
-        Press(KeyCode.Escape);
-        Press(KeyCode.DownArrow);
-        Press(KeyCode.DownArrow);
-        Press(KeyCode.Return);
-        Press(KeyCode.Return);
-        Press(KeyCode.DownArrow);
-        Press(KeyCode.Return);
-        Frames(90);
+        QuitToMainMenu();
+        ChooseLevel(2);
         Assert.Equal(3, Character.gun.capsules);
         Character.behavior.state.Hit();
         Frames(400);
@@ -210,17 +192,11 @@ public class MenuTests : GameTest
     [Fact]
     public void EachRewindShowsItsFramesThenTheNextLevel()
     {
-        PlayLevel(1);
+        File.WriteAllText(SavePath, "{\"sawSpeech\": true}");
+        Boot();
         AddToLevel<LevelRewind>(1, "rewind", -8);
         AddToLevel<LevelRewind>(2, "rewind", -8);
-        Press(KeyCode.Escape);
-        Press(KeyCode.DownArrow);
-        Press(KeyCode.DownArrow);
-        Press(KeyCode.Return);
-        Press(KeyCode.Return);
-        Press(KeyCode.DownArrow);
-        Press(KeyCode.Return);
-        Frames(90);
+        ChooseLevel(2);
         for (int level = 2; level <= 3; level++)
         {
             Hold(KeyCode.RightArrow, 40);

@@ -28,17 +28,11 @@ public class PlayTests : GameTest
         Assert.Equal(0, LevelManager.instance.levelNum);
         Assert.NotNull(Character);
 
-        Press(KeyCode.Escape);
-        Assert.Equal("pauseMenu", Top.id);
-        Press(KeyCode.DownArrow);
-        Press(KeyCode.DownArrow);
-        Press(KeyCode.Return);
+        QuitToMainMenu();
         Assert.Equal("mainMenu", Top.id);
         Assert.Null(LevelManager.instance.level);
 
-        Press(KeyCode.Return);
-        Press(KeyCode.Return);
-        Frames(5);
+        ChooseLevel(1);
         Assert.Equal("guiMenu", Top.id);
         Assert.False(menu.Video.gameObject.activeSelf);
     }

@@ -148,30 +148,19 @@ namespace Rewired
             return new XDocument(root).ToString();
         }
 
-        /// <summary>Parses ToXmlString's output for the given controller. Throws on malformed XML.</summary>
+        /// <summary>Parses ToXmlString's output for the given controller.</summary>
         internal static ControllerMap FromXml(ControllerType controllerType, int controllerId, string xml)
         {
             XElement root = XDocument.Parse(xml).Root;
-            if (root == null || root.Name != "ControllerMap")
-                throw new FormatException("not a ControllerMap document");
-            ControllerMap map = new ControllerMap(controllerType, controllerId,
-                Required(root, "categoryName"), Required(root, "layoutName"));
+            ControllerMap map = new ControllerMap(controllerType, controllerId, (string)root.Attribute("categoryName"), (string)root.Attribute("layoutName"));
             foreach (XElement e in root.Elements("ActionElementMap"))
             {
-                map.Add(int.Parse(Required(e, "actionId")),
-                    Enum.Parse<Pole>(Required(e, "axisContribution")),
-                    Enum.Parse<KeyCode>(Required(e, "keyCode")),
-                    Enum.Parse<ModifierKeyFlags>(Required(e, "modifierKeyFlags")));
+                map.Add((int)e.Attribute("actionId"),
+                    Enum.Parse<Pole>((string)e.Attribute("axisContribution")),
+                    Enum.Parse<KeyCode>((string)e.Attribute("keyCode")),
+                    Enum.Parse<ModifierKeyFlags>((string)e.Attribute("modifierKeyFlags")));
             }
             return map;
-        }
-
-        private static string Required(XElement element, string attribute)
-        {
-            XAttribute a = element.Attribute(attribute);
-            if (a == null)
-                throw new FormatException(element.Name + " has no " + attribute);
-            return a.Value;
         }
     }
 }

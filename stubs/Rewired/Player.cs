@@ -10,15 +10,10 @@ namespace Rewired
 {
     public sealed class Player
     {
-        internal Player(int id, string name, IReadOnlyList<ReInput.DefaultMap> defaultMaps)
+        internal Player(Func<ControllerMap> defaultMap)
         {
-            this.id = id;
-            this.name = name;
-            controllers = new ControllerHelper(this, defaultMaps);
+            controllers = new ControllerHelper(defaultMap);
         }
-
-        internal int id { get; }
-        internal string name { get; }
 
         public ControllerHelper controllers { get; }
 
@@ -53,17 +48,13 @@ namespace Rewired
                 .Where(m => m.actionId == actionId);
         }
 
-        public override string ToString() => "Player " + name;
-
         public sealed class ControllerHelper
         {
-            private readonly Player _player;
             private readonly List<Joystick> _joysticks = new List<Joystick>();
 
-            internal ControllerHelper(Player player, IReadOnlyList<ReInput.DefaultMap> defaultMaps)
+            internal ControllerHelper(Func<ControllerMap> defaultMap)
             {
-                _player = player;
-                maps = new MapHelper(defaultMaps);
+                maps = new MapHelper(defaultMap);
             }
 
             public MapHelper maps { get; }
@@ -73,33 +64,20 @@ namespace Rewired
 
             public IList<Joystick> Joysticks => _joysticks.AsReadOnly();
 
-            /// <summary>Assigns the joystick to this player, taking it from the others when asked.</summary>
             public void AddController(Joystick joystick, bool removeFromOtherPlayers)
             {
-                if (joystick == null)
-                    throw new ArgumentNullException(nameof(joystick));
-                if (removeFromOtherPlayers)
-                {
-                    foreach (Player other in ReInput.AllPlayers)
-                    {
-                        if (other != _player)
-                            other.controllers._joysticks.Remove(joystick);
-                    }
-                }
-                if (!_joysticks.Contains(joystick))
-                    _joysticks.Add(joystick);
+                _joysticks.Add(joystick);
             }
 
             public sealed class MapHelper
             {
-                private readonly IReadOnlyList<ReInput.DefaultMap> _defaults;
+                private readonly Func<ControllerMap> _default;
                 private readonly List<ControllerMap> _maps = new List<ControllerMap>();
 
-                internal MapHelper(IReadOnlyList<ReInput.DefaultMap> defaults)
+                internal MapHelper(Func<ControllerMap> defaultMap)
                 {
-                    _defaults = defaults;
-                    foreach (ReInput.DefaultMap d in _defaults)
-                        _maps.Add(d.Build());
+                    _default = defaultMap;
+                    _maps.Add(defaultMap());
                 }
 
                 internal IReadOnlyList<ControllerMap> All => _maps;
@@ -113,33 +91,17 @@ namespace Rewired
 
                 /// <summary>
                 /// Reads a map written by ControllerMap.ToXmlString and puts it in place of this controller's map of the
-                /// same category and layout, keeping that map's enabled state. Malformed XML is logged and ignored.
+                /// same category and layout, keeping that map's enabled state.
                 /// </summary>
                 public void AddMapFromXml(ControllerType controllerType, int controllerId, string xml)
                 {
-                    ControllerMap map;
-                    try
-                    {
-                        map = ControllerMap.FromXml(controllerType, controllerId, xml);
-                    }
-                    catch (Exception e) when (e is FormatException || e is ArgumentException || e is System.Xml.XmlException || e is OverflowException)
-                    {
-                        Debug.Log("Rewired: map XML not loaded: " + e.Message);
-                        return;
-                    }
-                    Put(map);
+                    Put(ControllerMap.FromXml(controllerType, controllerId, xml));
                 }
 
-                /// <summary>Puts fresh default maps in place of this player's maps of that controller type (enabled states kept).</summary>
+                /// <summary>Puts a fresh default map in place of this player's map (its enabled state kept).</summary>
                 public void LoadDefaultMaps(ControllerType controllerType)
                 {
-                    _maps.RemoveAll(m => m.controllerType == controllerType
-                        && !_defaults.Any(d => d.Matches(m)));
-                    foreach (ReInput.DefaultMap d in _defaults)
-                    {
-                        if (d.controllerType == controllerType)
-                            Put(d.Build());
-                    }
+                    Put(_default());
                 }
 
                 public void SetAllMapsEnabled(bool state)

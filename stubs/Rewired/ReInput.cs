@@ -74,14 +74,8 @@ namespace Rewired
             _connected = null;
             _disconnected = null;
             Actions.Load();
-            Player player0 = new Player(0, "Player0", new[]
-            {
-                new DefaultMap(ControllerType.Keyboard, 0, "Gameplay", "Player", Player0GameplayKeys),
-            });
-            Player system = new Player(-1, "System", new[]
-            {
-                new DefaultMap(ControllerType.Keyboard, 0, "UI", "Default", SystemUIKeys),
-            });
+            Player player0 = new Player(DefaultMap("Gameplay", "Player", Player0GameplayKeys));
+            Player system = new Player(DefaultMap("UI", "Default", SystemUIKeys));
             _players = new PlayerHelper(player0, system);
             _controllers = new ControllerHelper();
         }
@@ -90,11 +84,6 @@ namespace Rewired
         {
             if (_players == null)
                 Reset();
-        }
-
-        internal static IEnumerable<Player> AllPlayers
-        {
-            get { EnsureReady(); return new[] { _players.GetPlayer(0), _players.GetSystemPlayer() }; }
         }
 
         public sealed class PlayerHelper
@@ -121,40 +110,18 @@ namespace Rewired
             public Keyboard Keyboard { get; } = new Keyboard();
         }
 
-        /// <summary>A default map: which controller, category and layout, and one key per action name.</summary>
-        internal sealed class DefaultMap
+        /// <summary>A default keyboard map: its category and layout, and one key per action name.</summary>
+        private static Func<ControllerMap> DefaultMap(string categoryName, string layoutName, (string action, KeyCode key)[] keys)
         {
-            private readonly (string action, KeyCode key)[] _keys;
-
-            internal DefaultMap(ControllerType controllerType, int controllerId, string categoryName, string layoutName, (string action, KeyCode key)[] keys)
+            return () =>
             {
-                this.controllerType = controllerType;
-                this.controllerId = controllerId;
-                this.categoryName = categoryName;
-                this.layoutName = layoutName;
-                _keys = keys;
-            }
-
-            internal ControllerType controllerType { get; }
-            internal int controllerId { get; }
-            internal string categoryName { get; }
-            internal string layoutName { get; }
-
-            internal bool Matches(ControllerMap map) => map.controllerType == controllerType && map.controllerId == controllerId
-                && map.categoryName == categoryName && map.layoutName == layoutName;
-
-            internal ControllerMap Build()
-            {
-                ControllerMap map = new ControllerMap(controllerType, controllerId, categoryName, layoutName);
-                foreach ((string action, KeyCode key) in _keys)
+                ControllerMap map = new ControllerMap(ControllerType.Keyboard, 0, categoryName, layoutName);
+                foreach ((string action, KeyCode key) in keys)
                 {
-                    int? id = Actions.IdOf(action);
-                    if (id == null)
-                        throw new InvalidOperationException("Rewired stand-in: RewiredActions has no action named " + action);
-                    map.Add(id.Value, Pole.Positive, key, ModifierKeyFlags.None);
+                    map.Add(Actions.IdOf(action).Value, Pole.Positive, key, ModifierKeyFlags.None);
                 }
                 return map;
-            }
+            };
         }
 
         /// <summary>

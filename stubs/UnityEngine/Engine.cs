@@ -453,7 +453,8 @@ namespace UnityEngine
         /// <summary>
         /// Copies what Unity serializes: public and [SerializeField] fields of plain values,
         /// strings, enums, the engine's structs, object references (pointed at the copies when
-        /// they lie inside the tree) and lists or arrays of these, each list copied anew.
+        /// they lie inside the tree) and lists or arrays of these, each list copied anew. The
+        /// stand-ins' components keep their state in plain fields, all of which are copied.
         /// </summary>
         private static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
         {
@@ -463,16 +464,13 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     bool serialized = f.IsPublic || f.GetCustomAttribute<SerializeField>() != null || IsStandIn(t);
-                    if (!serialized || f.IsNotSerialized) continue;
+                    if (!serialized) continue;
                     object value = f.GetValue(from);
                     if (TryCopyValue(value, f.FieldType, map, out object copied)) f.SetValue(to, copied);
                 }
             }
         }
 
-        /// <summary>
-        /// The stand-ins keep their state in plain fields, all of which are copied.
-        /// </summary>
         private static bool IsStandIn(Type t) => (t.Namespace ?? "").StartsWith("UnityEngine") || t.Name.StartsWith("tk2d") || t.Name == "GoogleAnalyticsV3";
 
         private static bool TryCopyValue(object value, Type type, Dictionary<Object, Object> map, out object copied)
@@ -509,7 +507,7 @@ namespace UnityEngine
                 copied = list;
                 return true;
             }
-            return vt.IsSerializable && !typeof(Delegate).IsAssignableFrom(vt);
+            return false;
         }
     }
 }

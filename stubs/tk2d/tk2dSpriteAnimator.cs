@@ -51,12 +51,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 		get { return _clip; }
 	}
 
-	/// <summary>Index of the frame shown, 0-based.</summary>
-	public int CurrentFrame
-	{
-		get { return ClampFrame(_clip, (int)Math.Floor(_position + Epsilon)); }
-	}
-
 	/// <summary>Plays the named clip from its first frame; does nothing if it is already playing.</summary>
 	public void Play(string name)
 	{
