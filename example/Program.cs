@@ -29,7 +29,8 @@ public static class Program
     {
         string folder = args.Length > 0 ? args[0] : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".clonegame");
         Directory.CreateDirectory(folder);
-        Debug.logHandler = line => File.AppendAllText(Path.Combine(folder, "player.log"), line + Environment.NewLine);
+        StreamWriter log = new StreamWriter(Path.Combine(folder, "player.log"), true) { AutoFlush = true };
+        Debug.logHandler = log.WriteLine;
         Console.WriteLine("save folder: " + folder + " (arrows, Enter, Escape, Space, letters; Ctrl+C quits)");
 
         new Thread(ReadKeys) { IsBackground = true }.Start();
