@@ -36,6 +36,9 @@ public class MenuTests : GameTest
         Assert.Equal(1280, Screen.width);
         Assert.Equal(720, Screen.height);
         Assert.True(Screen.fullScreen);
+        Press(KeyCode.Return);
+        Press(KeyCode.Return);
+        Assert.Equal(960, Screen.width);
     }
 
     [Fact]

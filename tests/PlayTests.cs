@@ -105,11 +105,20 @@ public class PlayTests : GameTest
         Assert.Equal(2, Gameplay.instance.characters.Count);
         Assert.NotSame(first, Character);
         Assert.Equal(2, first.gun.capsules);
-        Assert.Equal("2", UIManager.instance.guiMenu.GetComponentInChildren<GuiBar>() == null ? null : ClonesBar().currentTxt.text);
+        Assert.Equal("2", ClonesBar().currentTxt.text);
         Assert.Equal("/3", ClonesBar().totalTxt.text);
 
         Press(KeyCode.S);
         Assert.Same(first, Character);
+
+        // At the clone limit the oldest other clone goes and no capsule is spent.
+        Press(KeyCode.C);
+        Frames(60);
+        Assert.Equal(1, Character.gun.capsules);
+        Press(KeyCode.C);
+        Frames(60);
+        Assert.Equal(3, Gameplay.instance.characters.Count);
+        Assert.Equal(1, Character.gun.capsules);
     }
 
     [Fact]
