@@ -5,14 +5,17 @@ using UnityEngine;
 
 /// <summary>
 /// The engine's part of the start: the scenes as Unity would load them from their files, and the
-/// placeholder levels (a floor, walls, a start marker, an area and an exit door).
+/// placeholder levels (a floor, walls, a start marker, an area and an exit door), then one level
+/// for each group of level objects, which the exit door of the level before leads to.
 /// </summary>
-public static class Scenes
+public static partial class Scenes
 {
     public const int TERRAIN_LAYER = 8;
     public const int OBJECTS_LAYER = 9;
     public const int CHARACTER_LAYER = 10;
     public const int LEVELS = 4;
+
+    private static readonly Func<GameObject>[] _placedLevels = { MovesLevel, MoversLevel, HazardsLevel, EventsLevel };
 
     /// <summary>
     /// Resets the engine, sets the screen and the save folder, builds scene 0 and registers the
@@ -88,6 +91,11 @@ public static class Scenes
             int n = i;
             levels.Add(Engine.BuildAsset(() => Level(n)));
             colors.Add(new Color(0.1f * i, 0.1f, 0.2f, 1));
+        }
+        foreach (Func<GameObject> build in _placedLevels)
+        {
+            levels.Add(Engine.BuildAsset(build));
+            colors.Add(new Color(0.2f, 0.1f, 0.1f * levels.Count, 1));
         }
         Prefab.Add<LevelManager>(Prefab.Go("levelManager"), "_levels", levels, "_gameplay", gameplay, "_bgColors", colors);
 

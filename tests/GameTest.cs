@@ -47,6 +47,20 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
+    /// Level n past the four of the levels menu: level 4 is chosen, and each exit door's
+    /// LevelManager.Next leads on until level n has loaded and its character has landed.
+    /// </summary>
+    protected void PlayPlacedLevel(int n)
+    {
+        PlayLevel(4);
+        for (int i = 4; i < n; i++)
+        {
+            LevelManager.instance.Next();
+            Frames(150);
+        }
+    }
+
+    /// <summary>
     /// From the main block with start highlighted.
     /// </summary>
     protected static void ChooseLevel(int n)

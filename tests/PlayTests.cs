@@ -154,7 +154,8 @@ public class PlayTests : GameTest
     [Fact]
     public void TheLastLevelsDoorEndsTheGameAndItsMenuButtonLeads()
     {
-        PlayLevel(4);
+        PlayPlacedLevel(8);
+        Assert.Equal(7, LevelManager.instance.levelNum);
         Hold(KeyCode.RightArrow, 460);
         Release(KeyCode.RightArrow, 20);
         Press(KeyCode.E);
