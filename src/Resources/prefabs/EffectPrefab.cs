@@ -40,6 +40,12 @@ public static class EffectPrefab
     private static GameObject BuildCloneAppear() => Effect("cloneFX", 6);
 
     /// <summary>
+    /// The blast of a jerrycan or a prisoner; what it removes and kills, the code does itself.
+    /// </summary>
+    [Resource("prefabs/explosion")]
+    private static GameObject BuildExplosion() => Effect("explosion", 8);
+
+    /// <summary>
     /// The sprite that fades out where a character vanished, with its particles.
     /// </summary>
     [Resource("prefabs/characterDisappear")]
