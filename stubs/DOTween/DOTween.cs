@@ -86,7 +86,15 @@ namespace DG.Tweening
         {
             ApplyLeg(Legs - 1, 1f);
             active = false;
-            onComplete?.Invoke();
+            // As in DOTween, an exception in the callback is logged and the frame goes on.
+            try
+            {
+                onComplete?.Invoke();
+            }
+            catch (Exception e)
+            {
+                Engine.Report(e);
+            }
         }
 
         void ApplyLeg(long leg, float f)

@@ -1,6 +1,6 @@
 // Stand-in for Unity's 2D physics, plain: box colliders, bodies under gravity with forces and
-// torque, fixed joints, a dynamic body stopped by static colliders, rolling, trigger enter and exit
-// messages and raycasts against collider bounds.
+// torque, fixed joints, dynamic bodies stopped by all other solid colliders, carried and pushed by
+// moving ones, rolling, trigger enter and exit messages and raycasts against collider bounds.
 using System;
 using System.Collections.Generic;
 
@@ -115,10 +115,12 @@ namespace UnityEngine
     public static class Physics2D
     {
         private const float EPSILON = 1e-4f;
+        private const float CONTACT = 0.005f;
 
         public static Vector2 gravity = new Vector2(0, -9.81f);
 
         private static HashSet<(Collider2D, Collider2D)> _touching = new HashSet<(Collider2D, Collider2D)>();
+        private static Dictionary<Collider2D, Bounds> _last = new Dictionary<Collider2D, Bounds>();
 
         /// <summary>
         /// The nearest collider on the layers of the mask that the ray meets within distance,
@@ -171,14 +173,17 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// One fixed step: forces and gravity, joints, rolling, motion stopped by static colliders,
-        /// then trigger enter and exit messages.
+        /// One fixed step: forces and gravity; groups held by a kinematic member move with it;
+        /// what moved since the last step without being moved here (kinematic bodies, colliders
+        /// moved through their transform) carries the dynamic bodies resting on it and pushes those
+        /// it moved into; dynamic bodies, lowest first, then move, stopped by the solid colliders
+        /// of everything else and carrying what rests on them; joints, then trigger enter and exit
+        /// messages.
         /// </summary>
         internal static void Step(float dt)
         {
             List<Rigidbody2D> bodies = Engine.Live<Rigidbody2D>();
             bodies.RemoveAll(b => !b.gameObject.activeInHierarchy);
-            List<Collider2D> colliders = ActiveColliders();
 
             foreach (Rigidbody2D b in bodies)
             {
@@ -194,38 +199,78 @@ namespace UnityEngine
                 b._torque = 0;
             }
 
+            List<List<Rigidbody2D>> dynamics = new List<List<Rigidbody2D>>();
             foreach (List<Rigidbody2D> group in Groups(bodies))
             {
-                Rigidbody2D driver = group.Find(b => !b.isKinematic);
-                if (driver == null)
+                Rigidbody2D anchor = group.Find(b => b.isKinematic);
+                if (anchor == null)
                 {
-                    foreach (Rigidbody2D b in group) b.transform.position += (Vector3)(b.velocity * dt);
+                    dynamics.Add(group);
                     continue;
                 }
-                float m = 0;
+                foreach (Rigidbody2D b in group)
+                {
+                    if (!b.isKinematic) b.velocity = anchor.velocity;
+                    b.transform.position += (Vector3)(b.velocity * dt);
+                }
+            }
+
+            List<Collider2D> solids = ActiveColliders().FindAll(c => !c.isTrigger);
+            Dictionary<List<Rigidbody2D>, List<Collider2D>> owned = new Dictionary<List<Rigidbody2D>, List<Collider2D>>();
+            foreach (List<Rigidbody2D> group in dynamics) owned[group] = solids.FindAll(c => group.Contains(c.attachedRigidbody));
+            List<Mover> movers = new List<Mover>();
+            foreach (Collider2D c in solids)
+            {
+                if (_last.TryGetValue(c, out Bounds before) && before.center != c.bounds.center && !dynamics.Exists(g => owned[g].Contains(c)))
+                    movers.Add(new Mover { collider = c, before = before, delta = c.bounds.center - before.center, pushes = true });
+            }
+            dynamics.Sort((a, b) => Bottom(owned[a]).CompareTo(Bottom(owned[b])));
+
+            foreach (List<Rigidbody2D> group in dynamics)
+            {
+                List<Collider2D> own = owned[group];
+                List<Collider2D> others = solids.FindAll(c => !own.Contains(c));
+                List<Bounds> start = own.ConvertAll(c => c.bounds);
+                Vector3 from = group[0].transform.position;
+
+                Mover carrier = movers.Find(m => !own.Contains(m.collider) && RestsOn(start, m.before));
+                if (carrier != null) Shift(group, own, others.FindAll(c => c != carrier.collider), carrier.delta);
+                foreach (Mover m in movers)
+                {
+                    if (!m.pushes) continue;
+                    Bounds mb = m.collider.bounds;
+                    Collider2D hit = own.Find(c => Overlap(c.bounds, mb, Vector3.zero) && !Overlap(c.bounds, m.before, Vector3.zero));
+                    if (hit == null) continue;
+                    Bounds a = hit.bounds;
+                    Vector3 push = Math.Abs(m.delta.x) >= Math.Abs(m.delta.y)
+                        ? new Vector3(m.delta.x > 0 ? mb.max.x - a.min.x + CONTACT : mb.min.x - a.max.x - CONTACT, 0, 0)
+                        : new Vector3(0, m.delta.y > 0 ? mb.max.y - a.min.y + CONTACT : mb.min.y - a.max.y - CONTACT, 0);
+                    // Squeezed against another collider, the body stays where it is.
+                    Shift(group, own, others.FindAll(c => c != m.collider), push);
+                }
+
+                float mass = 0;
                 Vector2 p = Vector2.zero;
                 foreach (Rigidbody2D b in group)
                 {
-                    m += b.mass;
+                    mass += b.mass;
                     p += b.velocity * b.mass;
                 }
-                Vector2 v = p / m;
-                List<Collider2D> own = colliders.FindAll(c => !c.isTrigger && group.Contains(c.attachedRigidbody));
-                List<Collider2D> statics = colliders.FindAll(c => !c.isTrigger && !group.Contains(c.attachedRigidbody) && (c.attachedRigidbody == null || c.attachedRigidbody.isKinematic));
+                Vector2 v = p / mass;
 
                 foreach (Rigidbody2D b in group)
                 {
                     BoxCollider2D wheel = b.GetComponent<BoxCollider2D>();
                     if (b.freezeRotation || b.angularVelocity == 0 || wheel == null || wheel.isTrigger) continue;
-                    float probe = -EPSILON * 10;
-                    if (Blocked(new List<Collider2D> { wheel }, statics, 1, probe) != probe)
+                    float probe = -CONTACT - EPSILON * 10;
+                    if (Blocked(new List<Collider2D> { wheel }, others, 1, probe) != probe)
                         v.x = -b.angularVelocity * Mathf.Deg2Rad * wheel.bounds.extents.y;
                 }
 
-                float dx = Blocked(own, statics, 0, v.x * dt);
+                float dx = Blocked(own, others, 0, v.x * dt);
                 if (dx != v.x * dt) v.x = 0;
                 Move(group, new Vector3(dx, 0, 0));
-                float dy = Blocked(own, statics, 1, v.y * dt);
+                float dy = Blocked(own, others, 1, v.y * dt);
                 if (dy != v.y * dt) v.y = 0;
                 Move(group, new Vector3(0, dy, 0));
 
@@ -234,6 +279,10 @@ namespace UnityEngine
                     b.velocity = v;
                     if (b.angularVelocity != 0 && b.transform.childCount == 0) b.transform.Rotate(0, 0, b.angularVelocity * dt);
                 }
+
+                Vector3 moved = group[0].transform.position - from;
+                if (moved == Vector3.zero) continue;
+                for (int i = 0; i < own.Count; i++) movers.Add(new Mover { collider = own[i], before = start[i], delta = moved });
             }
 
             foreach (FixedJoint2D joint in Engine.Live<FixedJoint2D>())
@@ -242,7 +291,50 @@ namespace UnityEngine
                     joint.connectedBody.transform.position = joint.transform.position + joint._offset;
             }
 
-            Triggers(ActiveColliders());
+            List<Collider2D> colliders = ActiveColliders();
+            _last.Clear();
+            foreach (Collider2D c in colliders)
+            {
+                if (!c.isTrigger) _last[c] = c.bounds;
+            }
+            Triggers(colliders);
+        }
+
+        /// <summary>
+        /// A solid collider that moved by delta since its bounds were before; only what moved
+        /// without the physics moving it pushes.
+        /// </summary>
+        private class Mover
+        {
+            public Collider2D collider;
+            public Bounds before;
+            public Vector3 delta;
+            public bool pushes;
+        }
+
+        private static float Bottom(List<Collider2D> own)
+        {
+            float y = float.MaxValue;
+            foreach (Collider2D c in own) y = Math.Min(y, c.bounds.min.y);
+            return y;
+        }
+
+        /// <summary>
+        /// One of the boxes stands on the top of the other, within the contact gap.
+        /// </summary>
+        private static bool RestsOn(List<Bounds> own, Bounds b)
+        {
+            return own.Exists(a => a.min.y - b.max.y > -EPSILON && a.min.y - b.max.y < CONTACT * 2
+                && a.min.x < b.max.x - EPSILON && a.max.x > b.min.x + EPSILON);
+        }
+
+        /// <summary>
+        /// Moves the group by delta, each axis as far as the other colliders let it.
+        /// </summary>
+        private static void Shift(List<Rigidbody2D> group, List<Collider2D> own, List<Collider2D> others, Vector3 delta)
+        {
+            Move(group, new Vector3(Blocked(own, others, 0, delta.x), 0, 0));
+            Move(group, new Vector3(0, Blocked(own, others, 1, delta.y), 0));
         }
 
         private static void Move(List<Rigidbody2D> group, Vector3 delta)
@@ -252,24 +344,25 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// How far the colliders can move along the axis before they meet a static collider; those
-        /// that already overlap one do not stop them.
+        /// How far the colliders can move along the axis before they come within the contact gap
+        /// of another collider (a resting body keeps that gap, as in Unity); those that already
+        /// overlap one do not stop them.
         /// </summary>
-        private static float Blocked(List<Collider2D> own, List<Collider2D> statics, int axis, float move)
+        private static float Blocked(List<Collider2D> own, List<Collider2D> others, int axis, float move)
         {
             if (move == 0) return 0;
             foreach (Collider2D c in own)
             {
                 Bounds a = c.bounds;
-                foreach (Collider2D s in statics)
+                foreach (Collider2D s in others)
                 {
                     Bounds b = s.bounds;
                     if (Overlap(a, b, Vector3.zero)) continue;
-                    Vector3 shift = axis == 0 ? new Vector3(move, 0, 0) : new Vector3(0, move, 0);
+                    Vector3 shift = axis == 0 ? new Vector3(move + Math.Sign(move) * CONTACT, 0, 0) : new Vector3(0, move + Math.Sign(move) * CONTACT, 0);
                     if (!Overlap(a, b, shift)) continue;
                     float aLo = axis == 0 ? a.min.x : a.min.y, aHi = axis == 0 ? a.max.x : a.max.y;
                     float bLo = axis == 0 ? b.min.x : b.min.y, bHi = axis == 0 ? b.max.x : b.max.y;
-                    move = move > 0 ? Math.Max(0, Math.Min(move, bLo - aHi)) : Math.Min(0, Math.Max(move, bHi - aLo));
+                    move = move > 0 ? Math.Max(0, Math.Min(move, bLo - aHi - CONTACT)) : Math.Min(0, Math.Max(move, bHi - aLo + CONTACT));
                 }
             }
             return move;
@@ -352,6 +445,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             _touching.Clear();
+            _last.Clear();
         }
     }
 }
