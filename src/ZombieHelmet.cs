@@ -48,6 +48,7 @@ public class ZombieHelmet : Entity
 			_character = character;
 			
 			_character.behavior.Fly();
+			_character.legs.velocity = Vector2.zero;
 			
 			character.gameobject.transform.parent = transform;
 			
