@@ -275,6 +275,8 @@ public class Character : Entity, ICharacter, IControllable, IWindable
 	{
 		// Direction 0 means standing still; Move sets a nonzero value and Stop resets it.
 		direction = 0;
+		_lateJump = false;
+		_doubleJump = false;
 
         SoundManager.instance.AddGameplayAudioSource(_as);
 
@@ -295,6 +297,8 @@ public class Character : Entity, ICharacter, IControllable, IWindable
 	public void Init(ICharacter character)
 	{
 		direction = 0;
+		_lateJump = false;
+		_doubleJump = false;
 
         SoundManager.instance.AddGameplayAudioSource(_as);
 
