@@ -20,7 +20,9 @@ public static partial class Scenes
         Solid(terrain, "wallLeft", -14.5f, 9, 1, 20);
         Solid(terrain, "wallRight", 30.5f, 9, 1, 20);
         Solid(terrain, "tunnelRoof", 27, 1.75f, 6, 1);
-        Solid(terrain, "tunnelLow", 28.75f, 1.025f, 2.5f, 0.45f);
+        // The low part's underside is a hair under 0.805: a crouching body (0.8 high, resting 0.005
+        // above the floor) passes under it, and the rays from the feet meet it within BENT_HEIGHT.
+        Solid(terrain, "tunnelLow", 28.75f, 1.027475f, 2.5f, 0.44505f);
 
         GameObject objects = Prefab.Go("OBJECTS", level);
         GameObject start = Prefab.Go("start", objects, 0, 1);

@@ -24,6 +24,59 @@ public class MovesTests : GameTest
         Assert.Equal("Idle", State);
     }
 
+    [Fact]
+    public void ALowCeilingBendsTheCharacterALowerOneCrouchesItAndItStandsPastThem()
+    {
+        StandUp();
+        JumpLaser();
+        Assert.Equal("Bent", HoldUntil(KeyCode.RightArrow, "Bent", 400));
+        Assert.InRange(Character.position.x, 23.4f, 24);
+        Release(KeyCode.RightArrow);
+        Assert.Equal("BentIdle", State);
+
+        Assert.Equal("Crouch", HoldUntil(KeyCode.RightArrow, "Crouch", 600));
+        Assert.InRange(Character.position.x, 26.9f, 27.1f);
+        Hold(KeyCode.RightArrow, 30);
+        Release(KeyCode.RightArrow);
+        Assert.Equal("CrouchIdle", State);
+
+        Assert.Equal("Bent", HoldUntil(KeyCode.LeftArrow, "Bent", 200));
+        Assert.Equal("Walk", HoldUntil(KeyCode.LeftArrow, "Walk", 400));
+        Assert.InRange(Character.position.x, 23, 23.6f);
+    }
+
+    /// <summary>
+    /// Level 5 is loaded and the lying character jumps to its feet.
+    /// </summary>
+    private void StandUp()
+    {
+        PlayPlacedLevel(5);
+        Press(KeyCode.Space);
+        Frames(20);
+    }
+
+    /// <summary>
+    /// Walks right from the start and jumps over the laser, landing near the tunnel.
+    /// </summary>
+    private static void JumpLaser()
+    {
+        WalkTo(15.5f);
+        Input.SetKey(KeyCode.RightArrow, true);
+        Press(KeyCode.Space);
+        Frames(90);
+    }
+
+    /// <summary>
+    /// Holds the key until the character is in the state or the frames run out; the key stays
+    /// held.
+    /// </summary>
+    private static string HoldUntil(KeyCode key, string state, int max)
+    {
+        Input.SetKey(key, true);
+        for (int i = 0; i < max && State != state; i++) Frames(1);
+        return State;
+    }
+
     /// <summary>
     /// From the start, walks until the character passes x and stops.
     /// </summary>
