@@ -45,6 +45,24 @@ public class MovesTests : GameTest
         Assert.InRange(Character.position.x, 23, 23.6f);
     }
 
+    [Fact]
+    public void APressSinkingOnACharacterSmashesIt()
+    {
+        StandUp();
+        WalkTo(3.5f);
+        ICharacter first = Character;
+        Press(KeyCode.C);
+        WalkTo(7);
+        for (int i = 0; i < 150 && Gameplay.instance.characters.Count > 1; i++) Frames(1);
+        Assert.Single(Gameplay.instance.characters);
+        Assert.NotSame(first, Character);
+        Assert.Single(Live<CharacterSmashed>());
+        Assert.InRange(Live<CharacterSmashed>()[0].transform.position.x, 3.5f, 3.8f);
+        Assert.Contains(Live<VFX>(), v => v.name.StartsWith("characterPressFx"));
+        Frames(60);
+        Assert.True(ThePress().transform.position.y > 2);
+    }
+
     /// <summary>
     /// Level 5 is loaded and the lying character jumps to its feet.
     /// </summary>
@@ -87,5 +105,17 @@ public class MovesTests : GameTest
         Input.SetKey(key, true);
         for (int i = 0; i < max && (right ? Character.position.x < x : Character.position.x > x); i++) Frames(1);
         Release(key);
+    }
+
+    private static Press ThePress() => Live<global::Press>(false)[0];
+
+    private static List<T> Live<T>(bool spawned = true) where T : Entity
+    {
+        List<T> found = new List<T>();
+        foreach (Entity e in (List<Entity>)View.Field(Gameplay.instance, spawned ? "_liveGameobjects" : "_gameobjects"))
+        {
+            if (e is T t) found.Add(t);
+        }
+        return found;
     }
 }
