@@ -63,6 +63,33 @@ public class MovesTests : GameTest
         Assert.True(ThePress().transform.position.y > 2);
     }
 
+    [Fact]
+    public void ShootingAtACrateKicksItAndUnderACeilingTheKickIsBent()
+    {
+        StandUp();
+        WalkTo(-3.5f);
+        Hold(KeyCode.LeftArrow, 20);
+        Release(KeyCode.LeftArrow);
+        Assert.Equal("Idle", State);
+        Crate crate = Live<Crate>(false)[0];
+        Press(KeyCode.X);
+        Assert.Equal("Kick", State);
+        Assert.Empty(Live<Bullet>());
+        Frames(10);
+        Assert.EndsWith("_h", crate.GetComponent<tk2dSprite>().spriteName);
+        Frames(20);
+        Assert.Equal("Idle", State);
+
+        JumpLaser();
+        HoldUntil(KeyCode.RightArrow, "Bent", 400);
+        WalkTo(26.6f);
+        Assert.Equal("BentIdle", State);
+        Press(KeyCode.X);
+        Assert.Equal("KickBent", State);
+        Frames(30);
+        Assert.Equal("BentIdle", State);
+    }
+
     /// <summary>
     /// Level 5 is loaded and the lying character jumps to its feet.
     /// </summary>
