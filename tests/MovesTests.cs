@@ -90,6 +90,32 @@ public class MovesTests : GameTest
         Assert.Equal("BentIdle", State);
     }
 
+    [Fact]
+    public void TheWindPocketBlowsTheArmedCharacterAndLetsItGo()
+    {
+        StandUp();
+        WalkTo(-2.5f);
+        Input.SetKey(KeyCode.LeftArrow, true);
+        Press(KeyCode.Space);
+        Assert.Equal("WalkWind", HoldUntil(KeyCode.LeftArrow, "WalkWind", 150));
+        Assert.False(Character.isArmed);
+        Hold(KeyCode.LeftArrow, 30);
+        Assert.Equal(-13.7f, Character.position.x, 1);
+        Release(KeyCode.LeftArrow);
+        Assert.Equal("IdleWind", State);
+
+        Press(KeyCode.Space);
+        Assert.Equal("JumpWind", State);
+        Frames(50);
+        Assert.Equal("FallWind", State);
+        Frames(50);
+        Assert.Equal("IdleWind", State);
+
+        Assert.Equal("Walk", HoldUntil(KeyCode.RightArrow, "Walk", 500));
+        Assert.True(Character.isArmed);
+        Assert.InRange(Character.position.x, -12.5f, -12);
+    }
+
     /// <summary>
     /// Level 5 is loaded and the lying character jumps to its feet.
     /// </summary>
