@@ -8,7 +8,7 @@ public static partial class Scenes
     /// camera fixed on it) holds, from the left wall, a wind pocket blowing left, a crate, the start
     /// marker (the character lies there) and a press that is up only while one character is in the
     /// level. The right room (x 8 to 48, the camera following) holds a ground that shakes the
-    /// camera, a checkpoint, a low laser, the exit door and a tunnel that makes the character bend,
+    /// camera, a checkpoint, a deadly pit, the exit door and a tunnel that makes the character bend,
     /// then crouch at its far end by the right wall.
     /// </summary>
     private static GameObject MovesLevel()
@@ -16,7 +16,9 @@ public static partial class Scenes
         GameObject level = Prefab.Go("level5");
 
         GameObject terrain = Prefab.Go("TERRAIN", level);
-        Solid(terrain, "floor", 8, -0.5f, 46, 1);
+        Solid(terrain, "floor", 0.5f, -5, 31, 10);
+        Solid(terrain, "floorRight", 24.1f, -5, 13.8f, 10);
+        Solid(terrain, "pitBottom", 16.6f, -9.5f, 1.2f, 1);
         Solid(terrain, "wallLeft", -14.5f, 9, 1, 20);
         Solid(terrain, "wallRight", 30.5f, 9, 1, 20);
         Solid(terrain, "tunnelRoof", 27, 1.75f, 6, 1);
@@ -53,8 +55,10 @@ public static partial class Scenes
             "_text", Prefab.Go("count", press, 0, 0.8f).AddComponent<tk2dTextMesh>(), "_icon", EffectPrefab.Sprite(Prefab.Go("icon", press, 0, 1.2f), "pressIconBlue"));
 
         Prefab.Add<EarthquakeLocal>(Prefab.Box(Prefab.Go("quake", objects, 10, 1.5f), 1, 3).gameObject, "_magnitude", 1f, "_dust", new List<EarthquakeDust>());
-        Prefab.Box(Prefab.Go("checkpoint", objects, 14, 1), 1, 2).gameObject.AddComponent<Checkpoint>();
-        Prefab.Box(Prefab.Go("laser", objects, 17, 0.5f), 0.2f, 1).gameObject.AddComponent<Laser>();
+        Prefab.Box(Prefab.Go("checkpoint", objects, 15, 1), 1, 2).gameObject.AddComponent<Checkpoint>();
+        // Deep enough that what a death flings in it stays in it, and deadly high enough above its
+        // bottom that a body landing on that heap still dies.
+        Prefab.Box(Prefab.Go("pit", objects, 16.6f, -7.75f), 1.2f, 2.5f).gameObject.AddComponent<Killable>();
 
         GameObject area = Prefab.Box(Prefab.Go("area", Prefab.Go("AREAS", level), 12, 9), 72, 20).gameObject;
         Prefab.Add<Area>(area, "_slices", new List<Vector2> { new Vector2(-24, 8), new Vector2(8, 48) });

@@ -28,7 +28,7 @@ public class MovesTests : GameTest
     public void ALowCeilingBendsTheCharacterALowerOneCrouchesItAndItStandsPastThem()
     {
         StandUp();
-        JumpLaser();
+        JumpPit();
         Assert.Equal("Bent", HoldUntil(KeyCode.RightArrow, "Bent", 400));
         Assert.InRange(Character.position.x, 23.4f, 24);
         Release(KeyCode.RightArrow);
@@ -80,7 +80,7 @@ public class MovesTests : GameTest
         Frames(20);
         Assert.Equal("Idle", State);
 
-        JumpLaser();
+        JumpPit();
         HoldUntil(KeyCode.RightArrow, "Bent", 400);
         WalkTo(26.6f);
         Assert.Equal("BentIdle", State);
@@ -116,6 +116,47 @@ public class MovesTests : GameTest
         Assert.InRange(Character.position.x, -12.5f, -12);
     }
 
+    [Fact]
+    public void ThePitFlingsTheBodyTheFocusPassesOnAndTheLastDeathRestartsAtTheCheckpoint()
+    {
+        StandUp();
+        WalkTo(15.4f);
+        Press(KeyCode.LeftArrow, 1);
+        ICharacter first = Character;
+        Press(KeyCode.C);
+        ICharacter clone = Character;
+        Assert.Equal(2, clone.gun.capsules);
+        Press(KeyCode.S);
+        Assert.Same(first, Character);
+
+        HoldUntilDeath();
+        Assert.Same(clone, Gameplay.instance.characters[0].GetComponent<ICharacter>());
+        Assert.Equal(4, Live<CharacterPart>().Count);
+        Assert.True(Live<CharacterPartHead>()[0].GetComponent<Rigidbody2D>().velocity.y > 3);
+        Assert.Null(Character);
+        Frames(10);
+        Assert.Same(clone, Character);
+
+        HoldUntilDeath();
+        Assert.Empty(Gameplay.instance.characters);
+        Frames(300);
+        Assert.Equal(4, LevelManager.instance.levelNum);
+        Assert.Equal("Lay", State);
+        Assert.Equal(15, Character.position.x, 2);
+        Assert.Equal(2, Character.gun.capsules);
+    }
+
+    /// <summary>
+    /// Walks the focused character right (into the pit) until one character fewer is left.
+    /// </summary>
+    private static void HoldUntilDeath()
+    {
+        int count = Gameplay.instance.characters.Count;
+        Input.SetKey(KeyCode.RightArrow, true);
+        for (int i = 0; i < 150 && Gameplay.instance.characters.Count == count; i++) Frames(1);
+        Release(KeyCode.RightArrow, 6);
+    }
+
     /// <summary>
     /// Level 5 is loaded and the lying character jumps to its feet.
     /// </summary>
@@ -127,11 +168,11 @@ public class MovesTests : GameTest
     }
 
     /// <summary>
-    /// Walks right from the start and jumps over the laser, landing near the tunnel.
+    /// Walks right from the start and jumps over the pit, landing near the tunnel.
     /// </summary>
-    private static void JumpLaser()
+    private static void JumpPit()
     {
-        WalkTo(15.5f);
+        WalkTo(14.5f);
         Input.SetKey(KeyCode.RightArrow, true);
         Press(KeyCode.Space);
         Frames(90);
