@@ -157,6 +157,38 @@ public class MovesTests : GameTest
         Release(KeyCode.RightArrow, 6);
     }
 
+    [Fact]
+    public void TheCameraKeepsToTheRoomMovesToTheNextSliceShakesAndFollows()
+    {
+        StandUp();
+        Assert.Equal(-8, Camera.x, 2);
+        WalkTo(7);
+        Assert.Equal(-8, Camera.x, 2);
+        Assert.Equal(0, Character.areaCutID);
+
+        WalkTo(8.2f);
+        Assert.Equal(1, Character.areaCutID);
+        Assert.InRange(Camera.x, -7, 23);
+        Frames(30);
+        Assert.Equal(24, Camera.x, 2);
+
+        WalkTo(10);
+        Assert.Equal(0.1f, (float)View.Field(Main.instance.cameraScript, "_shakeOffset"));
+        Assert.NotEqual(24, Camera.x, 2);
+        Frames(60);
+        Assert.Equal(0f, (float)View.Field(Main.instance.cameraScript, "_shakeOffset"));
+        Assert.Equal(24, Camera.x, 2);
+        Assert.Equal(8, Camera.y, 2);
+
+        JumpPit();
+        WalkTo(27);
+        Frames(30);
+        Assert.Equal(Character.position.x, Camera.x, 1);
+        Assert.Equal(8, Camera.y, 2);
+    }
+
+    private static Vector3 Camera => Main.instance.gameplayCamera.transform.position;
+
     /// <summary>
     /// Level 5 is loaded and the lying character jumps to its feet.
     /// </summary>
