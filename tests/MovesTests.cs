@@ -91,6 +91,49 @@ public class MovesTests : GameTest
     }
 
     [Fact]
+    public void WithNoCapsulesLeftACloneIsBareAndALoneBareCloneRestartsTheLevel()
+    {
+        StandUp();
+        WalkTo(3);
+        Press(KeyCode.C);
+        Press(KeyCode.C);
+        Press(KeyCode.C);
+        Assert.Equal(4, Gameplay.instance.characters.Count);
+        Assert.Equal(0, Character.gun.capsules);
+        WalkTo(7);
+        for (int i = 0; i < 150 && Gameplay.instance.characters.Count > 1; i++) Frames(1);
+        Assert.Single(Gameplay.instance.characters);
+        Assert.Equal(3, Live<CharacterSmashed>().Count);
+        Frames(30);
+
+        WalkTo(4);
+        ICharacter last = Character;
+        Press(KeyCode.C);
+        Assert.Equal(2, Gameplay.instance.characters.Count);
+        Assert.True(Character.isRough);
+        Assert.IsType<CharacterGunNone>(Character.gun);
+        Press(KeyCode.X);
+        Assert.Equal("rough_no", Character.animator.CurrentClip.name);
+        Assert.Empty(Live<Bullet>());
+        Frames(20);
+        Press(KeyCode.C);
+        Assert.Equal("rough_no", Character.animator.CurrentClip.name);
+        Assert.Equal(2, Gameplay.instance.characters.Count);
+
+        Hold(KeyCode.LeftArrow, 10);
+        Assert.Equal("WalkRough", State);
+        WalkTo(1.5f);
+        Press(KeyCode.Space);
+        Assert.Equal("RoughJump", State);
+        for (int i = 0; i < 150 && Gameplay.instance.characters.Count > 1; i++) Frames(1);
+        Assert.Empty(Gameplay.instance.characters);
+        Frames(300);
+        Assert.Single(Gameplay.instance.characters);
+        Assert.Equal("Lay", State);
+        Assert.False(Character.isRough);
+    }
+
+    [Fact]
     public void TheWindPocketBlowsTheArmedCharacterAndLetsItGo()
     {
         StandUp();
