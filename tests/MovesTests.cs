@@ -91,6 +91,38 @@ public class MovesTests : GameTest
     }
 
     [Fact]
+    public void ACloneLandedOnAnotherIsPushedAndCarriedUntilItStepsOff()
+    {
+        StandUp();
+        ICharacter first = Character;
+        Press(KeyCode.C);
+        ICharacter clone = Character;
+        Frames(10);
+        Input.SetKey(KeyCode.Space, true);
+        Hold(KeyCode.LeftArrow, 12);
+        Input.SetKey(KeyCode.Space, false);
+        Release(KeyCode.LeftArrow, 80);
+        Assert.Equal("Idle", State);
+        Assert.Equal(1.41f, clone.position.y, 2);
+        Assert.Equal("Push", View.State(first));
+
+        Press(KeyCode.S);
+        float x = clone.position.x;
+        Hold(KeyCode.RightArrow, 60);
+        Assert.Equal("PushWalk", State);
+        Assert.True(clone.position.x > x + 0.5f);
+        Assert.Equal(1.41f, clone.position.y, 2);
+        Release(KeyCode.RightArrow);
+        Assert.Equal("Push", State);
+
+        Press(KeyCode.S);
+        Hold(KeyCode.LeftArrow, 40);
+        Assert.Equal("Idle", View.State(first));
+        Release(KeyCode.LeftArrow, 60);
+        Assert.Equal(0, clone.position.y, 2);
+    }
+
+    [Fact]
     public void WithNoCapsulesLeftACloneIsBareAndALoneBareCloneRestartsTheLevel()
     {
         StandUp();
