@@ -63,6 +63,33 @@ public class MovesTests : GameTest
         Assert.True(ThePress().transform.position.y > 2);
     }
 
+    /// <summary>
+    /// The crushed character goes back to the pool standing, free to jump; the clone that reuses it
+    /// mid-air has neither jump left, like a fresh one.
+    /// </summary>
+    [Fact]
+    public void ACloneReusingACrushedCharacterMidAirCannotJump()
+    {
+        StandUp();
+        WalkTo(3.5f);
+        ICharacter first = Character;
+        Press(KeyCode.C);
+        WalkTo(7);
+        for (int i = 0; i < 150 && Gameplay.instance.characters.Count > 1; i++) Frames(1);
+        Frames(10);
+
+        Press(KeyCode.Space);
+        Frames(10);
+        Press(KeyCode.C);
+        Assert.Same(first, Character);
+        Assert.True(Character.position.y > 0.5f);
+        Assert.Equal("Fall", State);
+        Press(KeyCode.Space);
+        Assert.Equal("Fall", State);
+        Press(KeyCode.Space);
+        Assert.Equal("Fall", State);
+    }
+
     [Fact]
     public void ShootingAtACrateKicksItAndUnderACeilingTheKickIsBent()
     {
