@@ -53,7 +53,7 @@ public class MovesTests : GameTest
         ICharacter first = Character;
         Press(KeyCode.C);
         WalkTo(7);
-        for (int i = 0; i < 150 && Gameplay.instance.characters.Count > 1; i++) Frames(1);
+        Until(() => Gameplay.instance.characters.Count == 1, 150);
         Assert.Single(Gameplay.instance.characters);
         Assert.NotSame(first, Character);
         Assert.Single(Live<CharacterSmashed>());
@@ -75,7 +75,7 @@ public class MovesTests : GameTest
         ICharacter first = Character;
         Press(KeyCode.C);
         WalkTo(7);
-        for (int i = 0; i < 150 && Gameplay.instance.characters.Count > 1; i++) Frames(1);
+        Until(() => Gameplay.instance.characters.Count == 1, 150);
         Frames(10);
 
         Press(KeyCode.Space);
@@ -160,7 +160,7 @@ public class MovesTests : GameTest
         Assert.Equal(4, Gameplay.instance.characters.Count);
         Assert.Equal(0, Character.gun.capsules);
         WalkTo(7);
-        for (int i = 0; i < 150 && Gameplay.instance.characters.Count > 1; i++) Frames(1);
+        Until(() => Gameplay.instance.characters.Count == 1, 150);
         Assert.Single(Gameplay.instance.characters);
         Assert.Equal(3, Live<CharacterSmashed>().Count);
         Frames(30);
@@ -184,7 +184,7 @@ public class MovesTests : GameTest
         WalkTo(1.5f);
         Press(KeyCode.Space);
         Assert.Equal("RoughJump", State);
-        for (int i = 0; i < 150 && Gameplay.instance.characters.Count > 1; i++) Frames(1);
+        Until(() => Gameplay.instance.characters.Count == 1, 150);
         Assert.Empty(Gameplay.instance.characters);
         Frames(300);
         Assert.Single(Gameplay.instance.characters);
@@ -255,7 +255,7 @@ public class MovesTests : GameTest
     {
         int count = Gameplay.instance.characters.Count;
         Input.SetKey(KeyCode.RightArrow, true);
-        for (int i = 0; i < 150 && Gameplay.instance.characters.Count == count; i++) Frames(1);
+        Until(() => Gameplay.instance.characters.Count < count, 150);
         Release(KeyCode.RightArrow, 6);
     }
 
@@ -319,23 +319,28 @@ public class MovesTests : GameTest
     private static string HoldUntil(KeyCode key, string state, int max)
     {
         Input.SetKey(key, true);
-        for (int i = 0; i < max && State != state; i++) Frames(1);
+        Until(() => State == state, max);
         return State;
     }
 
     /// <summary>
-    /// From the start, walks until the character passes x and stops.
+    /// Walks the focused character toward x until it passes x, and stops.
     /// </summary>
-    private static void WalkTo(float x, int max = 1500)
+    private static void WalkTo(float x)
     {
-        KeyCode key = x > Character.position.x ? KeyCode.RightArrow : KeyCode.LeftArrow;
-        bool right = key == KeyCode.RightArrow;
+        bool right = x > Character.position.x;
+        KeyCode key = right ? KeyCode.RightArrow : KeyCode.LeftArrow;
         Input.SetKey(key, true);
-        for (int i = 0; i < max && (right ? Character.position.x < x : Character.position.x > x); i++) Frames(1);
+        Until(() => right ? Character.position.x >= x : Character.position.x <= x, 1500);
         Release(key);
     }
 
-    private static Press ThePress() => Live<global::Press>(false)[0];
+    private static void Until(System.Func<bool> done, int maxFrames)
+    {
+        for (int i = 0; i < maxFrames && !done(); i++) Frames(1);
+    }
+
+    private static Press ThePress() => Live<Press>(false)[0];
 
     private static List<T> Live<T>(bool spawned = true) where T : Entity
     {
