@@ -1,8 +1,9 @@
 using System.Collections.Generic;
+using DG.Tweening;
 using UnityEngine;
 
 /// <summary>
-/// Hooks the local earthquake trigger to Fall, which does nothing as written.
+/// Hooks the local earthquake trigger to Fall, which drops every listed crate.
 /// </summary>
 public class FallingCapsuleBox : Entity
 {
@@ -20,6 +21,9 @@ public class FallingCapsuleBox : Entity
 
     private void Fall()
     {
-        
+        foreach (var c in _crates)
+        {
+            DOVirtual.DelayedCall(Random.Range(0f, 0.3f), c.MoveDown);
+        }
     }
 }
