@@ -234,6 +234,48 @@ public class HazardsTests : GameTest
         Assert.Single(Live<Capsule>());
     }
 
+    [Fact]
+    public void AJerrycanCatchesFireAndExplodesWhenItsFuseRunsOutRemovingTheCrateOnItAndTheRockSlidesToTheCurb()
+    {
+        PlayPlacedLevel(7);
+        ArmAndClone();
+        WalkLeftTo(-25);
+        for (int i = 0; i < 10 && Find("capsuleBox") != null; i++) { Press(KeyCode.X); Frames(16); }
+        Press(KeyCode.X);
+        Frames(30);
+        Assert.NotNull(Child(Find("jerrycan"), "fire(Clone)"));
+        Frames(60);
+        Assert.Null(Find("jerrycan"));
+        Assert.Null(Find("crateOnJerrycan"));
+        Assert.NotEmpty(Live<Flinders>());
+        Frames(60);
+        Assert.Equal(-40.3f, Find("crateRock").position.x, 1);
+    }
+
+    [Fact]
+    public void CratesFallWhenACharacterEntersAndALocalQuakeDropsTheCapsuleBoxCrates()
+    {
+        PlayPlacedLevel(7);
+        ArmAndClone();
+        WalkLeftTo(-25);
+        for (int i = 0; i < 10 && Find("capsuleBox") != null; i++) { Press(KeyCode.X); Frames(16); }
+        Press(KeyCode.C);
+        Frames(60);
+        WalkLeftTo(-31);
+        Press(KeyCode.X);
+        Frames(150);
+        Input.SetKey(KeyCode.LeftArrow, true);
+        while (Character.position.x > -37.5f) Frames(1);
+        Press(KeyCode.Space);
+        Frames(100);
+        Release(KeyCode.LeftArrow);
+        Assert.Equal(0.6f, Find("fallingCrate").position.y, 2);
+        Assert.Equal(2, Find("quakeCrate").position.y, 2);
+        WalkLeftTo(-48.6f);
+        Frames(60);
+        Assert.Equal(0.6f, Find("quakeCrate").position.y, 2);
+    }
+
     /// <summary>
     /// Picks the gun up and clones, so that the clone then picks all three capsules up.
     /// </summary>
