@@ -132,9 +132,15 @@ public class HazardsTests : GameTest
     }
 
     [Fact]
-    public void ThePressIsUpAtTheCloneLimitAndCrushesWhenItSinks()
+    public void ThePressIsUpAtTheCloneLimitAndCrushesWhenItSinksAndTheBrokenPressCycles()
     {
         PlayPlacedLevel(7);
+        Transform broken = Find("pressBroken");
+        for (int i = 0; i < 300 && broken.position.y > 3.01f; i++) Frames(1);
+        Assert.Equal(3, broken.position.y, 2);
+        for (int i = 0; i < 120 && broken.position.y < 4.39f; i++) Frames(1);
+        Assert.Equal(4.4f, broken.position.y, 2);
+
         Transform press = Find("press");
         tk2dTextMesh count = Child(press, "count").GetComponent<tk2dTextMesh>();
         Assert.Equal("1/1", count.text);
@@ -231,23 +237,25 @@ public class HazardsTests : GameTest
         Press(KeyCode.X, 10);
         Frames(10);
         Assert.Null(Find("capsuleBox"));
+        Assert.NotEmpty(Live<VFX>().FindAll(v => v.name.StartsWith("glassPieces")));
         Assert.Single(Live<Capsule>());
     }
 
     [Fact]
-    public void AJerrycanCatchesFireAndExplodesWhenItsFuseRunsOutRemovingTheCrateOnItAndTheRockSlidesToTheCurb()
+    public void AJerrycanCatchesFireAndItsBlastKillsNearbyRemovesTheCrateOnItAndThrowsTheRockToTheCurb()
     {
         PlayPlacedLevel(7);
-        ArmAndClone();
-        WalkLeftTo(-25);
-        for (int i = 0; i < 10 && Find("capsuleBox") != null; i++) { Press(KeyCode.X); Frames(16); }
+        ClearToJerrycan();
+        WalkLeftTo(-32.3f);
         Press(KeyCode.X);
-        Frames(30);
+        Frames(20);
         Assert.NotNull(Child(Find("jerrycan"), "fire(Clone)"));
         Frames(60);
         Assert.Null(Find("jerrycan"));
+        Assert.NotEmpty(Live<VFX>().FindAll(v => v.name.StartsWith("explosion")));
         Assert.Null(Find("crateOnJerrycan"));
         Assert.NotEmpty(Live<Flinders>());
+        Assert.Equal(2, Gameplay.instance.characters.Count);
         Frames(60);
         Assert.Equal(-40.3f, Find("crateRock").position.x, 1);
     }
@@ -256,14 +264,12 @@ public class HazardsTests : GameTest
     public void CratesFallWhenACharacterEntersAndALocalQuakeDropsTheCapsuleBoxCrates()
     {
         PlayPlacedLevel(7);
-        ArmAndClone();
-        WalkLeftTo(-25);
-        for (int i = 0; i < 10 && Find("capsuleBox") != null; i++) { Press(KeyCode.X); Frames(16); }
-        Press(KeyCode.C);
-        Frames(60);
-        WalkLeftTo(-31);
+        ClearToJerrycan();
+        Press(KeyCode.X, 10);
         Press(KeyCode.X);
-        Frames(150);
+        Frames(20);
+        Assert.Null(Find("jerrycan"));
+        Frames(120);
         Input.SetKey(KeyCode.LeftArrow, true);
         while (Character.position.x > -37.5f) Frames(1);
         Press(KeyCode.Space);
@@ -274,6 +280,24 @@ public class HazardsTests : GameTest
         WalkLeftTo(-48.6f);
         Frames(60);
         Assert.Equal(0.6f, Find("quakeCrate").position.y, 2);
+    }
+
+    /// <summary>
+    /// Breaks the crates and the capsule box before the jerrycan and clones again, so that the new
+    /// clone picks the box's capsule up and stands 4 from the jerrycan.
+    /// </summary>
+    private static void ClearToJerrycan()
+    {
+        ArmAndClone();
+        WalkLeftTo(-25);
+        for (int i = 0; i < 10 && Find("capsuleBox") != null; i++)
+        {
+            Press(KeyCode.X);
+            Frames(16);
+        }
+        Press(KeyCode.C);
+        Frames(60);
+        WalkLeftTo(-31);
     }
 
     /// <summary>
