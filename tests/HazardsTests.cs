@@ -20,9 +20,11 @@ public class HazardsTests : GameTest
     {
         PlayPlacedLevel(7);
         WalkRightTo(x - 1.5f);
-        Hold(KeyCode.RightArrow, 60);
+        Input.SetKey(KeyCode.RightArrow, true);
+        for (int i = 0; i < 60 && Gameplay.instance.characters.Count > 0; i++) Frames(1);
+        Release(KeyCode.RightArrow, 10);
         AssertKilled();
-        Release(KeyCode.RightArrow);
+        Assert.All(Live<CharacterPart>(), p => Assert.True(p.transform.position.y > 0.3f));
     }
 
     [Fact]
@@ -176,6 +178,19 @@ public class HazardsTests : GameTest
         Release(KeyCode.LeftArrow);
         Assert.NotNull(Find("capsule3"));
         Assert.Equal(3, Character.gun.capsules);
+    }
+
+    [Fact]
+    public void TheCollectableOverTheFloorIsTakenByAJump()
+    {
+        PlayPlacedLevel(7);
+        ArmAndClone();
+        WalkLeftTo(-25);
+        Frames(20);
+        Press(KeyCode.Space);
+        Frames(30);
+        Assert.Equal("collectableMenu", Top.id);
+        Assert.True(DataManager.instance.GetCollectableStatus("radio"));
     }
 
     [Fact]
