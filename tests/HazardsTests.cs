@@ -199,13 +199,23 @@ public class HazardsTests : GameTest
         PlayPlacedLevel(7);
         Arm();
         WalkLeftTo(-11.5f);
-        for (int round = 1; round <= 2; round++)
-        {
-            for (int i = 0; i < 3; i++) Press(KeyCode.X, 10);
-            Frames(90);
-            Assert.Equal(round, Live<Capsule>().Count + Character.gun.capsules - 1);
-            Frames(150);
-        }
+        HitThreeTimes();
+        Frames(90);
+        Assert.Equal(1, Live<Capsule>().Count + Character.gun.capsules - 1);
+
+        // Hits while its wheel clip plays are lost.
+        HitThreeTimes();
+        Frames(75);
+        Assert.Equal(1, Live<Capsule>().Count + Character.gun.capsules - 1);
+        Frames(45);
+        HitThreeTimes();
+        Frames(90);
+        Assert.Equal(2, Live<Capsule>().Count + Character.gun.capsules - 1);
+    }
+
+    private static void HitThreeTimes()
+    {
+        for (int i = 0; i < 3; i++) Press(KeyCode.X, 10);
     }
 
     [Fact]
