@@ -27,6 +27,7 @@ public static partial class Scenes
         Screen.currentResolution = new Resolution { width = 1920, height = 1080 };
         Screen.SetResolution(1920, 1080, false);
         Application.persistentDataPath = saveFolder;
+        Physics2D.IgnoreLayerCollision(CHARACTER_LAYER, EffectPrefab.PIECES_LAYER);
         Engine.RegisterScene(0, BuildPreloader);
         Engine.RegisterScene(1, BuildMain);
         Engine.LoadScene(0);

@@ -121,6 +121,19 @@ namespace UnityEngine
 
         private static HashSet<(Collider2D, Collider2D)> _touching = new HashSet<(Collider2D, Collider2D)>();
         private static Dictionary<Collider2D, Bounds> _last = new Dictionary<Collider2D, Bounds>();
+        private static readonly int[] _ignoredLayers = new int[32];
+
+        /// <summary>
+        /// The project's layer collision settings: solid colliders on the two layers pass through
+        /// each other.
+        /// </summary>
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            _ignoredLayers[layer1] = ignore ? _ignoredLayers[layer1] | 1 << layer2 : _ignoredLayers[layer1] & ~(1 << layer2);
+            _ignoredLayers[layer2] = ignore ? _ignoredLayers[layer2] | 1 << layer1 : _ignoredLayers[layer2] & ~(1 << layer1);
+        }
+
+        private static bool Collide(Collider2D a, Collider2D b) => (_ignoredLayers[a.gameObject.layer] & 1 << b.gameObject.layer) == 0;
 
         /// <summary>
         /// The nearest collider on the layers of the mask that the ray meets within distance,
@@ -233,13 +246,13 @@ namespace UnityEngine
                 List<Bounds> start = own.ConvertAll(c => c.bounds);
                 Vector3 from = group[0].transform.position;
 
-                Mover carrier = movers.Find(m => !own.Contains(m.collider) && RestsOn(start, m.before));
+                Mover carrier = movers.Find(m => !own.Contains(m.collider) && own.Exists(c => Collide(c, m.collider)) && RestsOn(start, m.before));
                 if (carrier != null) Shift(group, own, others.FindAll(c => c != carrier.collider), carrier.delta);
                 foreach (Mover m in movers)
                 {
                     if (!m.pushes) continue;
                     Bounds mb = m.collider.bounds;
-                    Collider2D hit = own.Find(c => Overlap(c.bounds, mb, Vector3.zero) && !Overlap(c.bounds, m.before, Vector3.zero));
+                    Collider2D hit = own.Find(c => Collide(c, m.collider) && Overlap(c.bounds, mb, Vector3.zero) && !Overlap(c.bounds, m.before, Vector3.zero));
                     if (hit == null) continue;
                     Bounds a = hit.bounds;
                     Vector3 push = Math.Abs(m.delta.x) >= Math.Abs(m.delta.y)
@@ -346,7 +359,7 @@ namespace UnityEngine
         /// <summary>
         /// How far the colliders can move along the axis before they come within the contact gap
         /// of another collider (a resting body keeps that gap, as in Unity); those that already
-        /// overlap one do not stop them.
+        /// overlap one, or whose layers do not collide, do not stop them.
         /// </summary>
         private static float Blocked(List<Collider2D> own, List<Collider2D> others, int axis, float move)
         {
@@ -357,7 +370,7 @@ namespace UnityEngine
                 foreach (Collider2D s in others)
                 {
                     Bounds b = s.bounds;
-                    if (Overlap(a, b, Vector3.zero)) continue;
+                    if (!Collide(c, s) || Overlap(a, b, Vector3.zero)) continue;
                     Vector3 shift = axis == 0 ? new Vector3(move + Math.Sign(move) * CONTACT, 0, 0) : new Vector3(0, move + Math.Sign(move) * CONTACT, 0);
                     if (!Overlap(a, b, shift)) continue;
                     float aLo = axis == 0 ? a.min.x : a.min.y, aHi = axis == 0 ? a.max.x : a.max.y;

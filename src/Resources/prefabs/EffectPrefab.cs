@@ -16,6 +16,12 @@ public static class EffectPrefab
     public const float PIECE_ANGULAR_DRAG = 5;
 
     /// <summary>
+    /// Pieces and capsules lie on this layer, which the characters walk through (Scenes sets the
+    /// layer collisions, as the project settings do).
+    /// </summary>
+    public const int PIECES_LAYER = 11;
+
+    /// <summary>
     /// A trigger moved along its rotation, unmoved by gravity, that leaves a bulletFX where it
     /// stops. Speed 24 is 20 units/s at 60 frames a second (speed × deltaTime × 50).
     /// </summary>
@@ -141,6 +147,7 @@ public static class EffectPrefab
     private static GameObject Piece<T>(string name, float width, float height) where T : Entity
     {
         GameObject go = Prefab.Go(name);
+        go.layer = PIECES_LAYER;
         Prefab.Add<Rigidbody2D>(go, "mass", PIECE_MASS, "angularDrag", PIECE_ANGULAR_DRAG);
         Prefab.Box(go, width, height, false).offset = new Vector2(0, 0.3f);
         Sprite(Prefab.Go("sprite", go, 0, 0.3f), name);

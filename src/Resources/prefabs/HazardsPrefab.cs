@@ -57,7 +57,9 @@ public static class HazardsPrefab
         GameObject go = Prefab.Go(name, parent, x, y);
         Prefab.Add<Rigidbody2D>(go, "mass", CAPSULE_MASS, "angularDrag", 5f);
         Prefab.Box(go, 1, 1).offset = new Vector2(0, 0.25f);
-        Prefab.Box(Prefab.Go("shell", go), 0.25f, 0.5f, false).offset = new Vector2(0, 0.25f);
+        GameObject shell = Prefab.Go("shell", go);
+        shell.layer = EffectPrefab.PIECES_LAYER;
+        Prefab.Box(shell, 0.25f, 0.5f, false).offset = new Vector2(0, 0.25f);
         EffectPrefab.Sprite(Prefab.Go("sprite", go, 0, 0.25f), "capsule");
         go.AddComponent<Capsule>();
         return go;
