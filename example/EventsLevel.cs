@@ -4,6 +4,11 @@ using UnityEngine;
 public static partial class Scenes
 {
     /// <summary>
+    /// The prisoner and the foresters: the characters walk through them and die by their touch.
+    /// </summary>
+    public const int ENEMIES_LAYER = 11;
+
+    /// <summary>
     /// Level 8: the enemies and scripted events. The first room holds the tutorial, the hint, the
     /// inscription, the sound, the shadow that leaves through the exit door and the ambience; its
     /// doors at x -13, -16 and -19 (left of the start) and 4, 7 and 10 lead to six rooms, one above
@@ -128,11 +133,10 @@ public static partial class Scenes
         Room("prisoner", 80, MainDoor("toPrisoner", -16));
         Solid(terrain, "prisonerStep", 15, 80.3f, 10, 0.6f);
         GameObject prisoner = Prefab.Go("prisoner", objects, 15, 81.1f);
-        prisoner.layer = OBJECTS_LAYER;
+        prisoner.layer = ENEMIES_LAYER;
         Animator(prisoner, "walk", "idle", "run");
         Prefab.Add<Rigidbody2D>(prisoner, "mass", 20f, "freezeRotation", true);
         Prefab.Box(prisoner, 0.6f, 1, false);
-        Prefab.Box(prisoner, 0.9f, 1);
         prisoner.AddComponent<Prisoner>();
 
         // The foresters: one behind the door kills on touch, the Caller sends the cart with the
@@ -141,11 +145,11 @@ public static partial class Scenes
         GameObject Forester(string name, float x)
         {
             GameObject go = Prefab.Go(name, objects, x, 120.5f);
+            go.layer = ENEMIES_LAYER;
             Animator(go, "fall", "run", "jump", "landing!", "bent", "crouch");
             Prefab.Add<Rigidbody2D>(go, "isKinematic", true, "freezeRotation", true);
             BoxCollider2D shape = Prefab.Box(go, 0.6f, 1.1f, false);
             shape.offset = new Vector2(0, 0.05f);
-            Prefab.Box(go, 0.8f, 1.1f).offset = new Vector2(0, 0.05f);
             GameObject sensor = Prefab.Go("groundSensor", go, 0, -0.5f);
             Prefab.Box(sensor, 0.5f, 0.1f);
             Prefab.Add<Forester>(go, "_bodyShape", shape, "_groundSensor", sensor.AddComponent<GGroundSensor>());

@@ -109,16 +109,12 @@ public class EventsTests : GameTest
             Assert.InRange(prisoner.transform.position.x, 10, 20);
             Assert.Equal(81.1f, prisoner.transform.position.y, 1);
         }
-        Assert.Superset(new HashSet<string> { "walk", "idle" }, clips);
+        Assert.Subset(new HashSet<string> { "walk", "idle" }, clips);
 
+        // Seen from the step, the character walks to its foot and waits for the charge.
         EnterDoor(-16);
-        Input.SetKey(KeyCode.RightArrow, true);
-        for (int i = 0; i < 1200 && Gameplay.instance.characters.Count > 0; i++)
-        {
-            Frames(1);
-            if (prisoner.animator.CurrentClip.name == "run") Input.SetKey(KeyCode.RightArrow, false);
-        }
-        Input.SetKey(KeyCode.RightArrow, false);
+        Walk(KeyCode.RightArrow, 8);
+        for (int i = 0; i < 2400 && Gameplay.instance.characters.Count > 0; i++) Frames(1);
         Assert.Empty(Gameplay.instance.characters);
         Assert.False(prisoner.gameObject.activeSelf);
         Assert.NotNull(Find("explosion(Clone)"));
