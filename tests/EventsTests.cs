@@ -111,10 +111,17 @@ public class EventsTests : GameTest
         }
         Assert.Subset(new HashSet<string> { "walk", "idle" }, clips);
 
-        // Seen from the step, the character walks to its foot and waits for the charge.
+        // The character follows the prisoner at three units until it turns and charges.
         EnterDoor(-16);
-        Walk(KeyCode.RightArrow, 8);
-        for (int i = 0; i < 2400 && Gameplay.instance.characters.Count > 0; i++) Frames(1);
+        for (int i = 0; i < 2400 && Gameplay.instance.characters.Count > 0; i++)
+        {
+            float gap = prisoner.transform.position.x - Character.position.x;
+            Input.SetKey(KeyCode.RightArrow, gap > 3);
+            Input.SetKey(KeyCode.LeftArrow, gap < -3);
+            Frames(1);
+        }
+        Release(KeyCode.RightArrow);
+        Release(KeyCode.LeftArrow);
         Assert.Empty(Gameplay.instance.characters);
         Assert.False(prisoner.gameObject.activeSelf);
         Assert.NotNull(Find("explosion(Clone)"));
