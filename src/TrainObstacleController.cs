@@ -41,7 +41,12 @@ public class TrainObstacleController : Entity, ISelectable
 
 	public override void OnCharacterEnter(ICharacter character)
 	{
-
+		character.selectable = this;
+		if (_popup == null)
+		{
+			if (Main.instance.platform == "platformPC") AddPopup("actionPopup");
+			else AddPopup("tapToAction");
+		}
 	}
 
 	public override void OnCharacterExit(ICharacter character)

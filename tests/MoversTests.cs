@@ -1,0 +1,192 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Level 6, the doors and movers: from the hall, a linked door leads to each room.
+/// </summary>
+public class MoversTests : GameTest
+{
+    [Fact]
+    public void DoorsLeadToTheirLinkedDoorsTheShutterOpensAndCheckpointsKeepThePlace()
+    {
+        PlayPlacedLevel(6);
+        Transform shutter = Find("shutter").transform;
+        WalkTo(-13);
+        Frames(40);
+        Assert.Equal(0, shutter.localScale.y, 2);
+        WalkTo(-16);
+        Frames(40);
+        Assert.Equal(1, shutter.localScale.y, 2);
+        Assert.Equal(new Vector3(-16, 1, 0), DataManager.instance.TempCheckpoint);
+        Assert.Equal(3, DataManager.instance.TempCapsules);
+
+        // The clone goes through the new door; the first character is cleared away.
+        Press(KeyCode.C);
+        Frames(30);
+        Assert.Equal(2, Gameplay.instance.characters.Count);
+        Travel(-3);
+        Assert.Single(Gameplay.instance.characters);
+        Assert.Equal(83, Character.position.x, 1);
+        Assert.Equal(83, DataManager.instance.TempCheckpoint.x, 2);
+        Assert.Equal(0.4f, DataManager.instance.TempCheckpoint.y, 2);
+        Assert.Equal(2, DataManager.instance.TempCapsules);
+
+        Press(KeyCode.E);
+        Frames(120);
+        Assert.Equal(-3, Character.position.x, 1);
+        Travel(-6);
+        Assert.Equal(33, Character.position.x, 1);
+        Assert.Equal("Idle", State);
+        Press(KeyCode.E);
+        Frames(120);
+        Assert.Equal(-6, Character.position.x, 1);
+    }
+
+    [Fact]
+    public void FiveShotsOnTheGeneratorReadyTheCircleDoorToTheNextLevel()
+    {
+        PlayPlacedLevel(6);
+        Travel(-6);
+        WalkTo(44);
+        for (int i = 0; i < 4; i++) Shoot();
+        Assert.Equal(4, ActiveLamps());
+        WalkTo(40);
+        Press(KeyCode.E);
+        Frames(60);
+        Assert.Equal(5, LevelManager.instance.levelNum);
+
+        WalkTo(44);
+        Shoot();
+        Assert.Equal(5, ActiveLamps());
+        WalkTo(40);
+        Press(KeyCode.E);
+        Frames(150);
+        Assert.Equal(6, LevelManager.instance.levelNum);
+    }
+
+    [Fact]
+    public void LeversMoveTheirPlatformAndThePipesFall()
+    {
+        PlayPlacedLevel(6);
+        Travel(0);
+        WalkTo(137.5f);
+        Press(KeyCode.E);
+        Frames(240);
+        Assert.Equal(4, Find("leverPlatform").transform.position.y, 2);
+        Assert.Equal(0.5f, Find(Find("lever2").transform, "lever").transform.localPosition.y, 2);
+        Press(KeyCode.E);
+        Frames(240);
+        Assert.Equal(0, Find("leverPlatform").transform.position.y, 2);
+        Assert.Equal(-0.1f, Find(Find("lever2").transform, "lever").transform.localPosition.y, 2);
+
+        WalkTo(153);
+        WalkTo(155);
+        Press(KeyCode.E);
+        Frames(120);
+        Assert.Equal(0.25f, Find("pipesPlatform").transform.position.y, 2);
+        Assert.Equal(1, Find("pipe").transform.position.y, 1);
+    }
+
+    [Fact]
+    public void LasersSpentOnClonesOpenTheWallAndTheTrapWallsReturn()
+    {
+        PlayPlacedLevel(6);
+        Travel(6);
+        Transform top = Find("wallTop").transform, bottom = Find("wallBottom").transform;
+        WalkTo(238.5f);
+        Frames(25);
+        Assert.Equal(5, top.position.y, 2);
+        Assert.Equal(1, bottom.position.y, 2);
+        Frames(100);
+        Assert.Equal(6, top.position.y, 2);
+        Assert.Equal(-2, bottom.position.y, 2);
+
+        tk2dTextMesh timer = Find("lostTimer").GetComponent<tk2dTextMesh>();
+        Assert.Equal("2", timer.text);
+        foreach (float x in new float[] { 246, 248 })
+        {
+            // A clone walks into the next laser and is hit; the focus comes back.
+            WalkTo(x);
+            Press(KeyCode.C);
+            Frames(30);
+            Hold(KeyCode.RightArrow, 10);
+            Release(KeyCode.RightArrow, 60);
+        }
+        Assert.Single(Gameplay.instance.characters);
+        Assert.Equal("0", timer.text);
+        Frames(200);
+        Assert.Equal(6, Find("movingWall").transform.position.y, 2);
+    }
+
+    [Fact]
+    public void TheCageFloorDropsThePropsMoveAndTheObstaclesCycle()
+    {
+        PlayPlacedLevel(6);
+        Travel(9);
+        WalkTo(288.5f);
+        Press(KeyCode.E);
+        Frames(60);
+        Assert.False(Find("cageFloor").activeSelf);
+        Assert.Equal(-1.5f, Character.position.y, 1);
+        Assert.True(Find("moveTo").transform.position.x > 293.5f);
+        Assert.NotEqual(0, Find("fan").transform.localRotation.eulerAngles.z);
+
+        Input.SetKey(KeyCode.RightArrow, true);
+        Press(KeyCode.Space);
+        WalkTo(300);
+        Assert.Equal(-2.3f, Find("obstacle1").transform.position.y, 2);
+        Press(KeyCode.E);
+        Frames(60);
+        Assert.Equal(0.5f, Find("obstacle1").transform.position.y, 2);
+        Assert.Equal(-2.3f, Find("obstacle2").transform.position.y, 2);
+        Assert.NotNull(Find("actionPopup(Clone)"));
+    }
+
+    private static void Shoot()
+    {
+        Press(KeyCode.X);
+        Frames(20);
+    }
+
+    private static int ActiveLamps()
+    {
+        int n = 0;
+        foreach (Transform t in Find("generator").transform) n += t.name == "lamp" && t.gameObject.activeSelf ? 1 : 0;
+        return n;
+    }
+
+    /// <summary>
+    /// Walks to the door at x, enters it and waits until the character has come out.
+    /// </summary>
+    private static void Travel(float x)
+    {
+        WalkTo(x);
+        Press(KeyCode.E);
+        Frames(120);
+    }
+
+    /// <summary>
+    /// Holds the arrow towards x until the character has passed it, then lets go.
+    /// </summary>
+    private static void WalkTo(float x)
+    {
+        bool right = Character.position.x < x;
+        KeyCode key = right ? KeyCode.RightArrow : KeyCode.LeftArrow;
+        Input.SetKey(key, true);
+        for (int i = 0; i < 1500 && (Character.position.x < x) == right; i++) Frames(1);
+        Release(key, 20);
+    }
+
+    private static GameObject Find(string name) => Find(LevelManager.instance.level.transform, name);
+
+    private static GameObject Find(Transform t, string name)
+    {
+        if (t.name == name) return t.gameObject;
+        foreach (Transform child in t)
+        {
+            GameObject found = Find(child, name);
+            if (found != null) return found;
+        }
+        return null;
+    }
+}
