@@ -8,8 +8,8 @@ public static partial class Scenes
     /// shutter left of the start, and a row of doors right of it, each linked to the door of a
     /// room further right (rooms of 40 units, each with its own area): 1 the circle door and its
     /// generator, 2 the callers on their movers, 3 the levers and pipes, 4 the lifts and
-    /// platforms, 5 the timed walls, 6 the cage, the moving and turning props and the train
-    /// obstacles.
+    /// platforms, 5 the lasers that count down to a wall, 6 the wall trap, the cage, the moving
+    /// and turning props and the train obstacles.
     /// </summary>
     private static GameObject MoversLevel()
     {
@@ -31,8 +31,8 @@ public static partial class Scenes
             new float[] { 85, 93, 0.5f, 95, 97, 1, 101, 103, 1, 107, 109, 1, 114, 116, 0 },
             new float[] { 139, 141, 1 },
             new float[] { 181, 183, 1, 199, 201, 3, 210, 212, 3 },
-            new float[] { 239.5f, 240.5f, 0 },
-            new float[] { 287, 290, 1.5f },
+            new float[0],
+            new float[] { 285.5f, 286.5f, 0, 291, 294, 1.5f },
         };
         for (int i = 0; i < rooms.Length; i++) Room(terrain, areas, rooms[i], gaps[i]);
 
@@ -44,8 +44,8 @@ public static partial class Scenes
         Prefab.Set(newDoor2, "_door", newDoor1);
         Link(LinkedDoor(doors, "door3", 0), LinkedDoor(doors, "door3b", 133));
         Link(LinkedDoor(doors, "door4", 3), LinkedDoor(doors, "door4b", 185));
-        Link(LinkedDoor(doors, "door5", 6), LinkedDoor(doors, "door5b", 233));
-        Link(LinkedDoor(doors, "door6", 9), LinkedDoor(doors, "door6b", 283));
+        Link(LinkedDoor(doors, "door5", 6), LinkedDoor(doors, "door5b", 244));
+        Link(LinkedDoor(doors, "door6", 9), LinkedDoor(doors, "door6b", 282));
 
         // 1: five shots on the generator ready the circle door, which leads to the next level.
         GameObject circle = Prefab.Go("circleDoor", doors, 40, 1);
@@ -124,22 +124,14 @@ public static partial class Scenes
         Prefab.Set(laserLift.GetComponent<LaserElevator>(), "_ray", Prefab.Add<LaserElevatorRay>(ray, "_ray", Sprite(ray, "pixLaser", 0, 0)));
         Prefab.Set(laserLift.GetComponent<LaserElevator>(), "_as", laserLift.AddComponent<AudioSource>());
 
-        // 5: a wall pair that closes in front of a character and opens again; lasers that count
-        // down to a wall that rises.
-        GameObject top = Kinematic(objects, "wallTop", 240, 6, 1, 4);
-        Sensor(top, 2.5f, 6, -1.75f, -5);
-        GameObject bottom = Kinematic(objects, "wallBottom", 240, -2, 1, 4);
-        Wall wallTop = Prefab.Add<Wall>(top, "_y", 5f);
-        Wall wallBottom = Prefab.Add<Wall>(bottom, "_y", 1f, "_wall", wallTop);
-        Prefab.Set(wallTop, "_wall", wallBottom);
-        Prefab.Add<WallsTrapController>(Prefab.Go("wallsTrap", objects, 240, 9), "_walls", new List<Wall> { wallTop, wallBottom });
-        GameObject movingWall = Prefab.Go("movingWall", objects, 252, 2);
+        // 5: lasers on each side of the door, spent by clones, count down to a wall that rises.
+        GameObject movingWall = Prefab.Go("movingWall", objects, 250, 2);
         movingWall.tag = "walkable";
         movingWall.layer = TERRAIN_LAYER;
         Prefab.Box(movingWall, 1, 4, false);
         Prefab.Add<MovingWall>(movingWall, "_v", true, "_navPoint", 6f);
         List<GameObject> lasers = new List<GameObject>();
-        foreach (float x in new float[] { 247, 249 })
+        foreach (float x in new float[] { 244.95f, 243.05f })
         {
             GameObject box = Prefab.Go("circuitBox", objects, x, 4);
             CircuitBox circuit = Prefab.Add<CircuitBox>(box, "_light", Sprite(box, "circuitLight", 0, 0).gameObject, "_sparks", box.AddComponent<ParticleSystem>());
@@ -148,26 +140,34 @@ public static partial class Scenes
             Prefab.Add<SimpleLaser>(laser, "_circuitBox", circuit);
             lasers.Add(laser);
         }
-        GameObject timer = Prefab.Go("lostTimer", objects, 245, 4);
+        GameObject timer = Prefab.Go("lostTimer", objects, 244, 4);
         Prefab.Add<LostTimer>(timer, "_lasers", lasers, "_wall", movingWall.GetComponent<MovingWall>(), "_txt", timer.AddComponent<tk2dTextMesh>());
 
-        // 6: the cage whose floor drops away, a prop that moves, a fan, and the train obstacles.
-        GameObject cage = Prefab.Go("cage", objects, 288.5f, 1.5f);
+        // 6: a wall pair that closes in front of a character and opens again; the cage whose floor
+        // drops away, a prop that moves, a fan, and the train obstacles.
+        GameObject top = Kinematic(objects, "wallTop", 286, 6, 1, 4);
+        Sensor(top, 2.5f, 6, -1.75f, -5);
+        GameObject bottom = Kinematic(objects, "wallBottom", 286, -2, 1, 4);
+        Wall wallTop = Prefab.Add<Wall>(top, "_y", 5f);
+        Wall wallBottom = Prefab.Add<Wall>(bottom, "_y", 1f, "_wall", wallTop);
+        Prefab.Set(wallTop, "_wall", wallBottom);
+        Prefab.Add<WallsTrapController>(Prefab.Go("wallsTrap", objects, 286, 9), "_walls", new List<Wall> { wallTop, wallBottom });
+        GameObject cage = Prefab.Go("cage", objects, 292.5f, 1.5f);
         Sprite(cage, "cage", 0, 0);
         GameObject cageFloor = Prefab.Go("cageFloor", cage, 0, -1.75f);
         cageFloor.tag = "walkable";
         cageFloor.layer = TERRAIN_LAYER;
         Prefab.Box(cageFloor, 3, 0.5f, false);
-        Prefab.Add<CageButton>(Prefab.Box(Prefab.Go("cageButton", objects, 288.5f, 1), 1, 2).gameObject, "_cage", Prefab.Add<Cage>(cage, "_floor", cageFloor));
-        GameObject mover = Prefab.Go("moveTo", objects, 293, 4);
+        Prefab.Add<CageButton>(Prefab.Box(Prefab.Go("cageButton", objects, 292.5f, 1), 1, 2).gameObject, "_cage", Prefab.Add<Cage>(cage, "_floor", cageFloor));
+        GameObject mover = Prefab.Go("moveTo", objects, 297, 4);
         Sprite(mover, "crate_1", 0, 0);
-        Prefab.Add<MoveTo>(mover, "_pos", new Vector3(297, 4, 0));
-        GameObject fan = Prefab.Go("fan", objects, 295, 6);
+        Prefab.Add<MoveTo>(mover, "_pos", new Vector3(301, 4, 0));
+        GameObject fan = Prefab.Go("fan", objects, 299, 6);
         Sprite(fan, "fan", 0, 0);
         fan.AddComponent<Rotate>();
         List<GameObject> obstacles = new List<GameObject>();
-        for (int i = 0; i < 4; i++) obstacles.Add(Kinematic(objects, "obstacle" + i, 304 + 2 * i, 0.5f, 1, 1));
-        Prefab.Add<TrainObstacleController>(Prefab.Box(Prefab.Go("obstacleLever", objects, 300, 1), 1, 2).gameObject, "_obstacles", obstacles);
+        for (int i = 0; i < 4; i++) obstacles.Add(Kinematic(objects, "obstacle" + i, 308 + 2 * i, 0.5f, 1, 1));
+        Prefab.Add<TrainObstacleController>(Prefab.Box(Prefab.Go("obstacleLever", objects, 304, 1), 1, 2).gameObject, "_obstacles", obstacles);
         return level;
     }
 

@@ -65,6 +65,30 @@ public class MoversTests : GameTest
     }
 
     [Fact]
+    public void CallersSendTheirMoversWithTheRiderAndTheBrokenElevatorEndsTheLevel()
+    {
+        PlayPlacedLevel(6);
+        Travel(-3);
+        Ride("cart", 86, 240);
+        Assert.Equal(92, Find("cart").transform.position.x, 2);
+        Assert.InRange(Character.position.x, 91.7f, 92.3f);
+        foreach ((string mover, float x, float y) in new[] { ("trainPlatform", 96f, 3f), ("prisonPlatform", 102f, 3f), ("elevator", 108f, 4f) })
+        {
+            Ride(mover, x, 200);
+            Assert.Equal(y, Find(mover).transform.position.y, 2);
+            Assert.Equal(y, Character.position.y, 1);
+            WalkTo(x + 5);
+            Frames(60);
+        }
+        WalkTo(115);
+        Press(KeyCode.E);
+        Frames(300);
+        Assert.InRange(Character.position.y, -12f, -5f);
+        Frames(400);
+        Assert.Equal(6, LevelManager.instance.levelNum);
+    }
+
+    [Fact]
     public void LeversMoveTheirPlatformAndThePipesFall()
     {
         PlayPlacedLevel(6);
@@ -88,30 +112,28 @@ public class MoversTests : GameTest
     }
 
     [Fact]
-    public void LasersSpentOnClonesOpenTheWallAndTheTrapWallsReturn()
+    public void TrapWallsCloseAndReturnAndLasersSpentOnClonesOpenTheWall()
     {
         PlayPlacedLevel(6);
-        Travel(6);
+        Travel(9);
         Transform top = Find("wallTop").transform, bottom = Find("wallBottom").transform;
-        WalkTo(238.5f);
+        WalkTo(284.5f);
         Frames(25);
         Assert.Equal(5, top.position.y, 2);
         Assert.Equal(1, bottom.position.y, 2);
-        Frames(100);
+        Frames(150);
         Assert.Equal(6, top.position.y, 2);
         Assert.Equal(-2, bottom.position.y, 2);
 
+        Travel(282);
+        Travel(6);
         tk2dTextMesh timer = Find("lostTimer").GetComponent<tk2dTextMesh>();
         Assert.Equal("2", timer.text);
-        foreach (float x in new float[] { 246, 248 })
-        {
-            // A clone walks into the next laser and is hit; the focus comes back.
-            WalkTo(x);
-            Press(KeyCode.C);
-            Frames(30);
-            Hold(KeyCode.RightArrow, 10);
-            Release(KeyCode.RightArrow, 60);
-        }
+        // A clone made on each side of the door steps into its laser and is hit.
+        CloneIntoLaser(KeyCode.RightArrow);
+        Assert.Equal("1", timer.text);
+        Press(KeyCode.LeftArrow, 1);
+        CloneIntoLaser(KeyCode.LeftArrow);
         Assert.Single(Gameplay.instance.characters);
         Assert.Equal("0", timer.text);
         Frames(200);
@@ -123,23 +145,46 @@ public class MoversTests : GameTest
     {
         PlayPlacedLevel(6);
         Travel(9);
-        WalkTo(288.5f);
+        WalkTo(292.5f);
         Press(KeyCode.E);
         Frames(60);
         Assert.False(Find("cageFloor").activeSelf);
         Assert.Equal(-1.5f, Character.position.y, 1);
-        Assert.True(Find("moveTo").transform.position.x > 293.5f);
+        Assert.True(Find("moveTo").transform.position.x > 297.5f);
         Assert.NotEqual(0, Find("fan").transform.localRotation.eulerAngles.z);
 
         Input.SetKey(KeyCode.RightArrow, true);
         Press(KeyCode.Space);
-        WalkTo(300);
+        WalkTo(304);
         Assert.Equal(-2.3f, Find("obstacle1").transform.position.y, 2);
         Press(KeyCode.E);
         Frames(60);
         Assert.Equal(0.5f, Find("obstacle1").transform.position.y, 2);
         Assert.Equal(-2.3f, Find("obstacle2").transform.position.y, 2);
         Assert.NotNull(Find("actionPopup(Clone)"));
+    }
+
+    /// <summary>
+    /// Calls the mover at x from its caller and waits; the caller is off again when it arrives.
+    /// </summary>
+    private static void Ride(string mover, float x, int frames)
+    {
+        WalkTo(x);
+        Press(KeyCode.E);
+        Frames(frames);
+        Assert.Equal("callerOff", Find(Find(mover).transform, "caller").GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
+    }
+
+    /// <summary>
+    /// A clone walks until a laser hits it, and the focus comes back.
+    /// </summary>
+    private static void CloneIntoLaser(KeyCode key)
+    {
+        Press(KeyCode.C);
+        Frames(30);
+        Input.SetKey(key, true);
+        for (int i = 0; i < 120 && Gameplay.instance.characters.Count > 1; i++) Frames(1);
+        Release(key, 60);
     }
 
     private static void Shoot()
