@@ -112,6 +112,44 @@ public class MoversTests : GameTest
     }
 
     [Fact]
+    public void LiftsCarryTheRiderAndPlatformsStartAsTheCodeStartsThem()
+    {
+        PlayPlacedLevel(6);
+        Travel(3);
+        Transform lift = Find("lift").transform;
+        WalkTo(182);
+        Frames(90);
+        Assert.Equal(4, lift.position.y, 2);
+        Assert.Equal(4, Character.position.y, 1);
+        WalkTo(180.3f);
+        Frames(90);
+        Assert.Equal(0, lift.position.y, 2);
+
+        WalkTo(188);
+        float x = Find("horizontalPlatform").transform.position.x;
+        Frames(20);
+        Assert.NotEqual(x, Find("horizontalPlatform").transform.position.x);
+        Assert.InRange(Find("horizontalPlatform").transform.position.x, 188f, 190.2f);
+        WalkTo(192);
+        Frames(60);
+        Assert.True(Find("platform").transform.position.y > 2.7f);
+
+        // The gun pickup lowers the floor that stood in the way.
+        WalkTo(202);
+        Assert.Equal(-1.5f, Find("movingFloor").transform.position.y, 2);
+        WalkTo(203);
+        for (int i = 0; i < 4; i++) Shoot();
+        Frames(240);
+        Assert.True(Find("platformEngine").transform.position.y > 3);
+
+        WalkTo(211);
+        Frames(150);
+        Assert.Equal(-2.5f, Find("laserElevator").transform.position.y, 2);
+        Assert.Equal(-2.5f, Character.position.y, 1);
+        Assert.Equal("movLaser", Find("pixLaser").GetComponent<tk2dSprite>().spriteName);
+    }
+
+    [Fact]
     public void TrapWallsCloseAndReturnAndLasersSpentOnClonesOpenTheWall()
     {
         PlayPlacedLevel(6);
