@@ -6,7 +6,7 @@ public static partial class Scenes
     /// <summary>
     /// The prisoner and the foresters: the characters walk through them and die by their touch.
     /// </summary>
-    public const int ENEMIES_LAYER = 11;
+    public const int ENEMIES_LAYER = 12;
 
     /// <summary>
     /// Level 8: the enemies and scripted events. The first room holds the tutorial, the hint, the
