@@ -14,14 +14,14 @@ public class EventsTests : GameTest
         PlayPlacedLevel(8);
         Assert.Equal("Block C: mind the prisoners", Find("welcome").GetComponent<tk2dTextMesh>().text);
 
-        Walk(KeyCode.RightArrow, -5.5f);
+        WalkTo(-5.5f);
         Assert.False(Find("Jump").activeSelf);
         TutorialKeyboard tutorial = Find("tutorialKeyboard(Clone)").GetComponent<TutorialKeyboard>();
         Assert.Equal("Space", Text(tutorial, "_buttonTxt"));
         Assert.Equal("W", Text(tutorial, "_buttonAlternativeTxt"));
         Assert.Equal("Jump", Text(tutorial, "_txt"));
 
-        Walk(KeyCode.RightArrow, -3f);
+        WalkTo(-3f);
         GameObject hint = Find("hintClone");
         Assert.False(hint.activeSelf);
         Frames(70);
@@ -48,7 +48,7 @@ public class EventsTests : GameTest
         Assert.InRange(train - Find("trainFG1").transform.localPosition.x, 0.1f, 0.2f);
         Assert.InRange(fields - Find("fields").transform.localPosition.x, 0.03f, 0.04f);
 
-        Walk(KeyCode.RightArrow, -7.5f);
+        WalkTo(-7.5f);
         GameObject shadow = Find("shadow");
         Assert.Equal("walk_armed", shadow.GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
         for (int i = 0; i < 240 && shadow.transform.position.x < 15; i++) Frames(1);
@@ -59,7 +59,7 @@ public class EventsTests : GameTest
         Assert.False(shadow.activeSelf);
 
         Assert.False(Playing("drip"));
-        Walk(KeyCode.RightArrow, 0.5f);
+        WalkTo(0.5f);
         Assert.True(Playing("drip"));
     }
 
@@ -70,7 +70,7 @@ public class EventsTests : GameTest
         EnterDoor(-13);
         Assert.Equal(40, Character.position.y, 1);
 
-        Walk(KeyCode.RightArrow, -12);
+        WalkTo(-12);
         Assert.True(Shaking);
         float darkest = 0;
         for (int i = 0; i < 40; i++, Frames(1)) darkest = System.Math.Max(darkest, FadeBlack.color.a);
@@ -78,18 +78,18 @@ public class EventsTests : GameTest
         Assert.Equal(0, FadeBlack.color.a, 2);
         Assert.True(Find("smoke").GetComponent<ParticleSystem>().isPlaying);
 
-        Walk(KeyCode.RightArrow, -6);
+        WalkTo(-6);
         Frames(70);
         foreach (Transform stone in Find("stonesFall").transform) Assert.Equal(0, stone.localPosition.y, 2);
 
-        Walk(KeyCode.RightArrow, 0);
+        WalkTo(0);
         List<float> heights = new List<float>();
         foreach (Transform rock in Find("earthquakeHuge").transform) heights.Add(rock.localPosition.y);
         Assert.True(heights[0] < 12 && heights[2] == 12);
         Frames(150);
         foreach (Transform rock in Find("earthquakeHuge").transform) Assert.Equal(-800, rock.localPosition.y, 1);
 
-        Walk(KeyCode.RightArrow, 7.5f);
+        WalkTo(7.5f);
         Assert.False(Find("bridge").activeSelf);
         Frames(60);
         Assert.Equal(38, Character.position.y, 1);
@@ -132,7 +132,7 @@ public class EventsTests : GameTest
     {
         PlayPlacedLevel(8);
         EnterDoor(-19);
-        Walk(KeyCode.RightArrow, -13);
+        WalkTo(-13);
         Press(KeyCode.E);
         Assert.Equal("THE SAW WILL CLEAR THE WAY. STAND BACK.", HudText);
         Assert.Equal("callerOn", Find("caller").GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
@@ -143,7 +143,7 @@ public class EventsTests : GameTest
         Assert.Equal("callerOff", Find("caller").GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
         Assert.Equal("", HudText);
 
-        Walk(KeyCode.LeftArrow, -19);
+        WalkTo(-19);
         Assert.Empty(Gameplay.instance.characters);
         Assert.True(Find("foresterByTheDoor").activeSelf);
     }
@@ -153,7 +153,7 @@ public class EventsTests : GameTest
     {
         PlayPlacedLevel(8);
         EnterDoor(4);
-        Walk(KeyCode.RightArrow, -10);
+        WalkTo(-10);
         Assert.Equal("NEXT STOP: THE END OF THE LINE.", HudText);
         Frames(120);
         Assert.Equal("HOLD ON, THE BRIDGE IS OUT!", HudText);
@@ -172,7 +172,7 @@ public class EventsTests : GameTest
     {
         PlayPlacedLevel(8);
         EnterDoor(7);
-        Walk(KeyCode.RightArrow, -10);
+        WalkTo(-10);
         Frames(120);
         Assert.Equal("guiMenu", Top.id);
         Frames(60);
@@ -187,7 +187,7 @@ public class EventsTests : GameTest
     {
         PlayPlacedLevel(8);
         EnterDoor(10);
-        Walk(KeyCode.RightArrow, -10.5f);
+        WalkTo(-10.5f);
         GameObject helmet = Find("zombieHelmet");
         Assert.Equal("Fly", State);
         Assert.Same(helmet.transform, Character.gameobject.transform.parent);
@@ -226,35 +226,13 @@ public class EventsTests : GameTest
     }
 
     /// <summary>
-    /// Holds the key until the character has passed x.
-    /// </summary>
-    private static void Walk(KeyCode key, float x)
-    {
-        Input.SetKey(key, true);
-        for (int i = 0; i < 1200 && Gameplay.instance.characters.Count > 0 && (key == KeyCode.RightArrow ? Character.position.x < x : Character.position.x > x); i++) Frames(1);
-        Release(key, 20);
-    }
-
-    /// <summary>
     /// Walks from the start to the first room's door at x and goes through it.
     /// </summary>
     private static void EnterDoor(float x)
     {
-        Walk(x < Character.position.x ? KeyCode.LeftArrow : KeyCode.RightArrow, x);
+        WalkTo(x);
         Press(KeyCode.E);
         Frames(100);
     }
 
-    private static GameObject Find(string name) => Find(LevelManager.instance.level.transform, name);
-
-    private static GameObject Find(Transform t, string name)
-    {
-        if (t.name == name) return t.gameObject;
-        foreach (Transform child in t)
-        {
-            GameObject found = Find(child, name);
-            if (found != null) return found;
-        }
-        return null;
-    }
 }

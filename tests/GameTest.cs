@@ -122,6 +122,48 @@ public abstract class GameTest : IDisposable
         Scenes.Frames(2);
     }
 
+    /// <summary>
+    /// Holds the arrow towards x until the focused character has passed it (or none is left), then
+    /// lets go, and runs settle frames.
+    /// </summary>
+    protected static void WalkTo(float x, int settle = 20)
+    {
+        bool right = Character.position.x < x;
+        KeyCode key = right ? KeyCode.RightArrow : KeyCode.LeftArrow;
+        Input.SetKey(key, true);
+        for (int i = 0; i < 2000 && Gameplay.instance.characters.Count > 0 && (Character.position.x < x) == right; i++) Frames(1);
+        Release(key, settle);
+    }
+
+    /// <summary>
+    /// The first object of that name in the loaded level.
+    /// </summary>
+    protected static GameObject Find(string name) => Find(LevelManager.instance.level.transform, name);
+
+    protected static GameObject Find(Transform t, string name)
+    {
+        if (t.name == name) return t.gameObject;
+        foreach (Transform child in t)
+        {
+            GameObject found = Find(child, name);
+            if (found != null) return found;
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// The entities of type T that the level spawned, or with spawned false those placed in it.
+    /// </summary>
+    protected static List<T> Live<T>(bool spawned = true) where T : Entity
+    {
+        List<T> found = new List<T>();
+        foreach (Entity e in (List<Entity>)View.Field(Gameplay.instance, spawned ? "_liveGameobjects" : "_gameobjects"))
+        {
+            if (e is T t) found.Add(t);
+        }
+        return found;
+    }
+
     protected static Menu Top => View.TopMenu();
 
     protected static string Block => View.CurrentBlock(Top).name;

@@ -169,9 +169,9 @@ public class HazardsTests : GameTest
         Assert.Equal(1, Character.gun.capsules);
         Assert.Equal(3, Character.gun.maxClones);
 
-        WalkLeftTo(-7);
+        WalkTo(-7);
         Assert.Equal(25, Character.gun.ammo);
-        WalkLeftTo(-21);
+        WalkTo(-21);
         Assert.Equal(3, Character.gun.capsules);
         Input.SetKey(KeyCode.LeftArrow, true);
         while (Live<Full>().Count == 0) Frames(1);
@@ -185,7 +185,7 @@ public class HazardsTests : GameTest
     {
         PlayPlacedLevel(7);
         ArmAndClone();
-        WalkLeftTo(-25);
+        WalkTo(-25);
         Frames(20);
         Press(KeyCode.Space);
         Frames(30);
@@ -198,7 +198,7 @@ public class HazardsTests : GameTest
     {
         PlayPlacedLevel(7);
         Arm();
-        WalkLeftTo(-11.5f);
+        WalkTo(-11.5f);
         HitThreeTimes();
         Frames(90);
         Assert.Equal(1, Live<Capsule>().Count + Character.gun.capsules - 1);
@@ -224,7 +224,7 @@ public class HazardsTests : GameTest
         PlayPlacedLevel(7);
         ArmAndClone();
         ICharacter clone = Character;
-        WalkLeftTo(-10);
+        WalkTo(-10);
         Press(KeyCode.E);
         Assert.Equal("Inactive", State);
         Assert.Equal(1, Character.gun.capsules);
@@ -238,7 +238,7 @@ public class HazardsTests : GameTest
     {
         PlayPlacedLevel(7);
         ArmAndClone();
-        WalkLeftTo(-25);
+        WalkTo(-25);
         Press(KeyCode.X, 10);
         Frames(20);
         Transform low = Find("crateLow");
@@ -256,7 +256,7 @@ public class HazardsTests : GameTest
     {
         PlayPlacedLevel(7);
         ArmAndClone();
-        WalkLeftTo(-25);
+        WalkTo(-25);
         for (int i = 0; i < 4; i++) Press(KeyCode.X, 10);
         Frames(30);
         Press(KeyCode.X, 10);
@@ -271,7 +271,7 @@ public class HazardsTests : GameTest
     {
         PlayPlacedLevel(7);
         ClearToJerrycan();
-        WalkLeftTo(-32.3f);
+        WalkTo(-32.3f);
         Press(KeyCode.X);
         Frames(20);
         Assert.NotNull(Child(Find("jerrycan"), "fire(Clone)"));
@@ -302,7 +302,7 @@ public class HazardsTests : GameTest
         Release(KeyCode.LeftArrow);
         Assert.Equal(0.6f, Find("fallingCrate").position.y, 2);
         Assert.Equal(2, Find("quakeCrate").position.y, 2);
-        WalkLeftTo(-48.6f);
+        WalkTo(-48.6f);
         Frames(60);
         Assert.Equal(0.6f, Find("quakeCrate").position.y, 2);
     }
@@ -314,7 +314,7 @@ public class HazardsTests : GameTest
     private static void ClearToJerrycan()
     {
         ArmAndClone();
-        WalkLeftTo(-25);
+        WalkTo(-25);
         for (int i = 0; i < 10 && Find("capsuleBox") != null; i++)
         {
             Press(KeyCode.X);
@@ -322,7 +322,7 @@ public class HazardsTests : GameTest
         }
         Press(KeyCode.C);
         Frames(60);
-        WalkLeftTo(-31);
+        WalkTo(-31);
     }
 
     /// <summary>
@@ -357,13 +357,6 @@ public class HazardsTests : GameTest
         }
         while (Character.position.x < x) Frames(1);
         Release(KeyCode.RightArrow);
-    }
-
-    private static void WalkLeftTo(float x)
-    {
-        Input.SetKey(KeyCode.LeftArrow, true);
-        for (int i = 0; i < 2000 && Character.position.x > x; i++) Frames(1);
-        Release(KeyCode.LeftArrow);
     }
 
     /// <summary>

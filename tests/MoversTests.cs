@@ -248,28 +248,4 @@ public class MoversTests : GameTest
         Frames(120);
     }
 
-    /// <summary>
-    /// Holds the arrow towards x until the character has passed it, then lets go.
-    /// </summary>
-    private static void WalkTo(float x)
-    {
-        bool right = Character.position.x < x;
-        KeyCode key = right ? KeyCode.RightArrow : KeyCode.LeftArrow;
-        Input.SetKey(key, true);
-        for (int i = 0; i < 1500 && (Character.position.x < x) == right; i++) Frames(1);
-        Release(key, 20);
-    }
-
-    private static GameObject Find(string name) => Find(LevelManager.instance.level.transform, name);
-
-    private static GameObject Find(Transform t, string name)
-    {
-        if (t.name == name) return t.gameObject;
-        foreach (Transform child in t)
-        {
-            GameObject found = Find(child, name);
-            if (found != null) return found;
-        }
-        return null;
-    }
 }

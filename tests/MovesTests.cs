@@ -268,7 +268,7 @@ public class MovesTests : GameTest
         Assert.Equal(-8, Camera.x, 2);
         Assert.Equal(0, Character.areaCutID);
 
-        WalkTo(8.2f);
+        WalkTo(8.2f, 2);
         Assert.Equal(1, Character.areaCutID);
         Assert.InRange(Camera.x, -7, 23);
         Frames(30);
@@ -323,18 +323,6 @@ public class MovesTests : GameTest
         return State;
     }
 
-    /// <summary>
-    /// Walks the focused character toward x until it passes x, and stops.
-    /// </summary>
-    private static void WalkTo(float x)
-    {
-        bool right = x > Character.position.x;
-        KeyCode key = right ? KeyCode.RightArrow : KeyCode.LeftArrow;
-        Input.SetKey(key, true);
-        Until(() => right ? Character.position.x >= x : Character.position.x <= x, 1500);
-        Release(key);
-    }
-
     private static void Until(System.Func<bool> done, int maxFrames)
     {
         for (int i = 0; i < maxFrames && !done(); i++) Frames(1);
@@ -342,13 +330,4 @@ public class MovesTests : GameTest
 
     private static Press ThePress() => Live<Press>(false)[0];
 
-    private static List<T> Live<T>(bool spawned = true) where T : Entity
-    {
-        List<T> found = new List<T>();
-        foreach (Entity e in (List<Entity>)View.Field(Gameplay.instance, spawned ? "_liveGameobjects" : "_gameobjects"))
-        {
-            if (e is T t) found.Add(t);
-        }
-        return found;
-    }
 }

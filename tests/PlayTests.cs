@@ -172,13 +172,4 @@ public class PlayTests : GameTest
 
     private static GuiBar ClonesBar() => (GuiBar)View.Field(UIManager.instance.guiMenu, "_clones");
 
-    private static List<T> Live<T>() where T : Entity
-    {
-        List<T> found = new List<T>();
-        foreach (Entity e in (List<Entity>)View.Field(Gameplay.instance, "_liveGameobjects"))
-        {
-            if (e is T t) found.Add(t);
-        }
-        return found;
-    }
 }

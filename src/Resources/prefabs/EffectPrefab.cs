@@ -129,7 +129,7 @@ public static class EffectPrefab
     /// A sprite animation played once (VFX starts it from its first clip and removes the effect
     /// when it ends).
     /// </summary>
-    private static GameObject Effect(string name, int frames)
+    public static GameObject Effect(string name, int frames)
     {
         GameObject go = Prefab.Go(name);
         Sprite(go, name);

@@ -36,14 +36,7 @@ public static class HazardsPrefab
     }
 
     [Resource("prefabs/glassPieces")]
-    private static GameObject BuildGlassPieces()
-    {
-        GameObject go = Prefab.Go("glassPieces");
-        EffectPrefab.Sprite(go, "glassPieces");
-        Prefab.Add<tk2dSpriteAnimator>(go, "clips", new List<tk2dSpriteAnimationClip> { new tk2dSpriteAnimationClip("glassPieces", 6, 20, false) });
-        go.AddComponent<VFX>();
-        return go;
-    }
+    private static GameObject BuildGlassPieces() => EffectPrefab.Effect("glassPieces", 6);
 
     [Resource("prefabs/capsule")]
     private static GameObject BuildCapsule() => Capsule(null, "capsule", 0, 0);

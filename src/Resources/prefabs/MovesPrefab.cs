@@ -20,12 +20,5 @@ public static class MovesPrefab
     /// Played once: VFX removes it when its clip ends.
     /// </summary>
     [Resource("prefabs/characterPressFx")]
-    private static GameObject BuildPressFx()
-    {
-        GameObject go = Prefab.Go("characterPressFx");
-        EffectPrefab.Sprite(go, "characterPressFx");
-        Prefab.Add<tk2dSpriteAnimator>(go, "clips", new List<tk2dSpriteAnimationClip> { new tk2dSpriteAnimationClip("characterPressFx", 6, 20, false) });
-        go.AddComponent<VFX>();
-        return go;
-    }
+    private static GameObject BuildPressFx() => EffectPrefab.Effect("characterPressFx", 6);
 }
