@@ -228,7 +228,10 @@ public class HazardsTests : GameTest
         Press(KeyCode.E);
         Assert.Equal("Inactive", State);
         Assert.Equal(1, Character.gun.capsules);
-        Frames(100);
+        // The box holds the character where it put it until the cube clip ends.
+        Frames(30);
+        Assert.Equal(0.8f, Character.position.y, 2);
+        Frames(70);
         Assert.Single(Gameplay.instance.characters);
         Assert.NotSame(clone, Character);
     }
