@@ -368,12 +368,13 @@ public class Gameplay : MonoBehaviour
             }
         }
 
-        // Every character within 3 units of a removed jerrycan is hit.
+        // Every character within 3 units of a removed jerrycan is hit; a hit removes the character
+        // from _characters, so the loop goes over a copy.
         if (exp)
         {
-            for (var i = 0; i < _characters.Count; i++)
+            foreach (var go in _characters.ToArray())
             {
-                var c = _characters[i].GetComponent<ICharacter>();
+                var c = go.GetComponent<ICharacter>();
                 if (Vector2.Distance(crate.transform.position, c.position) < 3f)
                 {
                     c.behavior.state.Hit();

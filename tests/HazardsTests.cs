@@ -275,6 +275,10 @@ public class HazardsTests : GameTest
         PlayPlacedLevel(7);
         ClearToJerrycan();
         WalkTo(-32.3f);
+        // A clone beside it: two characters within 3 of the blast, the clone limit keeping three.
+        Press(KeyCode.C);
+        Frames(60);
+        Assert.Equal(3, Gameplay.instance.characters.Count);
         Press(KeyCode.X);
         Frames(20);
         Assert.NotNull(Child(Find("jerrycan"), "fire(Clone)"));
@@ -283,7 +287,7 @@ public class HazardsTests : GameTest
         Assert.NotEmpty(Live<VFX>().FindAll(v => v.name.StartsWith("explosion")));
         Assert.Null(Find("crateOnJerrycan"));
         Assert.NotEmpty(Live<Flinders>());
-        Assert.Equal(2, Gameplay.instance.characters.Count);
+        Assert.Single(Gameplay.instance.characters);
         Frames(60);
         Assert.Equal(-40.3f, Find("crateRock").position.x, 1);
     }
