@@ -18,18 +18,10 @@ public static partial class Scenes
     private static GameObject EventsLevel()
     {
         GameObject level = Level(7);
-        GameObject Child(GameObject parent, string name)
-        {
-            foreach (Transform t in parent.transform)
-            {
-                if (t.name == name) return t.gameObject;
-            }
-            return null;
-        }
-        GameObject terrain = Child(level, "TERRAIN");
-        GameObject objects = Child(level, "OBJECTS");
-        GameObject doors = Child(level, "DOORS");
-        GameObject areas = Child(level, "AREAS");
+        GameObject terrain = Part(level, "TERRAIN");
+        GameObject objects = Part(level, "OBJECTS");
+        GameObject doors = Part(level, "DOORS");
+        GameObject areas = Part(level, "AREAS");
         GameObject back = Prefab.Go("BACKGROUND", level);
 
         GameObject Sprite(string name, GameObject parent, float x, float y, bool active = true)
@@ -87,10 +79,10 @@ public static partial class Scenes
         }
 
         // First room: what plays on entering, and what runs by itself.
-        Door exit = Child(doors, "exit").GetComponent<Door>();
+        Door exit = Part(doors, "exit").GetComponent<Door>();
         Prefab.Set(exit, "_door1", Sprite("exitDoor", exit.gameObject, 0, 0));
         Prefab.Add<CharacterShadow>(Animator(Prefab.Go("shadow", objects, 3, 0), "idle_armed", "walk_armed").gameObject, "_x", 15f, "_duration", 3f, "_door", exit);
-        Prefab.Set(Trigger<CharacterShadowTrigger>("shadowTrigger", -8, 1), "_character", Child(objects, "shadow").GetComponent<CharacterShadow>());
+        Prefab.Set(Trigger<CharacterShadowTrigger>("shadowTrigger", -8, 1), "_character", Part(objects, "shadow").GetComponent<CharacterShadow>());
         Trigger<Tutorial>("Jump", -6, 1);
         GameObject hint = Trigger<Hint>("hint", -3, 1).gameObject;
         Prefab.Set(hint.GetComponent<Hint>(), "_delay", 1f);
@@ -111,7 +103,7 @@ public static partial class Scenes
         // The earthquakes: one after the other towards the bridge over the pit.
         Room("quakes", 40, MainDoor("toQuakes", -13), 6, 10, 2);
         Prefab.Set(Trigger<EarthquakeLocal>("earthquakeLocal", -12, 41), "_magnitude", 1f);
-        Prefab.Set(Child(objects, "earthquakeLocal").GetComponent<EarthquakeLocal>(), "_dust", new List<EarthquakeDust> { Dust(-12, 46) });
+        Prefab.Set(Part(objects, "earthquakeLocal").GetComponent<EarthquakeLocal>(), "_dust", new List<EarthquakeDust> { Dust(-12, 46) });
         StonesFall stonesFall = Trigger<StonesFall>("stonesFall", -6, 40.5f, 1, 1);
         Prefab.Set(stonesFall, "_stone", Sprite("stone", stonesFall.gameObject, 0, 8));
         Prefab.Set(stonesFall, "_stones", new List<GameObject> { Sprite("stone", stonesFall.gameObject, -1, 9), Sprite("stone", stonesFall.gameObject, 1, 10) });
@@ -126,7 +118,7 @@ public static partial class Scenes
         for (int i = 0; i < 4; i++) Sprite("plank", planks, i - 1.5f, 0);
         Solid(bridge.gameObject, "bridge", 0, -0.75f, 4, 0.5f);
         Prefab.Set(bridge, "_stonesParent", planks);
-        Prefab.Set(bridge, "_terrain", Child(bridge.gameObject, "bridge"));
+        Prefab.Set(bridge, "_terrain", Part(bridge.gameObject, "bridge"));
 
         // The prisoner: it walks on the step at the far end (turning at the wall and at the step's
         // edge) and sees whoever stands on the floor below.

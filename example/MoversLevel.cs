@@ -272,15 +272,6 @@ public static partial class Scenes
         Prefab.Box(go, width, height).offset = new Vector2(x, y);
     }
 
-    private static GameObject Part(GameObject level, string name)
-    {
-        foreach (Transform child in level.transform)
-        {
-            if (child.name == name) return child.gameObject;
-        }
-        return null;
-    }
-
     private static tk2dSprite Sprite(GameObject parent, string name, float x, float y)
     {
         return EffectPrefab.Sprite(Prefab.Go(name, parent, x, y), name);

@@ -143,6 +143,18 @@ public static partial class Scenes
         return level;
     }
 
+    /// <summary>
+    /// The child of that name.
+    /// </summary>
+    private static GameObject Part(GameObject parent, string name)
+    {
+        foreach (Transform child in parent.transform)
+        {
+            if (child.name == name) return child.gameObject;
+        }
+        return null;
+    }
+
     private static void Solid(GameObject parent, string name, float x, float y, float width, float height)
     {
         GameObject go = Prefab.Go(name, parent, x, y);

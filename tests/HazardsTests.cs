@@ -32,7 +32,7 @@ public class HazardsTests : GameTest
     {
         PlayPlacedLevel(7);
         WalkRightTo(42.5f);
-        tk2dSprite ray = Child(Find("sensorLaser"), "ray").GetComponent<tk2dSprite>();
+        tk2dSprite ray = Child(FindActive("sensorLaser"), "ray").GetComponent<tk2dSprite>();
         Hold(KeyCode.RightArrow, 30);
         AssertKilled();
         Assert.Equal("movLaser", ray.spriteName);
@@ -45,7 +45,7 @@ public class HazardsTests : GameTest
     {
         PlayPlacedLevel(7);
         WalkRightTo(31.5f);
-        Collider2D vent = Find("steam").GetComponent<Collider2D>();
+        Collider2D vent = FindActive("steam").GetComponent<Collider2D>();
         while (vent.enabled) Frames(1);
         Hold(KeyCode.RightArrow, 45);
         Release(KeyCode.RightArrow);
@@ -63,7 +63,7 @@ public class HazardsTests : GameTest
     {
         PlayPlacedLevel(7);
         WalkRightTo(66);
-        Transform lift = Find("laserElevator");
+        Transform lift = FindActive("laserElevator");
         float y = lift.position.y;
         Frames(60);
         Assert.True(lift.position.y < y - 1);
@@ -81,11 +81,11 @@ public class HazardsTests : GameTest
         WalkRightTo(74);
         Press(KeyCode.X);
         Frames(10);
-        Assert.Null(Find("capsuleBoxSaw"));
+        Assert.Null(FindActive("capsuleBoxSaw"));
         Assert.Empty(Live<Capsule>());
         Hold(KeyCode.RightArrow, 60);
         AssertKilled();
-        Assert.Equal("circularSawBlood", Child(Find("circularSaw"), "saw").GetComponent<tk2dSprite>().spriteName);
+        Assert.Equal("circularSawBlood", Child(FindActive("circularSaw"), "saw").GetComponent<tk2dSprite>().spriteName);
     }
 
     [Fact]
@@ -95,8 +95,8 @@ public class HazardsTests : GameTest
         WalkRightTo(86.5f);
         Hold(KeyCode.RightArrow, 30);
         AssertKilled();
-        Assert.Null(Find("simpleLaser"));
-        Assert.Null(Child(Find("circuitBox"), "light"));
+        Assert.Null(FindActive("simpleLaser"));
+        Assert.Null(Child(FindActive("circuitBox"), "light"));
     }
 
     [Fact]
@@ -137,13 +137,13 @@ public class HazardsTests : GameTest
     public void ThePressIsUpAtTheCloneLimitAndCrushesWhenItSinksAndTheBrokenPressCycles()
     {
         PlayPlacedLevel(7);
-        Transform broken = Find("pressBroken");
+        Transform broken = FindActive("pressBroken");
         for (int i = 0; i < 300 && broken.position.y > 3.01f; i++) Frames(1);
         Assert.Equal(3, broken.position.y, 2);
         for (int i = 0; i < 120 && broken.position.y < 4.39f; i++) Frames(1);
         Assert.Equal(4.4f, broken.position.y, 2);
 
-        Transform press = Find("press");
+        Transform press = FindActive("press");
         tk2dTextMesh count = Child(press, "count").GetComponent<tk2dTextMesh>();
         Assert.Equal("1/1", count.text);
         Assert.Equal(4.8f, press.position.y, 2);
@@ -176,7 +176,7 @@ public class HazardsTests : GameTest
         Input.SetKey(KeyCode.LeftArrow, true);
         while (Live<Full>().Count == 0) Frames(1);
         Release(KeyCode.LeftArrow);
-        Assert.NotNull(Find("capsule3"));
+        Assert.NotNull(FindActive("capsule3"));
         Assert.Equal(3, Character.gun.capsules);
     }
 
@@ -244,14 +244,14 @@ public class HazardsTests : GameTest
         WalkTo(-25);
         Press(KeyCode.X, 10);
         Frames(20);
-        Transform low = Find("crateLow");
+        Transform low = FindActive("crateLow");
         Assert.EndsWith("_h", low.GetComponent<tk2dSprite>().spriteName);
         Press(KeyCode.X, 10);
         Frames(5);
-        Assert.Null(Find("crateLow"));
+        Assert.Null(FindActive("crateLow"));
         Assert.NotEmpty(Live<Flinders>());
         Frames(30);
-        Assert.Equal(0.6f, Find("crateHigh").position.y, 2);
+        Assert.Equal(0.6f, FindActive("crateHigh").position.y, 2);
     }
 
     [Fact]
@@ -264,7 +264,7 @@ public class HazardsTests : GameTest
         Frames(30);
         Press(KeyCode.X, 10);
         Frames(10);
-        Assert.Null(Find("capsuleBox"));
+        Assert.Null(FindActive("capsuleBox"));
         Assert.NotEmpty(Live<VFX>().FindAll(v => v.name.StartsWith("glassPieces")));
         Assert.Single(Live<Capsule>());
     }
@@ -281,15 +281,15 @@ public class HazardsTests : GameTest
         Assert.Equal(3, Gameplay.instance.characters.Count);
         Press(KeyCode.X);
         Frames(20);
-        Assert.NotNull(Child(Find("jerrycan"), "fire(Clone)"));
+        Assert.NotNull(Child(FindActive("jerrycan"), "fire(Clone)"));
         Frames(60);
-        Assert.Null(Find("jerrycan"));
+        Assert.Null(FindActive("jerrycan"));
         Assert.NotEmpty(Live<VFX>().FindAll(v => v.name.StartsWith("explosion")));
-        Assert.Null(Find("crateOnJerrycan"));
+        Assert.Null(FindActive("crateOnJerrycan"));
         Assert.NotEmpty(Live<Flinders>());
         Assert.Single(Gameplay.instance.characters);
         Frames(60);
-        Assert.Equal(-40.3f, Find("crateRock").position.x, 1);
+        Assert.Equal(-40.3f, FindActive("crateRock").position.x, 1);
     }
 
     [Fact]
@@ -300,18 +300,18 @@ public class HazardsTests : GameTest
         Press(KeyCode.X, 10);
         Press(KeyCode.X);
         Frames(20);
-        Assert.Null(Find("jerrycan"));
+        Assert.Null(FindActive("jerrycan"));
         Frames(120);
         Input.SetKey(KeyCode.LeftArrow, true);
         while (Character.position.x > -37.5f) Frames(1);
         Press(KeyCode.Space);
         Frames(100);
         Release(KeyCode.LeftArrow);
-        Assert.Equal(0.6f, Find("fallingCrate").position.y, 2);
-        Assert.Equal(2, Find("quakeCrate").position.y, 2);
+        Assert.Equal(0.6f, FindActive("fallingCrate").position.y, 2);
+        Assert.Equal(2, FindActive("quakeCrate").position.y, 2);
         WalkTo(-48.6f);
         Frames(60);
-        Assert.Equal(0.6f, Find("quakeCrate").position.y, 2);
+        Assert.Equal(0.6f, FindActive("quakeCrate").position.y, 2);
     }
 
     /// <summary>
@@ -322,7 +322,7 @@ public class HazardsTests : GameTest
     {
         ArmAndClone();
         WalkTo(-25);
-        for (int i = 0; i < 10 && Find("capsuleBox") != null; i++)
+        for (int i = 0; i < 10 && FindActive("capsuleBox") != null; i++)
         {
             Press(KeyCode.X);
             Frames(16);
@@ -376,7 +376,10 @@ public class HazardsTests : GameTest
         Assert.Single(Live<CharacterPartHead>());
     }
 
-    private static Transform Find(string name)
+    /// <summary>
+    /// The active object of that name among the level's OBJECTS.
+    /// </summary>
+    private static Transform FindActive(string name)
     {
         foreach (Transform t in LevelManager.instance.level.transform)
         {
@@ -395,15 +398,5 @@ public class HazardsTests : GameTest
             if (t.name == name && t.gameObject.activeInHierarchy) return t;
         }
         return null;
-    }
-
-    private static List<T> Live<T>() where T : Entity
-    {
-        List<T> found = new List<T>();
-        foreach (Entity e in (List<Entity>)View.Field(Gameplay.instance, "_liveGameobjects"))
-        {
-            if (e is T t && e.gameObject.activeInHierarchy) found.Add(t);
-        }
-        return found;
     }
 }
