@@ -230,11 +230,16 @@ namespace UnityEngine
 
             List<Collider2D> solids = ActiveColliders().FindAll(c => !c.isTrigger);
             Dictionary<List<Rigidbody2D>, List<Collider2D>> owned = new Dictionary<List<Rigidbody2D>, List<Collider2D>>();
-            foreach (List<Rigidbody2D> group in dynamics) owned[group] = solids.FindAll(c => group.Contains(c.attachedRigidbody));
+            HashSet<Collider2D> ownedByDynamic = new HashSet<Collider2D>();
+            foreach (List<Rigidbody2D> group in dynamics)
+            {
+                owned[group] = solids.FindAll(c => group.Contains(c.attachedRigidbody));
+                ownedByDynamic.UnionWith(owned[group]);
+            }
             List<Mover> movers = new List<Mover>();
             foreach (Collider2D c in solids)
             {
-                if (_last.TryGetValue(c, out Bounds before) && before.center != c.bounds.center && !dynamics.Exists(g => owned[g].Contains(c)))
+                if (_last.TryGetValue(c, out Bounds before) && before.center != c.bounds.center && !ownedByDynamic.Contains(c))
                     movers.Add(new Mover { collider = c, before = before, delta = c.bounds.center - before.center, pushes = true });
             }
             dynamics.Sort((a, b) => Bottom(owned[a]).CompareTo(Bottom(owned[b])));
