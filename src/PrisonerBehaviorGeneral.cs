@@ -64,9 +64,10 @@ public class PrisonerBehaviorGeneral : IPrisonerBehavior
 			GameObject explosion = Gameplay.instance.AddGameobject("explosion");
 			explosion.transform.localPosition = _prisoner.transform.localPosition;
 
-			for (int i = 0; i < Gameplay.instance.characters.Count; i++)
+			// A hit removes the character from Gameplay's list, so the loop goes over a copy.
+			foreach (GameObject go in Gameplay.instance.characters.ToArray())
 			{
-				ICharacter ch = Gameplay.instance.characters[i].GetComponent<ICharacter>();
+				ICharacter ch = go.GetComponent<ICharacter>();
 				
 				// Every character within 3 units is hit, and the camera shakes once per character
 				// hit.

@@ -111,17 +111,12 @@ public class EventsTests : GameTest
         }
         Assert.Subset(new HashSet<string> { "walk", "idle" }, clips);
 
-        // The character follows the prisoner at three units until it turns and charges.
+        // The character and its clone wait by the door until the prisoner charges; one blast
+        // kills both.
         EnterDoor(-16);
-        for (int i = 0; i < 2400 && Gameplay.instance.characters.Count > 0; i++)
-        {
-            float gap = prisoner.transform.position.x - Character.position.x;
-            Input.SetKey(KeyCode.RightArrow, gap > 3);
-            Input.SetKey(KeyCode.LeftArrow, gap < -3);
-            Frames(1);
-        }
-        Release(KeyCode.RightArrow);
-        Release(KeyCode.LeftArrow);
+        Press(KeyCode.C);
+        Assert.Equal(2, Gameplay.instance.characters.Count);
+        for (int i = 0; i < 2400 && Gameplay.instance.characters.Count == 2; i++) Frames(1);
         Assert.Empty(Gameplay.instance.characters);
         Assert.False(prisoner.gameObject.activeSelf);
         Assert.NotNull(Find("explosion(Clone)"));
