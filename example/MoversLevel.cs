@@ -263,13 +263,23 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// The trigger that tells a solid mover that a character came near. Out of the terrain layer,
-    /// since the character's rays meet triggers too.
+    /// The trigger that tells a solid mover that a character came near, on the mover's own object
+    /// (where the character's body sensor looks for it); the mover's solid box moves to a child,
+    /// so that only the box is walkable. Out of the terrain layer, since the character's rays meet
+    /// triggers too.
     /// </summary>
     private static void Sensor(GameObject go, float width, float height, float x, float y)
     {
+        BoxCollider2D box = go.GetComponent<BoxCollider2D>();
+        GameObject solid = Prefab.Go("solid", go, box.offset.x, box.offset.y);
+        solid.tag = "walkable";
+        solid.layer = TERRAIN_LAYER;
+        Prefab.Box(solid, box.size.x, box.size.y, false);
+        go.tag = "Untagged";
         go.layer = 0;
-        Prefab.Box(go, width, height).offset = new Vector2(x, y);
+        box.isTrigger = true;
+        box.size = new Vector2(width, height);
+        box.offset = new Vector2(x, y);
     }
 
     private static tk2dSprite Sprite(GameObject parent, string name, float x, float y)

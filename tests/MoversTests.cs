@@ -103,6 +103,12 @@ public class MoversTests : GameTest
         Assert.Equal(0, Find("leverPlatform").transform.position.y, 2);
         Assert.Equal(-0.1f, Find(Find("lever2").transform, "lever").transform.localPosition.y, 2);
 
+        // The pipe's sensor is no ground: a jump into it falls on.
+        WalkTo(150.5f);
+        Input.SetKey(KeyCode.RightArrow, true);
+        Press(KeyCode.Space);
+        Release(KeyCode.RightArrow, 70);
+        Assert.Equal("Fall", State);
         WalkTo(153);
         WalkTo(155);
         Press(KeyCode.E);
