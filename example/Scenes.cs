@@ -28,6 +28,7 @@ public static partial class Scenes
         Screen.SetResolution(1920, 1080, false);
         Application.persistentDataPath = saveFolder;
         Physics2D.IgnoreLayerCollision(CHARACTER_LAYER, EffectPrefab.PIECES_LAYER);
+        Physics2D.IgnoreLayerCollision(EffectPrefab.PIECES_LAYER, EffectPrefab.PIECES_LAYER);
         Physics2D.IgnoreLayerCollision(CHARACTER_LAYER, ENEMIES_LAYER);
         Engine.RegisterScene(0, BuildPreloader);
         Engine.RegisterScene(1, BuildMain);

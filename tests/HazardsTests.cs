@@ -333,11 +333,13 @@ public class HazardsTests : GameTest
     }
 
     /// <summary>
-    /// Picks the gun up and clones, so that the clone then picks all three capsules up.
+    /// Picks the gun up and clones facing left, so that the clone then picks all three capsules
+    /// up.
     /// </summary>
     private static void ArmAndClone()
     {
         Arm();
+        Press(KeyCode.LeftArrow, 1);
         Press(KeyCode.C);
         Frames(60);
     }

@@ -176,7 +176,7 @@ public class MenuTests : GameTest
     {
         PlayLevel(1);
         Press(KeyCode.C);
-        Hold(KeyCode.RightArrow, 460);
+        Hold(KeyCode.RightArrow, 440);
         Release(KeyCode.RightArrow, 20);
         Press(KeyCode.E);
         Frames(150);

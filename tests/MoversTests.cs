@@ -21,6 +21,7 @@ public class MoversTests : GameTest
         Assert.Equal(3, DataManager.instance.TempCapsules);
 
         // The clone goes through the new door; the first character is cleared away.
+        Press(KeyCode.RightArrow, 1);
         Press(KeyCode.C);
         Frames(30);
         Assert.Equal(2, Gameplay.instance.characters.Count);

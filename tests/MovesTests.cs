@@ -24,25 +24,58 @@ public class MovesTests : GameTest
         Assert.Equal("Idle", State);
     }
 
+    /// <summary>
+    /// Bending and crouching keep the sideways speed; the floor's friction stops the character
+    /// where it is let go.
+    /// </summary>
     [Fact]
-    public void ALowCeilingBendsTheCharacterALowerOneCrouchesItAndItStandsPastThem()
+    public void ALowCeilingBendsTheCharacterALowerOneCrouchesItItStopsWhereLetGoAndStandsPastThem()
     {
         StandUp();
         JumpPit();
         Assert.Equal("Bent", HoldUntil(KeyCode.RightArrow, "Bent", 400));
         Assert.InRange(Character.position.x, 23.4f, 24);
+        Hold(KeyCode.RightArrow, 30);
         Release(KeyCode.RightArrow);
         Assert.Equal("BentIdle", State);
+        AssertStays();
 
         Assert.Equal("Crouch", HoldUntil(KeyCode.RightArrow, "Crouch", 600));
         Assert.InRange(Character.position.x, 26.9f, 27.1f);
         Hold(KeyCode.RightArrow, 30);
         Release(KeyCode.RightArrow);
         Assert.Equal("CrouchIdle", State);
+        AssertStays();
 
         Assert.Equal("Bent", HoldUntil(KeyCode.LeftArrow, "Bent", 200));
         Assert.Equal("Walk", HoldUntil(KeyCode.LeftArrow, "Walk", 400));
         Assert.InRange(Character.position.x, 23, 23.6f);
+    }
+
+    private static void AssertStays()
+    {
+        float x = Character.position.x;
+        Frames(60);
+        Assert.InRange(Character.position.x, x - 0.1f, x + 0.1f);
+    }
+
+    /// <summary>
+    /// The clone appears 0.5 ahead, inside its maker; the two are moved apart and both land.
+    /// </summary>
+    [Fact]
+    public void ACloneMadeAtTheTopOfAJumpAndItsMakerBothLand()
+    {
+        StandUp();
+        ICharacter first = Character;
+        Press(KeyCode.Space);
+        Frames(25);
+        Press(KeyCode.C);
+        Assert.True(first.position.y > 2.5f);
+        Frames(90);
+        Assert.Equal("Idle", View.State(first));
+        Assert.Equal(0, first.position.y, 1);
+        Assert.Equal("Idle", State);
+        Assert.Equal(0, Character.position.y, 1);
     }
 
     [Fact]
@@ -126,7 +159,7 @@ public class MovesTests : GameTest
         ICharacter clone = Character;
         Frames(10);
         Input.SetKey(KeyCode.Space, true);
-        Hold(KeyCode.LeftArrow, 12);
+        Hold(KeyCode.LeftArrow, 18);
         Input.SetKey(KeyCode.Space, false);
         Release(KeyCode.LeftArrow, 80);
         Assert.Equal("Idle", State);

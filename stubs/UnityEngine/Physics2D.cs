@@ -1,6 +1,7 @@
 // Stand-in for Unity's 2D physics, plain: box colliders, bodies under gravity with forces and
-// torque, fixed joints, dynamic bodies stopped by all other solid colliders, carried and pushed by
-// moving ones, rolling, trigger enter and exit messages and raycasts against collider bounds.
+// torque, fixed joints, dynamic bodies stopped by all other solid colliders, moved out of each
+// other, carried and pushed by moving ones, slowed by friction where they rest, rolling, trigger
+// enter and exit messages and raycasts against collider bounds.
 using System;
 using System.Collections.Generic;
 
@@ -116,6 +117,7 @@ namespace UnityEngine
     {
         private const float EPSILON = 1e-4f;
         private const float CONTACT = 0.005f;
+        private const float FRICTION = 0.4f;
 
         public static Vector2 gravity = new Vector2(0, -9.81f);
 
@@ -189,8 +191,9 @@ namespace UnityEngine
         /// One fixed step: forces and gravity; groups held by a kinematic member move with it;
         /// what moved since the last step without being moved here (kinematic bodies, colliders
         /// moved through their transform) carries the dynamic bodies resting on it and pushes those
-        /// it moved into; dynamic bodies, lowest first, then move, stopped by the solid colliders
-        /// of everything else and carrying what rests on them; joints, then trigger enter and exit
+        /// it moved into; dynamic bodies, lowest first, then leave the dynamic bodies they overlap
+        /// and move, slowed by friction where they rest and stopped by the solid colliders of
+        /// everything else, carrying what rests on them; joints, then trigger enter and exit
         /// messages.
         /// </summary>
         internal static void Step(float dt)
@@ -267,6 +270,16 @@ namespace UnityEngine
                     Shift(group, own, others.FindAll(c => c != m.collider), push);
                 }
 
+                // A body that overlaps another dynamic body is moved out of it the shorter way.
+                foreach (Collider2D c in own)
+                {
+                    foreach (Collider2D s in ownedByDynamic)
+                    {
+                        if (own.Contains(s) || !Collide(c, s) || !Overlap(c.bounds, s.bounds, Vector3.zero)) continue;
+                        Shift(group, own, others.FindAll(o => o != s), OutOf(c.bounds, s.bounds));
+                    }
+                }
+
                 float mass = 0;
                 Vector2 p = Vector2.zero;
                 foreach (Rigidbody2D b in group)
@@ -275,6 +288,12 @@ namespace UnityEngine
                     p += b.velocity * b.mass;
                 }
                 Vector2 v = p / mass;
+
+                // Resting on a collider, the body loses sideways speed (relative to it: what carries
+                // the body moved it already) by friction.
+                List<Bounds> now = own.ConvertAll(c => c.bounds);
+                if (others.Exists(o => own.Exists(c => Collide(c, o)) && RestsOn(now, o.bounds)))
+                    v.x = Math.Sign(v.x) * Math.Max(0, Math.Abs(v.x) + FRICTION * gravity.y * dt);
 
                 foreach (Rigidbody2D b in group)
                 {
@@ -328,6 +347,21 @@ namespace UnityEngine
             public Bounds before;
             public Vector3 delta;
             public bool pushes;
+        }
+
+        /// <summary>
+        /// The shorter of the four moves that take box a out of box b, with the contact gap.
+        /// </summary>
+        private static Vector3 OutOf(Bounds a, Bounds b)
+        {
+            Vector3[] moves =
+            {
+                new Vector3(b.max.x - a.min.x + CONTACT, 0, 0), new Vector3(b.min.x - a.max.x - CONTACT, 0, 0),
+                new Vector3(0, b.max.y - a.min.y + CONTACT, 0), new Vector3(0, b.min.y - a.max.y - CONTACT, 0),
+            };
+            Vector3 best = moves[0];
+            foreach (Vector3 m in moves) if (m.magnitude < best.magnitude) best = m;
+            return best;
         }
 
         private static float Bottom(List<Collider2D> own)

@@ -16,8 +16,8 @@ public static class EffectPrefab
     public const float PIECE_ANGULAR_DRAG = 5;
 
     /// <summary>
-    /// Pieces and capsules lie on this layer, which the characters walk through (Scenes sets the
-    /// layer collisions, as the project settings do).
+    /// Pieces and capsules lie on this layer, which the characters walk through and whose bodies
+    /// pass through each other (Scenes sets the layer collisions, as the project settings do).
     /// </summary>
     public const int PIECES_LAYER = 11;
 
