@@ -151,7 +151,7 @@ public static partial class Scenes
         Forester("forester", 6);
         GameObject cart = Sprite("cart", objects, -6, 120.25f);
         Prefab.Add<Rigidbody2D>(cart, "isKinematic", true, "gravityScale", 0f);
-        Cart cartMover = Prefab.Add<Cart>(cart, "_speed", 180f);
+        Cart cartMover = Prefab.Add<Cart>(cart, "_speed", 3f);
         GameObject saw = Sprite("saw", cart, 0, 0.5f);
         Prefab.Box(saw, 1, 1);
         Prefab.Add<CircularSaw>(saw, "_sawSprite", saw.GetComponent<tk2dSprite>());

@@ -60,12 +60,12 @@ public static partial class Scenes
             "_door2", Sprite(circle, "circleDoor2", 0.4f, 0).gameObject, "_light", Sprite(circle, "circleDoorLight", 0, 1.2f), "_generator", doorGenerator));
 
         // 2: a caller rides on each mover and sends it to its point.
-        GameObject elevator = Cab<Elevator>(objects, "elevator", 108, "_speed", 120f);
+        GameObject elevator = Cab<Elevator>(objects, "elevator", 108);
         Prefab.Set(elevator.GetComponent<Elevator>(), "_door1", Sprite(elevator, "elevatorDoor", -0.9f, 1).gameObject);
         Prefab.Set(elevator.GetComponent<Elevator>(), "_door2", Sprite(elevator, "elevatorDoor", 0.9f, 1).gameObject);
         Caller(elevator, 4);
         Solid(terrain, "elevatorLedge", 110.5f, 3.75f, 3, 0.5f);
-        Caller(Cab<Cart>(objects, "cart", 86, "_speed", 120f), 92);
+        Caller(Cab<Cart>(objects, "cart", 86), 92);
         GameObject train = Cab<TrainPlatform>(objects, "trainPlatform", 96);
         Prefab.Set(train.GetComponent<TrainPlatform>(), "_as", train.AddComponent<AudioSource>());
         Caller(train, 3);
@@ -74,7 +74,7 @@ public static partial class Scenes
         Solid(terrain, "prisonLedge", 103.75f, 2.75f, 1.5f, 0.5f);
         // Its break points lie 345 to 400 below its parent, so its container stands that high.
         GameObject shaft = Prefab.Go("OBJECTS", Prefab.Go("elevatorShaft", Prefab.Go("CONTAINERS", level), 115, 344));
-        GameObject broken = Cab<ElevatorBroken>(shaft, "elevatorBroken", 0, "_speed", 120f);
+        GameObject broken = Cab<ElevatorBroken>(shaft, "elevatorBroken", 0);
         broken.transform.localPosition = new Vector3(0, -344, 0);
         ElevatorBroken brokenCab = broken.GetComponent<ElevatorBroken>();
         Prefab.Set(brokenCab, "_door1", Sprite(broken, "elevatorDoor", -0.9f, 1).gameObject);

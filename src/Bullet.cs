@@ -23,8 +23,8 @@ public class Bullet : Entity {
 	}
 
 	void Update () {
-		// Velocity is speed × deltaTime × 50, e.g. speed 10 at dt 0.02 gives 10.
-		_body.velocity = new Vector2( _speed * Time.deltaTime * _normRotation.x * 50f, _speed * Time.deltaTime * _normRotation.y * 50f );
+		// Velocity is speed in units per second along the rotation, whatever the frame rate.
+		_body.velocity = new Vector2( _speed * _normRotation.x, _speed * _normRotation.y );
 	}
 
 	public override void OnCharacterEnter(ICharacter character) {

@@ -97,9 +97,8 @@ public class Elevator : Entity, IMovable
 
         while (transform.localPosition.y != point.y)
         {
-            // Speed is scaled by frame time inside the velocity, so the actual speed depends on
-            // frame rate.
-            _body.velocity = new Vector2(0, _speed * Time.deltaTime * direction);
+            // _speed is in units per second, whatever the frame rate.
+            _body.velocity = new Vector2(0, _speed * direction);
             
             // Snaps to the target on overshoot so the exact-equality loop can end.
             if (direction > 0 && transform.localPosition.y > point.y ||

@@ -113,9 +113,8 @@ public class ElevatorBroken : Entity, IMovable
     {
         while (transform.localPosition.y != _brokenPoint1)
         {
-            // Velocity scales with frame time, so with _speed 2 at 60 fps this is about -0.033
-            // units per second.
-            _body.velocity = new Vector2(0, _speed * Time.deltaTime * -1);
+            // _speed is in units per second, whatever the frame rate: 2 goes down 2 units a second.
+            _body.velocity = new Vector2(0, _speed * -1);
 
             if (transform.localPosition.y < _brokenPoint1)
             {
@@ -139,7 +138,7 @@ public class ElevatorBroken : Entity, IMovable
 
         while (transform.localPosition.y != _brokenPoint2)
         {
-            _body.velocity = new Vector2(0, _speed * Time.deltaTime * -1);
+            _body.velocity = new Vector2(0, _speed * -1);
 
             if (transform.localPosition.y < _brokenPoint2)
             {
@@ -174,7 +173,7 @@ public class ElevatorBroken : Entity, IMovable
         while (transform.localPosition.y != _brokenPoint3)
         {
             // Stages three and four fall five times faster than the first two.
-            _body.velocity = new Vector2(0, _speed * Time.deltaTime * -5);
+            _body.velocity = new Vector2(0, _speed * -5);
 
             if (transform.localPosition.y < _brokenPoint3)
             {
@@ -210,7 +209,7 @@ public class ElevatorBroken : Entity, IMovable
         
         while (transform.localPosition.y != _brokenPoint4)
         {
-            _body.velocity = new Vector2(0, _speed * Time.deltaTime * -5);
+            _body.velocity = new Vector2(0, _speed * -5);
 
             if (transform.localPosition.y < _brokenPoint4)
             {
@@ -256,7 +255,7 @@ public class ElevatorBroken : Entity, IMovable
         // snapping mid-loop.
         while (transform.localPosition.y > _finalPoint)
         {
-            _body.velocity = new Vector2(0, _speed * Time.deltaTime * -10);
+            _body.velocity = new Vector2(0, _speed * -10);
 
             yield return null;
         }  

@@ -362,9 +362,8 @@ public class Cart : Entity, IMovable
 		// The loop ends only on an exact match of x. The overshoot check below snaps to point.x,
 		// which is the thing that ends it.
 		while (transform.localPosition.x != point.x) {
-			// Velocity is speed times deltaTime, so _speed behaves as a per-frame scale and not as
-			// units per second.
-			_body.velocity = new Vector2(_speed * Time.deltaTime * direction, 0);
+			// _speed is in units per second, whatever the frame rate.
+			_body.velocity = new Vector2(_speed * direction, 0);
 		
 			if ((direction > 0 && transform.localPosition.x > point.x) || (direction < 0 && transform.localPosition.x < point.x)) {
 				_body.velocity = Vector2.zero;
@@ -375,6 +374,8 @@ public class Cart : Entity, IMovable
 		SoundManager.instance.Stop(SoundManager.instance.elevator);
 		SoundManager.instance.Play(SoundManager.instance.elevatorStop, false, 1, 32);
 
+		// Cleared on arrival, so the next call is not reported as an aborted move.
+		_movement = null;
 		if (ReachDestination != null) { ReachDestination(this, null); }
 	}
 }

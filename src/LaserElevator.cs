@@ -20,9 +20,9 @@ public class LaserElevator : Entity
 
     private bool _active = false;
     /// <summary>
-    /// Negative speed moves down; scaled by frame time, about -1.25 units per second at 60 fps.
+    /// Negative speed moves down, in units per second.
     /// </summary>
-    private float _speed = -75;
+    private float _speed = -1.25f;
     
     public override void Init()
     {
@@ -55,7 +55,7 @@ public class LaserElevator : Entity
         // The loop ends only once the position has been snapped exactly onto _moveTo.
         while (transform.localPosition.y != _moveTo)
         {
-            _body.velocity = new Vector2(0, _speed * Time.deltaTime);
+            _body.velocity = new Vector2(0, _speed);
 
             if (transform.localPosition.y < _moveTo)
             {

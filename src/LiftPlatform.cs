@@ -24,7 +24,7 @@ public class LiftPlatform: Entity
 
 	private IEnumerator _move;
 
-	private float _speed = 200;
+	private float _speed = 3.3f;
 
 	public override void Init ()
 	{
@@ -61,9 +61,8 @@ public class LiftPlatform: Entity
 
 		while(transform.localPosition.y != boundary)
 		{
-			// Speed is scaled by the frame time, so at 60 fps the velocity is 200 * (1/60), about
-			// 3.3 units per second.
-			_body.velocity = new Vector2(0, (_speed * Time.deltaTime) * direction);
+			// Speed is in units per second, whatever the frame rate.
+			_body.velocity = new Vector2(0, _speed * direction);
 			if(direction < 0 && transform.localPosition.y < boundary || direction > 0 && transform.localPosition.y > boundary)
 			{
 				_body.velocity = Vector2.zero;

@@ -33,7 +33,7 @@ public class MovingFloor: Entity
 		Main.instance.cameraScript.Shake(5);
 		while(transform.localPosition.y != _navPointY)
 		{
-			_body.velocity = new Vector2(0, (100 * Time.deltaTime)*direction);
+			_body.velocity = new Vector2(0, 1.67f*direction);
 			if(direction > 0 && transform.localPosition.y > _navPointY || direction < 0 && transform.localPosition.y < _navPointY)
 			{
 				_body.velocity = Vector2.zero;

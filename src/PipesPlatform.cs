@@ -46,7 +46,7 @@ public class PipesPlatform: Entity
 		// it.
 		while(transform.localPosition.y != _moveTo)
 		{
-			_body.velocity = new Vector2(0, (-50 * Time.deltaTime));
+			_body.velocity = new Vector2(0, -0.83f);
 			if(transform.localPosition.y < _moveTo)
 			{
 				_body.velocity = Vector2.zero;
@@ -64,7 +64,7 @@ public class PipesPlatform: Entity
 		_eq.Shake();
 		while(transform.localPosition.y != _fallTo)
 		{
-			_body.velocity = new Vector2(0, (-1000 * Time.deltaTime));
+			_body.velocity = new Vector2(0, -16.7f);
 			if(transform.localPosition.y < _fallTo)
 			{
 				_body.velocity = Vector2.zero;

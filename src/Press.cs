@@ -20,7 +20,7 @@ public class Press : Entity
 
   private float _y0;
   private float _y1;
-  private float _speed = 500f;
+  private float _speed = 8.3f;
 
   private Rigidbody2D _body;
   private State _state;
@@ -54,8 +54,8 @@ public class Press : Entity
 
     while (transform.localPosition.y > _y0)
     {
-      // Velocity scales with frame time, so 500 at 60 fps is about 8.3 units per second.
-      _body.velocity = new Vector2(0f, -_speed * Time.deltaTime);
+      // 8.3 units per second, whatever the frame rate.
+      _body.velocity = new Vector2(0f, -_speed);
       yield return null;
     }
 
@@ -81,7 +81,7 @@ public class Press : Entity
 
     while (transform.localPosition.y < _y1)
     {
-      _body.velocity = new Vector2(0f, _speed * Time.deltaTime);
+      _body.velocity = new Vector2(0f, _speed);
       yield return null;
     }
 

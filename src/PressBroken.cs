@@ -16,7 +16,7 @@ public class PressBroken : Entity
 
   private float _y0;
   private float _y1;
-  private float _speed = 500f;
+  private float _speed = 8.3f;
 
   private Rigidbody2D _body;
   private State _state;
@@ -67,7 +67,7 @@ public class PressBroken : Entity
   {
     while (transform.localPosition.y > _y0)
     {
-      _body.velocity = new Vector2(0f, -_speed * Time.deltaTime);
+      _body.velocity = new Vector2(0f, -_speed);
       yield return null;
     }
 
@@ -81,7 +81,7 @@ public class PressBroken : Entity
   {
     while (transform.localPosition.y < _y1)
     {
-      _body.velocity = new Vector2(0f, _speed * Time.deltaTime);
+      _body.velocity = new Vector2(0f, _speed);
       yield return null;
     }
 

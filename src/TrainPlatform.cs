@@ -61,7 +61,7 @@ public class TrainPlatform : Entity, IMovable
     // Passing the target snaps onto it exactly, which ends the loop.
     while (transform.localPosition.y != point.y)
     {
-      _body.velocity = new Vector2(0f, 75f * Time.deltaTime * direction);
+      _body.velocity = new Vector2(0f, 1.25f * direction);
 
       if ((direction > 0 && transform.localPosition.y > point.y) || (direction < 0 && transform.localPosition.y < point.y))
       {

@@ -65,12 +65,12 @@ public class Wall : Entity
 
 	private IEnumerator MoveRoutine(float y, bool isIn)
 	{
-		// 150 per frame time gives 2.5 units per second at 60 frames per second.
+		// 2.5 units per second, whatever the frame rate.
 		int direction = (y > transform.localPosition.y ? 1 : -1);
 		
 		while(transform.localPosition.y != y)
 		{
-			_body.velocity = new Vector2(0, 150 * Time.deltaTime * direction);
+			_body.velocity = new Vector2(0, 2.5f * direction);
 			
 			if(direction < 0 && transform.localPosition.y < y || direction > 0 && transform.localPosition.y > y)
 			{

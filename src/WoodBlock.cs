@@ -25,7 +25,7 @@ public class WoodBlock : MonoBehaviour
   {
     while (transform.localPosition.y != _to)
     {
-      _body.velocity = new Vector2(0f, 50f * Time.deltaTime);
+      _body.velocity = new Vector2(0f, 0.83f);
 
       if (transform.localPosition.y > _to)
       {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -68,11 +69,28 @@ public class MoversTests : GameTest
     [Fact]
     public void CallersSendTheirMoversWithTheRiderAndTheBrokenElevatorEndsTheLevel()
     {
-        PlayPlacedLevel(6);
+        // A second caller of the cart stands on the floor past its track and calls it back.
+        PlayPlacedLevel(5);
+        GameObject asset = ((List<GameObject>)View.Field(LevelManager.instance, "_levels"))[5];
+        Caller back = AddToLevel<Caller>(5, "cartBack", 94.5f);
+        Engine.BuildAsset(() => Prefab.Add<tk2dSpriteAnimator>(back.gameObject, "clips", new List<tk2dSpriteAnimationClip>
+        {
+            new tk2dSpriteAnimationClip("callerOn", 2, 10, true), new tk2dSpriteAnimationClip("callerOff", 1, 10, true),
+        }));
+        Prefab.Set(back, "_objToMove", Find(asset.transform, "cart").GetComponent<Cart>());
+        Prefab.Set(back, "_point", new Vector3(86, 0, 0));
+        Prefab.Set(back, "_stateOn", "callerOn");
+        Prefab.Set(back, "_stateOff", "callerOff");
+        LevelManager.instance.Next();
+        Frames(150);
         Travel(-3);
         Ride("cart", 86, 240);
         Assert.Equal(92, Find("cart").transform.position.x, 2);
         Assert.InRange(Character.position.x, 91.7f, 92.3f);
+        WalkTo(94.5f);
+        Press(KeyCode.E);
+        Frames(30);
+        Assert.Equal("callerOn", Find("cartBack").GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
         foreach ((string mover, float x, float y) in new[] { ("trainPlatform", 96f, 3f), ("prisonPlatform", 102f, 3f), ("elevator", 108f, 4f) })
         {
             Ride(mover, x, 200);
@@ -162,8 +180,12 @@ public class MoversTests : GameTest
         PlayPlacedLevel(6);
         Travel(9);
         Transform top = Find("wallTop").transform, bottom = Find("wallBottom").transform;
-        WalkTo(284.5f);
-        Frames(25);
+        // The walls close at 2.5 units a second, whatever the frame rate.
+        WalkTo(283, 0);
+        float y = top.position.y;
+        for (int i = 0; i < 6; i++) Engine.Frame(1f / 30f);
+        Assert.Equal(y - 0.5f, top.position.y, 1);
+        Frames(60);
         Assert.Equal(5, top.position.y, 2);
         Assert.Equal(1, bottom.position.y, 2);
         Frames(150);

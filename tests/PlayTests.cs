@@ -88,8 +88,9 @@ public class PlayTests : GameTest
         Press(KeyCode.X);
         Bullet bullet = Live<Bullet>()[0];
         float x = bullet.transform.position.x;
-        Frames(10);
-        Assert.True(bullet.transform.position.x > x + 2);
+        // 24 units a second, whatever the frame rate: half a second at 30 frames a second.
+        for (int i = 0; i < 15; i++) Engine.Frame(1f / 30f);
+        Assert.Equal(x + 12, bullet.transform.position.x, 0);
         Frames(120);
         Assert.False(bullet.gameObject.activeInHierarchy);
         Assert.True(bullet.destroyed);
