@@ -4,6 +4,7 @@ using DG.Tweening;
 public class PrisonerStateIdle : IPrisonerState {
 
 	private IPrisonerBehavior _b;
+	private Tween _walk;
 
 	public PrisonerStateIdle(IPrisonerBehavior b)
 	{
@@ -12,7 +13,7 @@ public class PrisonerStateIdle : IPrisonerState {
 
 	public void Dispose ()
 	{
-		
+		_walk.Kill();
 	}
 
 	public void FixedUpdate ()
@@ -28,9 +29,8 @@ public class PrisonerStateIdle : IPrisonerState {
 	public void Init ()
 	{
 		_b.prisoner.body.velocity = new Vector2(0f,_b.prisoner.body.velocity.y);
-		// Walking resumes after 1 to 4 seconds. The delayed call is not cancelled, so it fires
-		// even if the state has changed in the meantime.
-		DOVirtual.DelayedCall (UnityEngine.Random.Range (1f, 4f), Walk);
+		// Walking resumes after 1 to 4 seconds, unless the state has changed by then.
+		_walk = DOVirtual.DelayedCall (UnityEngine.Random.Range (1f, 4f), Walk);
 	}
 
 	public void Run ()

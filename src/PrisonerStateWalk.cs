@@ -4,6 +4,7 @@ using DG.Tweening;
 public class PrisonerStateWalk : IPrisonerState
 {
 	private IPrisonerBehavior _b;
+	private Tween _idle;
 
 	public PrisonerStateWalk(IPrisonerBehavior b)
 	{
@@ -12,7 +13,7 @@ public class PrisonerStateWalk : IPrisonerState
 
 	public void Dispose ()
 	{
-		
+		_idle.Kill();
 	}
 
 	public void FixedUpdate ()
@@ -28,8 +29,8 @@ public class PrisonerStateWalk : IPrisonerState
 
 	public void Init ()
 	{
-		// Idles after 1 to 4 seconds; this delayed call is not cancelled either.
-		DOVirtual.DelayedCall (UnityEngine.Random.Range (1f, 4f), Idle);
+		// Idles after 1 to 4 seconds, unless the state has changed by then.
+		_idle = DOVirtual.DelayedCall (UnityEngine.Random.Range (1f, 4f), Idle);
 	}
 
 	public void Run ()

@@ -123,6 +123,22 @@ public class EventsTests : GameTest
     }
 
     [Fact]
+    public void ARunningPrisonerRunsOnAfterTheCharacterHasLeft()
+    {
+        PlayPlacedLevel(8);
+        Prisoner prisoner = Find("prisoner").GetComponent<Prisoner>();
+        EnterDoor(-16);
+        for (int i = 0; i < 2400 && prisoner.animator.CurrentClip.name != "run"; i++) Frames(1);
+        // Back through the door before it comes: no pause of its patrol stops the run.
+        Press(KeyCode.E);
+        for (int i = 0; i < 300; i++)
+        {
+            Frames(1);
+            Assert.Equal("run", prisoner.animator.CurrentClip.name);
+        }
+    }
+
+    [Fact]
     public void TheHelmetedForesterKillsOnTouchAndTheCalledSawCutsTheOther()
     {
         PlayPlacedLevel(8);

@@ -1,6 +1,6 @@
 // Stand-in for DOTween (DG.Tweening): the fluent tween settings (SetDelay, SetEase, SetLoops,
-// SetUpdate, SetTarget, OnComplete) and the Transform/Component shortcut extension methods
-// (DOScale, DOScaleX/Y, DOLocalMove, DOLocalMoveX/Y, DOMoveX, DOKill).
+// SetUpdate, SetTarget, OnComplete), Kill on a tween, and the Transform/Component shortcut
+// extension methods (DOScale, DOScaleX/Y, DOLocalMove, DOLocalMoveX/Y, DOMoveX, DOKill).
 using System;
 using UnityEngine;
 
@@ -46,6 +46,16 @@ namespace DG.Tweening
         {
             t.onComplete = action;
             return t;
+        }
+    }
+
+    public static class TweenExtensions
+    {
+        /// <summary>Kills the tween (complete = jump to its end first); a finished one is left as it is.</summary>
+        public static void Kill(this Tween t, bool complete = false)
+        {
+            if (complete) t.Complete();
+            t.active = false;
         }
     }
 
