@@ -309,6 +309,11 @@ public class HazardsTests : GameTest
         Release(KeyCode.LeftArrow);
         Assert.Equal(0.6f, FindActive("fallingCrate").position.y, 2);
         Assert.Equal(2, FindActive("quakeCrate").position.y, 2);
+        // The character stands on the fallen crate or beside it: from the floor beside it, a
+        // jump clears it.
+        WalkTo(-44.5f);
+        Hold(KeyCode.LeftArrow, 30);
+        Press(KeyCode.Space);
         WalkTo(-48.6f);
         Frames(60);
         Assert.Equal(0.6f, FindActive("quakeCrate").position.y, 2);
