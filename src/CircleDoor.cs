@@ -45,22 +45,21 @@ public class CircleDoor : Entity, ISelectable
 
 	public void Light ()
 	{
-		// The target is the colour value rather than the sprite, so this kill may not match the
-		// tween created by ToAlpha.
-		DOTween.Kill(_light.color);
+		// The light's fades have the sprite as their target, so this stops the one running.
+		DOTween.Kill(_light);
 
 		_light.color = new Color(_light.color.r,_light.color.g,_light.color.b,1);
 		
-		DOTween.ToAlpha(() => {return _light.color;} , x => {_light.color = x;}, 0, 0.25f);
+		DOTween.ToAlpha(() => {return _light.color;} , x => {_light.color = x;}, 0, 0.25f).SetTarget(_light);
 	}
 
 	public void Ready ()
 	{
-		DOTween.Kill(_light.color);
+		DOTween.Kill(_light);
 		
 		_openable = true;
 		
-		DOTween.ToAlpha(() => {return _light.color;} , x => {_light.color = x;}, 1, 0.25f);
+		DOTween.ToAlpha(() => {return _light.color;} , x => {_light.color = x;}, 1, 0.25f).SetTarget(_light);
 	}
 
 	private void Close ()
@@ -187,7 +186,7 @@ public class CircleDoor : Entity, ISelectable
 	{
 		_door1.transform.DOKill();
 		_door2.transform.DOKill();
-		DOTween.Kill(_light.color);
+		DOTween.Kill(_light);
 
 		_door1 = null;
 		_door2 = null;

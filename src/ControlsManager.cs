@@ -154,19 +154,17 @@ public class ControlsManager : MonoBehaviour
 	{
 		j.SetVibration(value, value);
 		float t = 0;
-		// This counts scaled deltaTime, so while Time.timeScale is 0 the loop never ends and the
-		// vibration keeps running.
+		// Counts unscaled time, so the vibration ends on time even while Time.timeScale is 0.
 		while (t < time)
 		{
-			t += Time.deltaTime;
+			t += Time.unscaledDeltaTime;
 			yield return null;
 		}
 		j.StopVibration();
 	}
 	
 	/// <summary>
-	/// Returns null when no joystick is connected. If the action has no joystick binding, aem is
-	/// null and the indexer throws.
+	/// Returns null when no joystick is connected or the action has no joystick binding.
 	/// </summary>
 	public string GetControllerGlyphForAction(int actionId)
 	{
@@ -176,6 +174,7 @@ public class ControlsManager : MonoBehaviour
 			string hardwareId = j.hardwareTypeGuid.ToString();
 			ControllerMap map = _player.controllers.maps.GetMap(ControllerType.Joystick, j.id, CATEGORY_GAMEPLAY, LAYOUT_PLAYER);
 			ActionElementMap aem = map.GetFirstElementMapWithAction(actionId);
+			if (aem == null) return null;
 			// Hardware GUIDs are compared as their string form. Any GUID that matches neither
 			// branch falls back to the Xbox glyphs.
 			if (hardwareId == "cd9718bf-a87a-44bc-8716-60a0def28a9f")
@@ -206,6 +205,7 @@ public class ControlsManager : MonoBehaviour
 			string hardwareId = j.hardwareTypeGuid.ToString();
 			ControllerMap map = _player.controllers.maps.GetMap(ControllerType.Joystick, j.id, CATEGORY_GAMEPLAY, LAYOUT_PLAYER);
 			ActionElementMap aem = map.GetFirstElementMapWithAction(actionName);
+			if (aem == null) return null;
 			if (hardwareId == "cd9718bf-a87a-44bc-8716-60a0def28a9f")
 			{
 				return _ds4Buttons[aem.elementIdentifierId];

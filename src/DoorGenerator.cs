@@ -55,9 +55,9 @@ public class DoorGenerator : Entity
                 _door.Light();
 
                 // Kills any running fade before resetting the flash to full white.
-                DOTween.Kill(_light.color);
+                DOTween.Kill(_light);
                 _light.color = Color.white;
-                DOTween.ToAlpha(() => _light.color, x => _light.color = x, 0, 0.15f);
+                DOTween.ToAlpha(() => _light.color, x => _light.color = x, 0, 0.15f).SetTarget(_light);
 
                 if (_vibration != null)
                 {
@@ -86,7 +86,7 @@ public class DoorGenerator : Entity
                 _vibration = Vibrate(3f);
                 StartCoroutine(_vibration);
 
-                DOTween.Kill(_light.color);
+                DOTween.Kill(_light);
                 _light.color = Color.white;
             }
 
@@ -129,7 +129,7 @@ public class DoorGenerator : Entity
     {
         _as = null;
 
-        DOTween.Kill(_light.color);
+        DOTween.Kill(_light);
         _light = null;
         _door = null;
 

@@ -37,10 +37,12 @@ public class Menu : MonoBehaviour
     protected void FadeIn(float alpha = 0.9f)
     {
         if (_fade != null)            
+        {
             _fade.gameObject.SetActive(true);
-        _fade.color = new Color(_fade.color.r, _fade.color.g, _fade.color.b, 0);
+            _fade.color = new Color(_fade.color.r, _fade.color.g, _fade.color.b, 0);
 
-        DOTween.ToAlpha(() => _fade.color, x => _fade.color = x, alpha, 0.5f).SetUpdate(true);
+            DOTween.ToAlpha(() => _fade.color, x => _fade.color = x, alpha, 0.5f).SetUpdate(true);
+        }
     }
 
     /// <summary>

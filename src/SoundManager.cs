@@ -270,18 +270,17 @@ public class SoundManager : MonoBehaviour {
 
 
         /// <summary>
-        /// Each getter below picks a uniform random variant. Random.value can return 1.0, and then
-        /// the index equals Count and is out of range.
+        /// Each getter below picks a uniform random variant.
         /// </summary>
-        public AudioClip shuffleSound{get{return _shuffles[Mathf.FloorToInt(Random.value*_shuffles.Count)];}}
-        public AudioClip frozenStepSound{get{return _frozenSteps[Mathf.FloorToInt(Random.value*_frozenSteps.Count)];}}
-        public AudioClip dumbJumpSound{get{return _dumbJumps[Mathf.FloorToInt(Random.value*_dumbJumps.Count)];}}
-        public AudioClip dumbSound{get{return _dumbs[Mathf.FloorToInt(Random.value*_dumbs.Count)];}}
-        public AudioClip jumpSound{get{return _jumps[Mathf.FloorToInt(Random.value*_jumps.Count)];}}
-        public AudioClip crateSmashSound{get{return _crateSmashes[Mathf.FloorToInt(Random.value*_crateSmashes.Count)];}}
-        public AudioClip crateHitSound{get{return _crateHits[Mathf.FloorToInt(Random.value*_crateHits.Count)];}}
-        public AudioClip shootSound{get{return _shoots[Mathf.FloorToInt(Random.value*_shoots.Count)];}}
-        public AudioClip stepSound{get{return _steps[Mathf.FloorToInt(Random.value*_steps.Count)];}}
+        public AudioClip shuffleSound{get{return _shuffles[Random.Range(0, _shuffles.Count)];}}
+        public AudioClip frozenStepSound{get{return _frozenSteps[Random.Range(0, _frozenSteps.Count)];}}
+        public AudioClip dumbJumpSound{get{return _dumbJumps[Random.Range(0, _dumbJumps.Count)];}}
+        public AudioClip dumbSound{get{return _dumbs[Random.Range(0, _dumbs.Count)];}}
+        public AudioClip jumpSound{get{return _jumps[Random.Range(0, _jumps.Count)];}}
+        public AudioClip crateSmashSound{get{return _crateSmashes[Random.Range(0, _crateSmashes.Count)];}}
+        public AudioClip crateHitSound{get{return _crateHits[Random.Range(0, _crateHits.Count)];}}
+        public AudioClip shootSound{get{return _shoots[Random.Range(0, _shoots.Count)];}}
+        public AudioClip stepSound{get{return _steps[Random.Range(0, _steps.Count)];}}
         /// <summary>
         /// Weights are about 40% crate1, 30% crate2 and 30% crate3.
         /// </summary>
@@ -425,12 +424,12 @@ public class SoundManager : MonoBehaviour {
         }
 
         /// <summary>
-        /// Reports true while a non-reverb source still holds the clip, even after it finished
-        /// playing, because finished sources keep their clip until reused or stopped.
+        /// Reports true while a non-reverb source plays the clip; a finished source keeps its clip
+        /// until reused or stopped, but no longer counts.
         /// </summary>
         public bool IsPlaying(AudioClip clip) {
                 for (int sourceIndex = 0; sourceIndex < _audioSources.Count; sourceIndex++) {
-                        if (_audioSources [sourceIndex].clip != null && _audioSources [sourceIndex].clip == clip) {
+                        if (_audioSources [sourceIndex].clip != null && _audioSources [sourceIndex].clip == clip && _audioSources [sourceIndex].isPlaying) {
                                 return true;
                         }
 

@@ -200,22 +200,21 @@ public class UIManager : MonoBehaviour {
 	public void FadeBlack(float from, float to, float time, float delay, TweenCallback callback) {
 		_fadeBlack.gameObject.SetActive (true);
 		_fadeBlack.color = new Color(_fadeBlack.color.r, _fadeBlack.color.g, _fadeBlack.color.b, from);
-		DOTween.ToAlpha(() => _fadeBlack.color, x => {_fadeBlack.color = x;}, to, time).SetDelay(delay).OnComplete(callback);
+		DOTween.ToAlpha(() => _fadeBlack.color, x => {_fadeBlack.color = x;}, to, time).SetTarget(_fadeBlack).SetDelay(delay).OnComplete(callback);
 	}
 
 	public void FadeBlack(float from, float to, float time, float delay = 0) {
 		_fadeBlack.gameObject.SetActive (true);
 		_fadeBlack.color = new Color(_fadeBlack.color.r, _fadeBlack.color.g, _fadeBlack.color.b, from);
-		DOTween.ToAlpha(() => _fadeBlack.color, x => {_fadeBlack.color = x;}, to, time).SetDelay(delay);
+		DOTween.ToAlpha(() => _fadeBlack.color, x => {_fadeBlack.color = x;}, to, time).SetTarget(_fadeBlack).SetDelay(delay);
 	}
 
 	public void FadeWhite(float from, float to, float time, float delay = 0){
-		// Kills running tweens with _fadeWhite as the target. The tweens made here are created
-		// without a target, so whether this stops them depends on DOTween, not on this code.
+		// Kills the running white fade or flash, whose tweens have _fadeWhite as their target.
 		DOTween.Kill (_fadeWhite);
 		_fadeWhite.gameObject.SetActive (true);
 		_fadeWhite.color = new Color (_fadeWhite.color.r, _fadeWhite.color.g, _fadeWhite.color.b, from);
-		DOTween.ToAlpha(() => _fadeWhite.color, x => {_fadeWhite.color = x;}, to, time).SetDelay(delay);
+		DOTween.ToAlpha(() => _fadeWhite.color, x => {_fadeWhite.color = x;}, to, time).SetTarget(_fadeWhite).SetDelay(delay);
 	}
 	
 	/// <summary>
@@ -227,12 +226,12 @@ public class UIManager : MonoBehaviour {
 		_fadeWhite.color = Color.white;
 
 		if (callback == null) {
-			DOTween.ToAlpha(() => _fadeWhite.color, x => {_fadeWhite.color = x;}, 0, loopTime)
+			DOTween.ToAlpha(() => _fadeWhite.color, x => {_fadeWhite.color = x;}, 0, loopTime).SetTarget(_fadeWhite)
 				.SetLoops(loops, LoopType.Yoyo).OnComplete(() => {
 					_fadeWhite.gameObject.SetActive(false);
 				});
 		} else {
-			DOTween.ToAlpha(() => _fadeWhite.color, x => {_fadeWhite.color = x;}, 0, loopTime)
+			DOTween.ToAlpha(() => _fadeWhite.color, x => {_fadeWhite.color = x;}, 0, loopTime).SetTarget(_fadeWhite)
 					.SetLoops(loops, LoopType.Yoyo).OnComplete(callback);		
 				
 			
