@@ -204,6 +204,7 @@ public class Character : Entity, ICharacter, IControllable, IWindable
 	{
 		if (_suicideIcon != null)
 		{
+			_suicideIcon.OnComplete -= ApplySuicide;
 			_suicideIcon.Cancel();
 			_suicideIcon = null;
 		}
@@ -419,7 +420,7 @@ public class Character : Entity, ICharacter, IControllable, IWindable
 	public void BodyModeBent()
 	{
 		_physicalBody.bodyShape.size = new Vector2(0.6f, 0.8f);
-		_physicalBody.bodyShape.transform.localPosition = new Vector3(0, 0.8f, 0);
+		_physicalBody.bodyShape.transform.localPosition = new Vector3(0, 0.7f, 0);
 	}
 
 	public void DefineState()

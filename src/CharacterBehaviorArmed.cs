@@ -36,8 +36,7 @@ public class CharacterBehaviorArmed : ICharacterBehavior {
     ICharacterState _stateStandUp;
 
     /// <summary>
-    /// _stateFrozen is never assigned here, so Freeze passes null to SetState, and SetState then
-    /// calls Init on it.
+    /// A frozen hero is inert, as inactive, until something outside handles OnFreeze.
     /// </summary>
     public CharacterBehaviorArmed( ICharacter character )
     {
@@ -55,6 +54,8 @@ public class CharacterBehaviorArmed : ICharacterBehavior {
         _stateBentIdle = new CharacterStateBentIdle( this );
         _stateFly = new CharacterStateFly( this );
         _stateWalkByCommand = new CharacterStateWalkByCommand( this );
+        _stateFrozen = new CharacterStateInactive( this );
+        _stateFrozenWalk = new CharacterStateRoughFrozenWalk( this );
         _stateIdleWind = new CharacterStateIdleWind( this );
         _stateJumpWind = new CharacterStateJumpWind( this );
         _stateLanding = new CharacterStateLanding( this );
@@ -603,7 +604,7 @@ public class CharacterBehaviorArmed : ICharacterBehavior {
     {
         get
         {
-            // 1 identifies the armed form; the rough form returns 0.
+            // 1 identifies the armed form; the rough form returns 6.
             return 1;
         }
     }

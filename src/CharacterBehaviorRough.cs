@@ -7,10 +7,6 @@ using UnityEngine;
 public class CharacterBehaviorRough : ICharacterBehavior {
     ICharacter _character;
 
-    /// <summary>
-    /// _stateFrozen is never assigned here, so Freeze passes null to SetState, and SetState then
-    /// calls Init on it.
-    /// </summary>
     ICharacterState _state;
     ICharacterState _stateIdle;
     ICharacterState _stateFall;
@@ -44,6 +40,7 @@ public class CharacterBehaviorRough : ICharacterBehavior {
         _stateWalkByCommand = new CharacterStateWalkByCommand( this );
         _statePush = new CharacterStatePush( this );
         _stateInactive = new CharacterStateInactive( this );
+        _stateFrozen = new CharacterStateInactive( this );
         _stateFrozenWalk = new CharacterStateRoughFrozenWalk( this );
         _statePushWalk = new CharacterStatePushWalk( this );
         _stateJump = new CharacterStateRoughJump( this );
@@ -249,32 +246,32 @@ public class CharacterBehaviorRough : ICharacterBehavior {
 			if ( stateID == 0 )
 			{
 				SetState( _stateWalk );
-				_character.animator.PlayFromFrame( "walk_unarmed", 2 );
+				_character.animator.PlayFromFrame( "walk_rough", 2 );
 			}
 			else if ( stateID == 6 )
 			{
 				SetState( _stateFall );
-				_character.animator.Play( "idle_unarmed" );
+				_character.animator.Play( "idle_rough" );
 			}
 			else if ( stateID == 1 || stateID == 11 )
 			{
 				SetState( _stateIdle );
-				_character.animator.Play( "idle_unarmed" );
+				_character.animator.Play( "idle_rough" );
 			}
 			else if ( stateID == 2 )
 			{
 				SetState( _stateFall );
-				_character.animator.Play( "jump_unarmed" );
+				_character.animator.Play( "rough_jump" );
 			}
 			else if ( stateID == 3 )
 			{
 				SetState( _stateFall );
-				_character.animator.Play( "doubleJump_unarmed" );
+				_character.animator.Play( "rough_jump" );
 			}
 			else
 			{
 				SetState( _stateFall );
-				_character.animator.Play( "idle_unarmed" );
+				_character.animator.Play( "idle_rough" );
 			}
 		}
     }
@@ -481,7 +478,7 @@ public class CharacterBehaviorRough : ICharacterBehavior {
     {
         get
         {
-            return 0;
+            return CBehavior.ROUGH;
         }
     }
 

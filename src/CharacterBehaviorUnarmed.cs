@@ -187,8 +187,8 @@ public class CharacterBehaviorUnarmed : ICharacterBehavior {
 	}
 
 	/// <summary>
-	/// Takes over the previous behaviour's state. An unknown state ID or a null source leaves
-	/// _state unchanged, which may still be null.
+	/// Takes over the previous behaviour's state; an unknown state ID falls back to falling, and a
+	/// null source leaves _state unchanged.
 	/// </summary>
 	public void Init(ICharacterBehavior behavior) {
 		CopyFrom(behavior);
@@ -215,6 +215,9 @@ public class CharacterBehaviorUnarmed : ICharacterBehavior {
 			} else if (s == CState.DOUBLE_JUMP) {
 				SetState(_stateDoubleJump);
 				_character.animator.Play (CAnimation.DOUBLE_JUMP_UNARMED);
+			} else {
+				SetState(_stateFall);
+				_character.animator.Play(CAnimation.IDLE_UNARMED);
 			}
 		}
 	}

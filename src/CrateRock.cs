@@ -25,7 +25,7 @@ public class CrateRock : CrateBase
         _direction = (pos.x > transform.position.x) ? -1 : 1;
         
         // Only blasts on nearly the same height (within 0.2) and closer than 2 units count.
-        return Mathf.Abs(Mathf.Abs(pos.y) - Mathf.Abs(transform.position.y)) < 0.2f && 
+        return Mathf.Abs(pos.y - transform.position.y) < 0.2f && 
             Mathf.Abs(Vector2.Distance(pos, transform.position)) < _distanceToExplode;
     }
 

@@ -36,11 +36,11 @@ public class ForesterStateRun : IForesterState
 		// ground below it.
 		Vector2 start2 = new Vector2(_behavior.forester.transform.position.x+_behavior.forester.transform.localScale.x*1.4f,_behavior.forester.transform.position.y);;
 		
-		RaycastHit2D hit1 = Physics2D.Raycast(start1, Vector2.right, 2f, (int)Main.instance.characterRycastMask);
+		RaycastHit2D hit1 = Physics2D.Raycast(start1, new Vector2(_behavior.forester.transform.localScale.x, 0), 2f, (int)Main.instance.characterRycastMask);
 		RaycastHit2D hit2 = Physics2D.Raycast(start2, Vector2.down, 1.4f, (int)Main.instance.characterRycastMask);
 
-		// Jump when a wall is within 2 units to the right or there is no ground within 1.4 below
-		// the forward point. The wall probe always looks right, whatever the facing.
+		// Jump when a wall is within 2 units ahead or there is no ground within 1.4 below the
+		// forward point.
 		if (hit1.collider != null || hit2.collider == null)
 		{
 			_behavior.Jump();

@@ -9,6 +9,7 @@ public class Pipe: Entity
 	private Rigidbody2D _body;
 	private bool _fall;
 	private Vector3 _initPos;
+	private IEnumerator _delay;
 
 	private void Start()
 	{
@@ -19,8 +20,11 @@ public class Pipe: Entity
 	public override void Reset ()
 	{
 		_fall = false;
-		// Kinematic again so the restored pipe hangs until the next touch.
+		// The shaking is stopped and the body made kinematic and still again, so the restored pipe
+		// hangs until the next touch.
+		if (_delay != null) StopCoroutine(_delay);
 		_body.isKinematic = true;
+		_body.velocity = Vector2.zero;
 		_body.rotation = 0;
 		_body.transform.localPosition = _initPos;
 	}
@@ -29,7 +33,8 @@ public class Pipe: Entity
 		if(!_fall)
 		{
 			_fall = true;
-			StartCoroutine(Delay());
+			_delay = Delay();
+			StartCoroutine(_delay);
 		}
 	}
 

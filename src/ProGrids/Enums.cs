@@ -9,14 +9,14 @@ namespace ProGrids
 	{
 		None	= 0,
 		/// <summary>
-		/// X, Y, Z and NegX are single bits: 1, 2, 4 and 8.
+		/// Each axis is a single bit: 1, 2, 4, 8, 16 and 32.
 		/// </summary>
 		X 		= 1 << 0,
 		Y 		= 1 << 1,
 		Z 		= 1 << 2,
 		NegX 	= 1 << 3,
-		NegY 	= 22,
-		NegZ 	= 50,
+		NegY 	= 1 << 4,
+		NegZ 	= 1 << 5,
 	}
 	
 	public enum SnapUnit
