@@ -165,10 +165,11 @@ public static partial class Scenes
         Prefab.Set(caller, "_stateOff", "callerOff");
         Prefab.Set(caller, "_speaker", sawSpeaker);
 
-        // The train: its Speaker plays on entering, and the crash follows the last line.
+        // The train: its Speaker plays on entering (its last line has no clip and shows for 3 s),
+        // and the crash follows the last line.
         Room("train", 160, MainDoor("toTrain", 4));
         Speaker trainSpeaker = Trigger<Speaker>("Speaker1", -10, 161, 1, 3);
-        Prefab.Set(trainSpeaker, "_audioClips", new List<AudioClip> { new AudioClip("train1", 1.5f), new AudioClip("train2", 1f) });
+        Prefab.Set(trainSpeaker, "_audioClips", new List<AudioClip> { new AudioClip("train1", 1.5f) });
         Prefab.Set(trainSpeaker, "_interval", 0.5f);
         Prefab.Add<TrainTransition>(Prefab.Go("trainTransition", objects, -10, 165), "_speaker", trainSpeaker);
         GameObject trainFg = Prefab.Go("trainForeground", back, 0, 159);

@@ -323,9 +323,9 @@ public class Gameplay : MonoBehaviour
         {
             var c = _crates[i];
 
-            // Compares the absolute x values of the two crates. A crate counts as stacked when
-            // these differ by less than 0.2 and it sits higher.
-            if (Mathf.Abs(Mathf.Abs(crate.transform.position.x) - Mathf.Abs(c.transform.position.x)) < 0.2f)
+            // A crate counts as stacked when the two x values differ by less than 0.2 and it sits
+            // higher.
+            if (Mathf.Abs(crate.transform.position.x - c.transform.position.x) < 0.2f)
             {
                 if (c.transform.position.y > crate.transform.position.y)
                 {
@@ -344,7 +344,7 @@ public class Gameplay : MonoBehaviour
         {
             var c = _crates[i];
 
-            if (Mathf.Abs(Mathf.Abs(crate.transform.position.x) - Mathf.Abs(c.transform.position.x)) < 0.2f)
+            if (Mathf.Abs(crate.transform.position.x - c.transform.position.x) < 0.2f)
             {
                 if (c.transform.position.y > crate.transform.position.y)
                 {

@@ -39,8 +39,8 @@ public class Speaker : Entity
     int line = 0;
     while (line < _lines.Count)
     {
-      // Line i pairs with clip i; without clips each line shows for 3 s.
-      bool audioExists = _audioClips != null && _audioClips.Count > 0;
+      // Line i pairs with clip i; a line without its clip shows for 3 s.
+      bool audioExists = _audioClips != null && line < _audioClips.Count;
       UIManager.instance.guiMenu.ShowText(_lines[line]);
       line++;
       if (audioExists)

@@ -66,7 +66,7 @@ public class ZombieHelmet : Entity
 		// least as many entries as _wayPoints.
 		if(++_wayPointsCounter < _wayPoints.Count)
 		{
-			transform.DOLocalMove(_wayPoints[_wayPointsCounter].position, _movementTime[_wayPointsCounter], false).OnComplete(() => 
+			transform.DOLocalMove(transform.parent.InverseTransformPoint(_wayPoints[_wayPointsCounter].position), _movementTime[_wayPointsCounter], false).OnComplete(() => 
 			{
 				Move();
 			}).SetEase(Ease.Linear);
@@ -74,9 +74,11 @@ public class ZombieHelmet : Entity
 		else
 		{
 			// After the last waypoint the character is handed back to the level and turned into a
-			// zombie.
+			// zombie, and the helmet can capture again, from its first waypoint.
 			_character.gameobject.transform.parent = LevelManager.instance.level.transform;
 			_character.behavior.Zombie(true);
+			_wayPointsCounter = -1;
+			_active = false;
 		}
 	}
 
@@ -121,10 +123,6 @@ public class ZombieHelmet : Entity
 		_laser.transform.localScale = Vector3.one;
 		_redLight.color = new Color(_redLight.color.r, _redLight.color.g, _redLight.color.b, 0);
 		_whiteLight.color = new Color(_whiteLight.color.r, _whiteLight.color.g, _whiteLight.color.b, 0);
-		
-		// Clearing _active before Move lets another zombiable character trigger the helmet while
-		// it travels.
-		_active = false;
 		
 		Move();
 		

@@ -168,7 +168,8 @@ public class EventsTests : GameTest
         Assert.Equal("NEXT STOP: THE END OF THE LINE.", HudText);
         Frames(120);
         Assert.Equal("HOLD ON, THE BRIDGE IS OUT!", HudText);
-        Frames(62);
+        // The last line has no clip of its own: it shows for 3 s.
+        Frames(182);
         Assert.True(Playing("trainCrash"));
         Assert.True(Shaking);
         Assert.True(FadeWhite.gameObject.activeSelf);
@@ -213,6 +214,29 @@ public class EventsTests : GameTest
         Assert.Same(LevelManager.instance.level.transform, Character.gameobject.transform.parent);
         Assert.Equal(240, Character.position.y, 1);
         Assert.Equal(6, Character.position.x, 1);
+    }
+
+    [Fact]
+    public void TheZombieHelmetTakesNoOtherCharacterWhileItCarriesOne()
+    {
+        PlayPlacedLevel(8);
+        EnterDoor(10);
+        ICharacter first = Character;
+        Press(KeyCode.RightArrow, 1);
+        Press(KeyCode.C);
+        Frames(30);
+        ICharacter clone = Character;
+        WalkTo(-10.5f);
+        Assert.Equal("Fly", State);
+        Press(KeyCode.S);
+        Assert.Same(first, Character);
+        WalkTo(-11.5f);
+        Transform helmet = Find("zombieHelmet").transform;
+        for (int i = 0; i < 600 && helmet.position.y < 240.9f; i++) Frames(1);
+        WalkTo(-10.7f);
+        Assert.NotEqual("Fly", State);
+        Frames(360);
+        Assert.Same(LevelManager.instance.level.transform, clone.gameobject.transform.parent);
     }
 
     private static Vector3 Camera => Main.instance.gameplayCamera.transform.position;

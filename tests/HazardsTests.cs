@@ -239,7 +239,13 @@ public class HazardsTests : GameTest
     [Fact]
     public void ACrateBreaksAtTheSecondHitAndTheOneAboveMovesDown()
     {
-        PlayPlacedLevel(7);
+        // A crate higher up at the mirrored x, across the origin, stands in another column.
+        PlayPlacedLevel(6);
+        Crate mirrored = AddToLevel<Crate>(6, "crateMirrored", 28);
+        Engine.BuildAsset(() => EffectPrefab.Sprite(mirrored.gameObject, "crate_1"));
+        mirrored.transform.localPosition = new Vector3(28, 1.8f, 0);
+        LevelManager.instance.Next();
+        Frames(150);
         ArmAndClone();
         WalkTo(-25);
         Press(KeyCode.X, 10);
@@ -252,6 +258,7 @@ public class HazardsTests : GameTest
         Assert.NotEmpty(Live<Flinders>());
         Frames(30);
         Assert.Equal(0.6f, FindActive("crateHigh").position.y, 2);
+        Assert.Equal(1.8f, FindActive("crateMirrored").position.y, 2);
     }
 
     [Fact]
