@@ -45,10 +45,7 @@ public class Speaker : Entity
       line++;
       if (audioExists)
       {
-        if (_audioClips.Count > 0 && line <= _audioClips.Count)
-        {
-          SoundManager.instance.Play(_audioClips[line - 1], false, 1f, 2);
-        }
+        SoundManager.instance.Play(_audioClips[line - 1], false, 1f, 2);
 
         if (line < _lines.Count)
         {

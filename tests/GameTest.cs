@@ -48,11 +48,13 @@ public abstract class GameTest : IDisposable
 
     /// <summary>
     /// Level n past the four of the levels menu: level 4 is chosen, and each exit door's
-    /// LevelManager.Next leads on until level n has loaded and its character has landed.
+    /// LevelManager.Next leads on until level n has loaded and its character has landed. place,
+    /// if given, adds to the levels' assets before level 5 loads.
     /// </summary>
-    protected void PlayPlacedLevel(int n)
+    protected void PlayPlacedLevel(int n, Action place = null)
     {
         PlayLevel(4);
+        place?.Invoke();
         for (int i = 4; i < n; i++)
         {
             LevelManager.instance.Next();
@@ -88,13 +90,17 @@ public abstract class GameTest : IDisposable
     /// </summary>
     protected static T AddToLevel<T>(int level, string name, float x) where T : Entity
     {
-        GameObject asset = ((List<GameObject>)View.Field(LevelManager.instance, "_levels"))[level];
-        foreach (Transform child in asset.transform)
+        foreach (Transform child in LevelAsset(level).transform)
         {
             if (child.name == "OBJECTS") return Engine.BuildAsset(() => Prefab.Box(Prefab.Go(name, child.gameObject, x, 0.5f), 1, 1).gameObject.AddComponent<T>());
         }
         return null;
     }
+
+    /// <summary>
+    /// The placeholder level that LevelManager instantiates for index level.
+    /// </summary>
+    protected static GameObject LevelAsset(int level) => ((List<GameObject>)View.Field(LevelManager.instance, "_levels"))[level];
 
     protected static ICharacter Character => Gameplay.instance.player.character;
 

@@ -240,12 +240,12 @@ public class HazardsTests : GameTest
     public void ACrateBreaksAtTheSecondHitAndTheOneAboveMovesDown()
     {
         // A crate higher up at the mirrored x, across the origin, stands in another column.
-        PlayPlacedLevel(6);
-        Crate mirrored = AddToLevel<Crate>(6, "crateMirrored", 28);
-        Engine.BuildAsset(() => EffectPrefab.Sprite(mirrored.gameObject, "crate_1"));
-        mirrored.transform.localPosition = new Vector3(28, 1.8f, 0);
-        LevelManager.instance.Next();
-        Frames(150);
+        PlayPlacedLevel(7, () =>
+        {
+            Crate mirrored = AddToLevel<Crate>(6, "crateMirrored", 28);
+            Engine.BuildAsset(() => EffectPrefab.Sprite(mirrored.gameObject, "crate_1"));
+            mirrored.transform.localPosition = new Vector3(28, 1.8f, 0);
+        });
         ArmAndClone();
         WalkTo(-25);
         Press(KeyCode.X, 10);

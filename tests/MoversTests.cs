@@ -70,19 +70,18 @@ public class MoversTests : GameTest
     public void CallersSendTheirMoversWithTheRiderAndTheBrokenElevatorEndsTheLevel()
     {
         // A second caller of the cart stands on the floor past its track and calls it back.
-        PlayPlacedLevel(5);
-        GameObject asset = ((List<GameObject>)View.Field(LevelManager.instance, "_levels"))[5];
-        Caller back = AddToLevel<Caller>(5, "cartBack", 94.5f);
-        Engine.BuildAsset(() => Prefab.Add<tk2dSpriteAnimator>(back.gameObject, "clips", new List<tk2dSpriteAnimationClip>
+        PlayPlacedLevel(6, () =>
         {
-            new tk2dSpriteAnimationClip("callerOn", 2, 10, true), new tk2dSpriteAnimationClip("callerOff", 1, 10, true),
-        }));
-        Prefab.Set(back, "_objToMove", Find(asset.transform, "cart").GetComponent<Cart>());
-        Prefab.Set(back, "_point", new Vector3(86, 0, 0));
-        Prefab.Set(back, "_stateOn", "callerOn");
-        Prefab.Set(back, "_stateOff", "callerOff");
-        LevelManager.instance.Next();
-        Frames(150);
+            Caller back = AddToLevel<Caller>(5, "cartBack", 94.5f);
+            Engine.BuildAsset(() => Prefab.Add<tk2dSpriteAnimator>(back.gameObject, "clips", new List<tk2dSpriteAnimationClip>
+            {
+                new tk2dSpriteAnimationClip("callerOn", 2, 10, true), new tk2dSpriteAnimationClip("callerOff", 1, 10, true),
+            }));
+            Prefab.Set(back, "_objToMove", Find(LevelAsset(5).transform, "cart").GetComponent<Cart>());
+            Prefab.Set(back, "_point", new Vector3(86, 0, 0));
+            Prefab.Set(back, "_stateOn", "callerOn");
+            Prefab.Set(back, "_stateOff", "callerOff");
+        });
         Travel(-3);
         Ride("cart", 86, 240);
         Assert.Equal(92, Find("cart").transform.position.x, 2);
