@@ -131,7 +131,7 @@ public class Character : Entity, ICharacter, IControllable, IWindable
 
     public void Disappear()
     {
-        GameObject go = Gameplay.instance.AddGameobject("characterDisappear");
+        GameObject go = Gameplay.instance.AddGameobject(CGameObject.CHARACTER_DISAPPEAR);
         go.transform.localPosition = position;
 		go.transform.localScale = scale;
 
@@ -178,7 +178,7 @@ public class Character : Entity, ICharacter, IControllable, IWindable
 
 	public void CommitSuicide()
 	{
-		GameObject go = Gameplay.instance.AddGameobject("suicideIcon");
+		GameObject go = Gameplay.instance.AddGameobject(CGameObject.SUICIDE_ICON);
 		// The icon is placed 1.6 units above the character and keeps its own z so its draw order
 		// is unchanged.
 		go.transform.localPosition = new Vector3(position.x, position.y + 1.6f, go.transform.localPosition.z);
@@ -281,15 +281,14 @@ public class Character : Entity, ICharacter, IControllable, IWindable
 
         SoundManager.instance.AddGameplayAudioSource(_as);
 
-		SetBodyType(1);
+		SetBodyType(CBodyType.STAND);
 
-		// Behaviour IDs: 1 armed, 0 unarmed, 5 wind, 6 rough. Any other ID on the first Init
-		// leaves _behavior null and the next line throws; on a reused character the previous
-		// behaviour stays.
-		if (behaviorID == 1) _behavior = _armed;
-        else if (behaviorID == 0) _behavior = _unarmed;
-        else if (behaviorID == 5) _behavior = _wind;
-		else if (behaviorID == 6) _behavior = _rough;
+		// Any other ID on the first Init leaves _behavior null and the next line throws; on a
+		// reused character the previous behaviour stays.
+		if (behaviorID == CBehavior.ARMED) _behavior = _armed;
+        else if (behaviorID == CBehavior.UNARMED) _behavior = _unarmed;
+        else if (behaviorID == CBehavior.WIND) _behavior = _wind;
+		else if (behaviorID == CBehavior.ROUGH) _behavior = _rough;
         _behavior.Init();
 
 		base.Init();
@@ -307,10 +306,10 @@ public class Character : Entity, ICharacter, IControllable, IWindable
 		// over. With no source behaviour the previous one is kept.
 		if (character.behavior != null)
 		{
-			if (character.behavior.ID == 1) _behavior = _armed;
-			else if (character.behavior.ID == 0) _behavior = _unarmed;
-			else if (character.behavior.ID == 5) _behavior = _wind;
-			else if (character.behavior.ID == 6) _behavior = _rough;
+			if (character.behavior.ID == CBehavior.ARMED) _behavior = _armed;
+			else if (character.behavior.ID == CBehavior.UNARMED) _behavior = _unarmed;
+			else if (character.behavior.ID == CBehavior.WIND) _behavior = _wind;
+			else if (character.behavior.ID == CBehavior.ROUGH) _behavior = _rough;
 
             _behavior.Init(character.behavior);
 		}
@@ -516,25 +515,25 @@ public class Character : Entity, ICharacter, IControllable, IWindable
 	{
 		SoundManager.instance.Play(SoundManager.instance.death);
 
-		var GO = Gameplay.instance.AddGameobject("arm");
+		var GO = Gameplay.instance.AddGameobject(CGameObject.ARM);
 		GO.transform.localPosition = position;
 		// Limbs are pushed downward with a small random sideways spread, and the head upward, so
 		// the pieces scatter.
 		GO.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-100f, 100f), UnityEngine.Random.Range(-1000f, -500f)));
 
-		GO = Gameplay.instance.AddGameobject("leg");
+		GO = Gameplay.instance.AddGameobject(CGameObject.LEG);
 		GO.transform.localPosition = position;
 		GO.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-100f, 100f), UnityEngine.Random.Range(-1000f, -500f)));
 
-		GO = Gameplay.instance.AddGameobject("leg");
+		GO = Gameplay.instance.AddGameobject(CGameObject.LEG);
 		GO.transform.localPosition = position;
 		GO.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-100f, 100f), UnityEngine.Random.Range(-1000f, -500f)));
 
-		GO = Gameplay.instance.AddGameobject("arm");
+		GO = Gameplay.instance.AddGameobject(CGameObject.ARM);
 		GO.transform.localPosition = position;
 		GO.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-100f, 100f), UnityEngine.Random.Range(-1000f, -500f)));
 
-		GO = Gameplay.instance.AddGameobject("head");
+		GO = Gameplay.instance.AddGameobject(CGameObject.HEAD);
 		GO.transform.localPosition = position;
 		GO.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-100f, 100f), UnityEngine.Random.Range(1000f, 1500f)));
 
@@ -553,19 +552,19 @@ public class Character : Entity, ICharacter, IControllable, IWindable
 	{
 		SoundManager.instance.Play(SoundManager.instance.death);
 
-		GameObject GO = Gameplay.instance.AddGameobject("arm");
+		GameObject GO = Gameplay.instance.AddGameobject(CGameObject.ARM);
 		GO.transform.localPosition = position;
 
-		GO = Gameplay.instance.AddGameobject("leg");
+		GO = Gameplay.instance.AddGameobject(CGameObject.LEG);
 		GO.transform.localPosition = position;
 
-		GO = Gameplay.instance.AddGameobject("body");
+		GO = Gameplay.instance.AddGameobject(CGameObject.BODY);
 		GO.transform.localPosition = position;
 
-		GO = Gameplay.instance.AddGameobject("head");
+		GO = Gameplay.instance.AddGameobject(CGameObject.HEAD);
 		GO.transform.localPosition = position;
 
-		GO = Gameplay.instance.AddGameobject("ass");
+		GO = Gameplay.instance.AddGameobject(CGameObject.ASS);
 		// This piece uses the local position, while the others use the position property, which
 		// returns world position.
 		GO.transform.localPosition = transform.localPosition;
@@ -584,34 +583,34 @@ public class Character : Entity, ICharacter, IControllable, IWindable
 		SoundManager.instance.Play(SoundManager.instance.simpleDeath);
 
         Rigidbody2D rb2d;
-		GameObject GO = Gameplay.instance.AddGameobject("armFrozen");
+		GameObject GO = Gameplay.instance.AddGameobject(CGameObject.ARM_FROZEN);
 		GO.transform.localPosition = position;
         rb2d = GO.GetComponent<Rigidbody2D>();
-        rb2d.AddForce(new Vector2(UnityEngine.Random.Range(-3600f, 3600f), UnityEngine.Random.Range(6000f, 8800f)));
+        rb2d.AddForce(new Vector2(UnityEngine.Random.Range(-CSpeed.PART_IMPULSE_X, CSpeed.PART_IMPULSE_X), UnityEngine.Random.Range(CSpeed.PART_IMPULSE_Y0, CSpeed.PART_IMPULSE_Y1)));
         rb2d.AddTorque(UnityEngine.Random.Range(-5000f, 5000f));
 
-		GO = Gameplay.instance.AddGameobject("legFrozen");
+		GO = Gameplay.instance.AddGameobject(CGameObject.LEG_FROZEN);
 		GO.transform.localPosition = position;
         rb2d = GO.GetComponent<Rigidbody2D>();
-        rb2d.AddForce(new Vector2(UnityEngine.Random.Range(-3600f, 3600f), UnityEngine.Random.Range(6000f, 8800f)));
+        rb2d.AddForce(new Vector2(UnityEngine.Random.Range(-CSpeed.PART_IMPULSE_X, CSpeed.PART_IMPULSE_X), UnityEngine.Random.Range(CSpeed.PART_IMPULSE_Y0, CSpeed.PART_IMPULSE_Y1)));
         rb2d.AddTorque(UnityEngine.Random.Range(-5000f, 5000f));
 
-		GO = Gameplay.instance.AddGameobject("bodyFrozen");
+		GO = Gameplay.instance.AddGameobject(CGameObject.BODY_FROZEN);
 		GO.transform.localPosition = position;
         rb2d = GO.GetComponent<Rigidbody2D>();
-        rb2d.AddForce(new Vector2(UnityEngine.Random.Range(-3600f, 3600f), UnityEngine.Random.Range(6000f, 8800f)));
+        rb2d.AddForce(new Vector2(UnityEngine.Random.Range(-CSpeed.PART_IMPULSE_X, CSpeed.PART_IMPULSE_X), UnityEngine.Random.Range(CSpeed.PART_IMPULSE_Y0, CSpeed.PART_IMPULSE_Y1)));
         rb2d.AddTorque(UnityEngine.Random.Range(-5000f, 5000f));
 
-		GO = Gameplay.instance.AddGameobject("headFrozen");
+		GO = Gameplay.instance.AddGameobject(CGameObject.HEAD_FROZEN);
 		GO.transform.localPosition = position;
         rb2d = GO.GetComponent<Rigidbody2D>();
-        rb2d.AddForce(new Vector2(UnityEngine.Random.Range(-3600f, 3600f), UnityEngine.Random.Range(6000f, 8800f)));
+        rb2d.AddForce(new Vector2(UnityEngine.Random.Range(-CSpeed.PART_IMPULSE_X, CSpeed.PART_IMPULSE_X), UnityEngine.Random.Range(CSpeed.PART_IMPULSE_Y0, CSpeed.PART_IMPULSE_Y1)));
         rb2d.AddTorque(UnityEngine.Random.Range(-5000f, 5000f));
 
-		GO = Gameplay.instance.AddGameobject("assFrozen");
+		GO = Gameplay.instance.AddGameobject(CGameObject.ASS_FROZEN);
 		GO.transform.localPosition = position;
         rb2d = GO.GetComponent<Rigidbody2D>();
-        rb2d.AddForce(new Vector2(UnityEngine.Random.Range(-3600f, 3600f), UnityEngine.Random.Range(6000f, 8800f)));
+        rb2d.AddForce(new Vector2(UnityEngine.Random.Range(-CSpeed.PART_IMPULSE_X, CSpeed.PART_IMPULSE_X), UnityEngine.Random.Range(CSpeed.PART_IMPULSE_Y0, CSpeed.PART_IMPULSE_Y1)));
         rb2d.AddTorque(UnityEngine.Random.Range(-5000f, 5000f));
 
 		if (Main.instance.cameraScript.target == this)
@@ -636,7 +635,7 @@ public class Character : Entity, ICharacter, IControllable, IWindable
 			Main.instance.cameraScript.SetTarget(null);
 		}
 
-		GO = Gameplay.instance.AddGameobject("characterPressFx");
+		GO = Gameplay.instance.AddGameobject(CGameObject.CHARACTER_PRESS_FX);
 		GO.transform.localPosition = position;
 
 		// Press parks the character below the level, unlike SmashDown, Disappear and PullOut,
@@ -655,34 +654,34 @@ public class Character : Entity, ICharacter, IControllable, IWindable
         SoundManager.instance.Play(SoundManager.instance.simpleDeath);
 
         Rigidbody2D rb2d;
-        GameObject GO = Gameplay.instance.AddGameobject("arm");
+        GameObject GO = Gameplay.instance.AddGameobject(CGameObject.ARM);
         GO.transform.localPosition = position;
         rb2d = GO.GetComponent<Rigidbody2D>();
-        rb2d.AddForce(new Vector2(UnityEngine.Random.Range(-3600f, 3600f), UnityEngine.Random.Range(6000f, 8800f)));
+        rb2d.AddForce(new Vector2(UnityEngine.Random.Range(-CSpeed.PART_IMPULSE_X, CSpeed.PART_IMPULSE_X), UnityEngine.Random.Range(CSpeed.PART_IMPULSE_Y0, CSpeed.PART_IMPULSE_Y1)));
         rb2d.AddTorque(UnityEngine.Random.Range(-5000f, 5000f));
 
-        GO = Gameplay.instance.AddGameobject("leg");
+        GO = Gameplay.instance.AddGameobject(CGameObject.LEG);
         GO.transform.localPosition = position;
         rb2d = GO.GetComponent<Rigidbody2D>();
-        rb2d.AddForce(new Vector2(UnityEngine.Random.Range(-3600f, 3600f), UnityEngine.Random.Range(6000f, 8800f)));
+        rb2d.AddForce(new Vector2(UnityEngine.Random.Range(-CSpeed.PART_IMPULSE_X, CSpeed.PART_IMPULSE_X), UnityEngine.Random.Range(CSpeed.PART_IMPULSE_Y0, CSpeed.PART_IMPULSE_Y1)));
         rb2d.AddTorque(UnityEngine.Random.Range(-5000f, 5000f));
 
-        GO = Gameplay.instance.AddGameobject("body");
+        GO = Gameplay.instance.AddGameobject(CGameObject.BODY);
         GO.transform.localPosition = position;
         rb2d = GO.GetComponent<Rigidbody2D>();
-        rb2d.AddForce(new Vector2(UnityEngine.Random.Range(-3600f, 3600f), UnityEngine.Random.Range(6000f, 8800f)));
+        rb2d.AddForce(new Vector2(UnityEngine.Random.Range(-CSpeed.PART_IMPULSE_X, CSpeed.PART_IMPULSE_X), UnityEngine.Random.Range(CSpeed.PART_IMPULSE_Y0, CSpeed.PART_IMPULSE_Y1)));
         rb2d.AddTorque(UnityEngine.Random.Range(-5000f, 5000f));
 
-        GO = Gameplay.instance.AddGameobject("head");
+        GO = Gameplay.instance.AddGameobject(CGameObject.HEAD);
         GO.transform.localPosition = position;
         rb2d = GO.GetComponent<Rigidbody2D>();
-        rb2d.AddForce(new Vector2(UnityEngine.Random.Range(-3600f, 3600f), UnityEngine.Random.Range(6000f, 8800f)));
+        rb2d.AddForce(new Vector2(UnityEngine.Random.Range(-CSpeed.PART_IMPULSE_X, CSpeed.PART_IMPULSE_X), UnityEngine.Random.Range(CSpeed.PART_IMPULSE_Y0, CSpeed.PART_IMPULSE_Y1)));
         rb2d.AddTorque(UnityEngine.Random.Range(-5000f, 5000f));
 
-        GO = Gameplay.instance.AddGameobject("ass");
+        GO = Gameplay.instance.AddGameobject(CGameObject.ASS);
         GO.transform.localPosition = position;
         rb2d = GO.GetComponent<Rigidbody2D>();
-        rb2d.AddForce(new Vector2(UnityEngine.Random.Range(-3600f, 3600f), UnityEngine.Random.Range(6000f, 8800f)));
+        rb2d.AddForce(new Vector2(UnityEngine.Random.Range(-CSpeed.PART_IMPULSE_X, CSpeed.PART_IMPULSE_X), UnityEngine.Random.Range(CSpeed.PART_IMPULSE_Y0, CSpeed.PART_IMPULSE_Y1)));
         rb2d.AddTorque(UnityEngine.Random.Range(-5000f, 5000f));
 
         if (Main.instance.cameraScript.target == this)
@@ -704,7 +703,7 @@ public class Character : Entity, ICharacter, IControllable, IWindable
         GameObject GO = Gameplay.instance.AddGameobject("bodySawed");
         GO.transform.localPosition = position;
         rb2d = GO.GetComponent<Rigidbody2D>();
-        rb2d.AddForce(new Vector2(UnityEngine.Random.Range(-500f, 500f), UnityEngine.Random.Range(6000f, 8800f)));
+        rb2d.AddForce(new Vector2(UnityEngine.Random.Range(-500f, 500f), UnityEngine.Random.Range(CSpeed.PART_IMPULSE_Y0, CSpeed.PART_IMPULSE_Y1)));
         rb2d.AddTorque(UnityEngine.Random.Range(-5000f, 5000f));
 
         if (Main.instance.cameraScript.target == this)
@@ -731,11 +730,11 @@ public class Character : Entity, ICharacter, IControllable, IWindable
 		Gameplay.instance.RemoveCharacter(this.gameObject);
 	}
 
-	public void MoveInSpace(Vector3 newPositon)
+	public void MoveInSpace(Vector3 newPosition)
 	{
-		position = newPositon;
+		position = newPosition;
 		
-		Main.instance.cameraScript.MoveInSpace(newPositon);
+		Main.instance.cameraScript.MoveInSpace(newPosition);
 	}
 
 	public bool isZombie

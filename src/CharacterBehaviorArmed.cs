@@ -81,8 +81,7 @@ public class CharacterBehaviorArmed : ICharacterBehavior {
         GameObject sawedLegs = Gameplay.instance.AddGameobject("characterSawedLegs");
         sawedLegs.transform.localPosition = _character.position;
         sawedLegs.transform.localScale = _character.scale;
-        CharacterSawedLegs legs = sawedLegs.GetComponent<CharacterSawedLegs>();
-        legs.Move();
+        sawedLegs.GetComponent<CharacterSawedLegs>().Move();
 
         _character.SawHalf();
     }
@@ -116,7 +115,7 @@ public class CharacterBehaviorArmed : ICharacterBehavior {
             _character.dust.Stop();
             _character.BodyModeStand();
             SetState( _stateKick );
-            _character.animator.Play( "kick_armed" );
+            _character.animator.Play( CAnimation.KICK_ARMED );
             // Both rigidbodies are cleared together; clearing only one would let the other drag
             // the hero sideways.
             _character.physicalBody.velocity = new Vector2( 0, _character.physicalBody.velocity.y );
@@ -130,7 +129,7 @@ public class CharacterBehaviorArmed : ICharacterBehavior {
         {
             _character.dust.Stop();
             SetState( _stateKickBent );
-            _character.animator.Play( "kick_armed_bent" );
+            _character.animator.Play( CAnimation.KICK_ARMED_BENT );
             _character.physicalBody.velocity = new Vector2( 0, _character.physicalBody.velocity.y );
             _character.legs.velocity = new Vector2( 0, _character.legs.velocity.y );
         }
@@ -144,7 +143,7 @@ public class CharacterBehaviorArmed : ICharacterBehavior {
         _character.jumpDust.Play();
         StopFire();
         SetState( _stateLanding );
-        _character.animator.Play( "landing_armed" );
+        _character.animator.Play( CAnimation.LANDING_ARMED );
         _character.physicalBody.velocity = new Vector2( 0, _character.physicalBody.velocity.y );
         _character.legs.velocity = new Vector2( 0, _character.legs.velocity.y );
     }
@@ -175,7 +174,7 @@ public class CharacterBehaviorArmed : ICharacterBehavior {
         SetState( _stateWalkByCommand );
         // Starting at frame 2 matches Walk and CopyFrom, so every entry into walking picks up the
         // cycle at the same frame.
-        _character.animator.PlayFromFrame( "walk_armed", 2 );
+        _character.animator.PlayFromFrame( CAnimation.WALK_ARMED, 2 );
     }
 
     public void OutDoor()
@@ -208,7 +207,7 @@ public class CharacterBehaviorArmed : ICharacterBehavior {
         StopFire();
         _character.dust.Stop();
         SetState( _stateInactive );
-        _character.animator.Play( "idle_armed" );
+        _character.animator.Play( CAnimation.IDLE_ARMED );
         _character.physicalBody.velocity = new Vector2( 0, _character.physicalBody.velocity.y );
         _character.legs.velocity = new Vector2( 0, _character.legs.velocity.y );
     }
@@ -222,7 +221,7 @@ public class CharacterBehaviorArmed : ICharacterBehavior {
         _character.physicalBody.velocity = new Vector2( 0, _character.physicalBody.velocity.y );
         _character.legs.velocity = new Vector2( 0, _character.legs.velocity.y );
         SetState( _stateFrozenWalk );
-        _character.animator.Play( "frozenWalk" );
+        _character.animator.Play( CAnimation.FROZEN_WALK );
         _character.animator.Stop();
     }
 
@@ -259,7 +258,7 @@ public class CharacterBehaviorArmed : ICharacterBehavior {
         _character.physicalBody.velocity = new Vector2( 0, _character.physicalBody.velocity.y );
         _character.legs.velocity = new Vector2( 0, _character.legs.velocity.y );
         SetState( _stateFrozen );
-        _character.animator.Play( "frozen" );
+        _character.animator.Play( CAnimation.FROZEN );
         _character.animator.Stop();
         _character.Freeze();
     }
@@ -280,7 +279,7 @@ public class CharacterBehaviorArmed : ICharacterBehavior {
     public void Push()
     {
         _character.dust.Stop();
-        _character.animator.Play( "push" );
+        _character.animator.Play( CAnimation.PUSH );
         SetState( _statePush );
         _character.physicalBody.velocity = new Vector2( 0, _character.physicalBody.velocity.y );
         _character.legs.velocity = new Vector2( 0, _character.legs.velocity.y );
@@ -291,7 +290,7 @@ public class CharacterBehaviorArmed : ICharacterBehavior {
         if ( _character.groundSensor.onGround )
         {
 			_character.dust.Play();
-            _character.animator.Play( "push_walk" );
+            _character.animator.Play( CAnimation.PUSH_WALK );
             SetState( _statePushWalk );
         }
     }
@@ -326,7 +325,7 @@ public class CharacterBehaviorArmed : ICharacterBehavior {
         {
             _character.dust.Play();
             _character.BodyModeStand();
-            _character.animator.PlayFromFrame( "walk_armed", 2 );
+            _character.animator.PlayFromFrame( CAnimation.WALK_ARMED, 2 );
             SetState( _stateWalk );
         }
     }
@@ -338,7 +337,7 @@ public class CharacterBehaviorArmed : ICharacterBehavior {
 			_character.dust.Stop();
             _character.BodyModeStand();
             SetState( _stateIdle );
-            _character.animator.Play( "idle_armed" );
+            _character.animator.Play( CAnimation.IDLE_ARMED );
             _character.physicalBody.velocity = new Vector2( 0, _character.physicalBody.velocity.y );
             _character.legs.velocity = new Vector2( 0, _character.legs.velocity.y );
         }
@@ -346,7 +345,7 @@ public class CharacterBehaviorArmed : ICharacterBehavior {
 
     /// <summary>
     /// lateJump allows one jump shortly after leaving the ground and is consumed here. Vertical
-    /// speed is zeroed first so the 30000 upward force always gives the same height, whether the
+    /// speed is zeroed first so the upward jump force always gives the same height, whether the
     /// hero was rising or falling.
     /// </summary>
     public void Jump()
@@ -356,11 +355,11 @@ public class CharacterBehaviorArmed : ICharacterBehavior {
             _character.jumpDust.Play();
             _character.dust.Stop();
             _character.lateJump = false;
-            _character.animator.Play( "jump_armed" );
+            _character.animator.Play( CAnimation.JUMP_ARMED );
             SetState( _stateJump );
             _character.physicalBody.velocity = new Vector2( _character.physicalBody.velocity.x, 0 );
             _character.legs.velocity = new Vector2( _character.legs.velocity.x, 0 );
-            _character.physicalBody.AddForce( new Vector2( 0, 30000f ) );
+            _character.physicalBody.AddForce( new Vector2( 0, CSpeed.JUMP_IMPULSE_Y ) );
         }
     }
 
@@ -372,11 +371,11 @@ public class CharacterBehaviorArmed : ICharacterBehavior {
             _character.jumpDust.Play();
             _character.dust.Stop();
             _character.doubleJump = false;
-            _character.animator.Play( "doubleJump_armed" );
+            _character.animator.Play( CAnimation.DOUBLE_JUMP_ARMED );
             SetState( _stateDoubleJump );
             _character.legs.velocity = new Vector2( _character.legs.velocity.x, 0 );
             _character.physicalBody.velocity = new Vector2( _character.physicalBody.velocity.x, 0 );
-            _character.physicalBody.AddForce( new Vector2( 0, 30000f ) );
+            _character.physicalBody.AddForce( new Vector2( 0, CSpeed.JUMP_IMPULSE_Y ) );
         }
     }
 
@@ -384,7 +383,7 @@ public class CharacterBehaviorArmed : ICharacterBehavior {
     {
         _character.dust.Stop();
         _character.BodyModeStand();
-        _character.animator.Play( "fall_armed" );
+        _character.animator.Play( CAnimation.FALL_ARMED );
         SetState( _stateFall );
     }
 
@@ -393,7 +392,7 @@ public class CharacterBehaviorArmed : ICharacterBehavior {
         _character.dust.Play();
         _character.BodyModeBent();
         SetState( _stateBent );
-        _character.animator.Play( "bent_armed" );
+        _character.animator.Play( CAnimation.BENT_ARMED );
     }
 
     public void BentIdle()
@@ -401,7 +400,7 @@ public class CharacterBehaviorArmed : ICharacterBehavior {
         _character.dust.Stop();
         _character.BodyModeBent();
         SetState( _stateBentIdle );
-        _character.animator.Play( "bentIdle_armed" );
+        _character.animator.Play( CAnimation.BENT_IDLE_ARMED );
         // Bending zeroes vertical speed, not horizontal, unlike Idle.
         _character.legs.velocity = new Vector2( _character.legs.velocity.x, 0 );
         _character.physicalBody.velocity = new Vector2( _character.physicalBody.velocity.x, 0 );
@@ -412,7 +411,7 @@ public class CharacterBehaviorArmed : ICharacterBehavior {
         StopFire();
         _character.dust.Stop();
         _character.BodyModeCrouch();
-        _character.animator.Play( "crouch" );
+        _character.animator.Play( CAnimation.CROUCH );
         SetState( _stateCrouch );
     }
 
@@ -420,13 +419,13 @@ public class CharacterBehaviorArmed : ICharacterBehavior {
     {
         // Right after Crouch, the crouch clip is stopped on its current frame instead of switching
         // clips, so the pose does not pop.
-        if ( _character.animator.CurrentClip.name == "crouch" )
+        if ( _character.animator.CurrentClip.name == CAnimation.CROUCH )
         {
             _character.animator.Stop();
         }
         else
         {
-            _character.animator.Play( "crouchIdle" );
+            _character.animator.Play( CAnimation.CROUCH_IDLE );
         }
         StopFire();
         _character.dust.Stop();
@@ -449,57 +448,57 @@ public class CharacterBehaviorArmed : ICharacterBehavior {
     /// <summary>
     /// Maps the other form's state ID to the nearest armed state and clip. IDs not listed,
     /// including null input, fall back to falling; when b or its state is null nothing is set at
-    /// all. ID 15 keeps the fall state but plays the fly clip.
+    /// all. FALL_WIND keeps the fall state but plays the fly clip.
     /// </summary>
     void CopyFrom( ICharacterBehavior b ) 
     {
         if ( b != null && b.state != null )
         {
             int stateID = b.state.ID;
-            if ( stateID == 0 )
+            if ( stateID == CState.WALK )
             {
                 SetState( _stateWalk );
-                _character.animator.PlayFromFrame( "walk_armed", 2 );
+                _character.animator.PlayFromFrame( CAnimation.WALK_ARMED, 2 );
             }
-            else if ( stateID == 6 )
+            else if ( stateID == CState.FALL )
             {
                 SetState( _stateFall );
-                _character.animator.Play( "fall_armed" );
+                _character.animator.Play( CAnimation.FALL_ARMED );
             }
-            else if ( stateID == 1 )
+            else if ( stateID == CState.IDLE )
             {
                 SetState( _stateIdle );
-                _character.animator.Play( "idle_armed" );
+                _character.animator.Play( CAnimation.IDLE_ARMED );
             }
-            else if ( stateID == 2 )
+            else if ( stateID == CState.JUMP )
             {
                 SetState( _stateJump );
-                _character.animator.Play( "jump_armed" );
+                _character.animator.Play( CAnimation.JUMP_ARMED );
             }
-            else if ( stateID == 3 )
+            else if ( stateID == CState.DOUBLE_JUMP )
             {
                 SetState( _stateDoubleJump );
-                _character.animator.Play( "doubleJump_armed" );
+                _character.animator.Play( CAnimation.DOUBLE_JUMP_ARMED );
             }
-            else if ( stateID == 8 )
+            else if ( stateID == CState.BENT )
             {
                 SetState( _stateBent );
-                _character.animator.Play( "bent_armed" );
+                _character.animator.Play( CAnimation.BENT_ARMED );
             }
-            else if ( stateID == 9 )
+            else if ( stateID == CState.BENT_IDLE )
             {
                 SetState( _stateBentIdle );
-                _character.animator.Play( "bentIdle_armed" );
+                _character.animator.Play( CAnimation.BENT_IDLE_ARMED );
             }
-            else if ( stateID == 15 )
+            else if ( stateID == CState.FALL_WIND )
             {
                 SetState( _stateFall );
-                _character.animator.Play( "fly" );
+                _character.animator.Play( CAnimation.FLY );
             }
             else
             {
                 SetState( _stateFall );
-                _character.animator.Play( "fall_armed" );
+                _character.animator.Play( CAnimation.FALL_ARMED );
             }
         }
     }
@@ -513,7 +512,7 @@ public class CharacterBehaviorArmed : ICharacterBehavior {
     {
         StopFire();
         SetState( _stateFly );
-        _character.animator.Play( "fly" );
+        _character.animator.Play( CAnimation.FLY );
         // Kinematic legs ignore gravity while flying; Zombie turns this back off.
         _character.legs.isKinematic = true;
     }
@@ -540,13 +539,13 @@ public class CharacterBehaviorArmed : ICharacterBehavior {
 
     public void Lay()
     {
-        _character.animator.Play( "lay" );
+        _character.animator.Play( CAnimation.LAY );
         SetState( _stateLay );
     }
 
     public void StandUp()
     {
-        _character.animator.Play( "standup" );
+        _character.animator.Play( CAnimation.STANDUP );
         SetState( _stateStandUp );
 	}
 
@@ -604,8 +603,7 @@ public class CharacterBehaviorArmed : ICharacterBehavior {
     {
         get
         {
-            // 1 identifies the armed form; the rough form returns 6.
-            return 1;
+            return CBehavior.ARMED;
         }
     }
 

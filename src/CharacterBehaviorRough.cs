@@ -128,7 +128,7 @@ public class CharacterBehaviorRough : ICharacterBehavior {
         _character.physicalBody.velocity = new Vector2( 0, _character.physicalBody.velocity.y );
         _character.legs.velocity = new Vector2( 0, _character.legs.velocity.y );
         SetState( _stateFrozenWalk );
-        _character.animator.Play( "frozenWalk_rough" );
+        _character.animator.Play( CAnimation.FROZEN_WALK_ROUGH );
         _character.animator.Stop();
     }
 
@@ -142,7 +142,7 @@ public class CharacterBehaviorRough : ICharacterBehavior {
         SoundManager.instance.Play( SoundManager.instance.dumbJumpSound, false, 0.5f, 32 );
         _character.dust.Stop();
         // The pushing pose reuses the idle clip, and only the legs are stopped.
-        _character.animator.Play( "idle_rough" );
+        _character.animator.Play( CAnimation.IDLE_ROUGH );
         SetState( _statePush );
         _character.legs.velocity = new Vector2( 0, _character.legs.velocity.y );
     }
@@ -152,7 +152,7 @@ public class CharacterBehaviorRough : ICharacterBehavior {
         if ( _character.groundSensor.onGround )
         {
 			_character.dust.Play();
-            _character.animator.Play( "rough_pushwalk" );
+            _character.animator.Play( CAnimation.ROUGH_PUSH_WALK );
             SetState( _statePushWalk );
         }
     }
@@ -177,7 +177,7 @@ public class CharacterBehaviorRough : ICharacterBehavior {
         _character.physicalBody.velocity = new Vector2( 0, _character.physicalBody.velocity.y );
         _character.legs.velocity = new Vector2( 0, _character.legs.velocity.y );
         SetState( _stateFrozen );
-        _character.animator.Play( "frozen_rough" );
+        _character.animator.Play( CAnimation.FROZEN_ROUGH );
         _character.animator.Stop();
         _character.Freeze();
     }
@@ -189,7 +189,7 @@ public class CharacterBehaviorRough : ICharacterBehavior {
     {
         if ( _state == _stateIdle )
         {
-            _character.animator.Play( "rough_no" );
+            _character.animator.Play( CAnimation.ROUGH_NO );
         }
         SoundManager.instance.Play( SoundManager.instance.no, false, 0.5f, 32 );
     }
@@ -207,7 +207,7 @@ public class CharacterBehaviorRough : ICharacterBehavior {
     {
         _character.dust.Stop();
         SetState( _stateInactive );
-        _character.animator.Play( "idle_rough" );
+        _character.animator.Play( CAnimation.IDLE_ROUGH );
         _character.physicalBody.velocity = new Vector2( 0, _character.physicalBody.velocity.y );
         _character.legs.velocity = new Vector2( 0, _character.legs.velocity.y );
     }
@@ -235,7 +235,7 @@ public class CharacterBehaviorRough : ICharacterBehavior {
 
     /// <summary>
     /// The gun is cleared only when there is a source state. Jump and double-jump IDs become
-    /// falling, since this form keeps no jump state. ID 11 also maps to idle.
+    /// falling, since this form keeps no jump state. UNZOMBIE also maps to idle.
     /// </summary>
     void CopyFrom( ICharacterBehavior b ) 
     {
@@ -243,61 +243,61 @@ public class CharacterBehaviorRough : ICharacterBehavior {
 		{
 			_character.SetGun( GunProps.GunType.none, 0, 0, 0, 0, 0 );
 			int stateID = b.state.ID;
-			if ( stateID == 0 )
+			if ( stateID == CState.WALK )
 			{
 				SetState( _stateWalk );
-				_character.animator.PlayFromFrame( "walk_rough", 2 );
+				_character.animator.PlayFromFrame( CAnimation.WALK_ROUGH, 2 );
 			}
-			else if ( stateID == 6 )
+			else if ( stateID == CState.FALL )
 			{
 				SetState( _stateFall );
-				_character.animator.Play( "idle_rough" );
+				_character.animator.Play( CAnimation.IDLE_ROUGH );
 			}
-			else if ( stateID == 1 || stateID == 11 )
+			else if ( stateID == CState.IDLE || stateID == CState.UNZOMBIE )
 			{
 				SetState( _stateIdle );
-				_character.animator.Play( "idle_rough" );
+				_character.animator.Play( CAnimation.IDLE_ROUGH );
 			}
-			else if ( stateID == 2 )
+			else if ( stateID == CState.JUMP )
 			{
 				SetState( _stateFall );
-				_character.animator.Play( "rough_jump" );
+				_character.animator.Play( CAnimation.JUMP_ROUGH );
 			}
-			else if ( stateID == 3 )
+			else if ( stateID == CState.DOUBLE_JUMP )
 			{
 				SetState( _stateFall );
-				_character.animator.Play( "rough_jump" );
+				_character.animator.Play( CAnimation.JUMP_ROUGH );
 			}
 			else
 			{
 				SetState( _stateFall );
-				_character.animator.Play( "idle_rough" );
+				_character.animator.Play( CAnimation.IDLE_ROUGH );
 			}
 		}
     }
 
     /// <summary>
-    /// Once the "rough_no" head-shake finishes, the clip that fits the current state is restored.
+    /// Once the ROUGH_NO head-shake finishes, the clip that fits the current state is restored.
     /// Other clips ending are ignored.
     /// </summary>
     void DefineAnimation( tk2dSpriteAnimator a, tk2dSpriteAnimationClip c )
     {
-        if ( c.name == "rough_no" )
+        if ( c.name == CAnimation.ROUGH_NO )
         {
             if ( _state == _stateIdle || _state == _stateFall || _state == _statePush )
             {
-                _character.animator.Play( "idle_rough" );
+                _character.animator.Play( CAnimation.IDLE_ROUGH );
             }
             else if ( _state == _stateWalk || _state == _stateWalkByCommand )
             {
-                _character.animator.Play( "walk_rough" );
+                _character.animator.Play( CAnimation.WALK_ROUGH );
             }
             else if ( _state == _statePushWalk )
             {
-                _character.animator.Play( "rough_pushwalk" );
+                _character.animator.Play( CAnimation.ROUGH_PUSH_WALK );
             }
             else {
-                _character.animator.Play( "idle_rough" );
+                _character.animator.Play( CAnimation.IDLE_ROUGH );
             }
         }
     }
@@ -308,7 +308,7 @@ public class CharacterBehaviorRough : ICharacterBehavior {
         {
 			_character.dust.Play();
             _character.BodyModeStand();
-			_character.animator.Play( "walk_rough" );
+			_character.animator.Play( CAnimation.WALK_ROUGH );
             SetState( _stateWalk );
         }
     }
@@ -320,7 +320,7 @@ public class CharacterBehaviorRough : ICharacterBehavior {
 			_character.dust.Stop();
             _character.BodyModeStand();
             SetState( _stateIdle );
-            _character.animator.Play( "idle_rough" );
+            _character.animator.Play( CAnimation.IDLE_ROUGH );
             _character.physicalBody.velocity = new Vector2( 0, _character.physicalBody.velocity.y );
             _character.legs.velocity = new Vector2( 0, _character.legs.velocity.y );
         }
@@ -336,11 +336,11 @@ public class CharacterBehaviorRough : ICharacterBehavior {
             _character.jumpDust.Play();
             _character.dust.Stop();
             _character.lateJump = false;
-            _character.animator.Play( "rough_jump" );
+            _character.animator.Play( CAnimation.JUMP_ROUGH );
             SetState( _stateJump );
             _character.physicalBody.velocity = new Vector2( _character.physicalBody.velocity.x, 0 );
             _character.legs.velocity = new Vector2( _character.legs.velocity.x, 0 );
-            _character.physicalBody.AddForce( new Vector2( 0, 30000f ) );
+            _character.physicalBody.AddForce( new Vector2( 0, CSpeed.JUMP_IMPULSE_Y ) );
         }
     }
 
@@ -356,14 +356,14 @@ public class CharacterBehaviorRough : ICharacterBehavior {
         _character.dust.Stop();
         _character.BodyModeStand();
         SetState( _stateFall );
-        _character.animator.Play( "idle_rough" );
+        _character.animator.Play( CAnimation.IDLE_ROUGH );
     }
 
     public void Bent()
     {
         _character.dust.Play();
         _character.BodyModeBent();
-        _character.animator.Play( "bent_rough" );
+        _character.animator.Play( CAnimation.BENT_ROUGH );
         SetState( _stateBent );
     }
 
@@ -371,7 +371,7 @@ public class CharacterBehaviorRough : ICharacterBehavior {
     {
         _character.dust.Stop();
         _character.BodyModeBent();
-        _character.animator.Play( "bentIdle_rough" );
+        _character.animator.Play( CAnimation.BENT_IDLE_ROUGH );
         SetState( _stateBentIdle );
         _character.legs.velocity = new Vector2( _character.legs.velocity.x, 0 );
         _character.physicalBody.velocity = new Vector2( _character.physicalBody.velocity.x, 0 );
@@ -382,7 +382,7 @@ public class CharacterBehaviorRough : ICharacterBehavior {
         _character.dust.Stop();
         StopFire();
         _character.BodyModeCrouch();
-        _character.animator.Play( "crouch_rough" );
+        _character.animator.Play( CAnimation.CROUCH_ROUGH );
         SetState( _stateCrouch );
     }
 
@@ -391,7 +391,7 @@ public class CharacterBehaviorRough : ICharacterBehavior {
         _character.dust.Stop();
         StopFire();
         _character.BodyModeCrouch();
-        _character.animator.Play( "crouchIdle_rough" );
+        _character.animator.Play( CAnimation.CROUCH_IDLE_ROUGH );
         SetState( _stateCrouchIdle );
         _character.legs.velocity = new Vector2( _character.legs.velocity.x, 0 );
         _character.physicalBody.velocity = new Vector2( _character.physicalBody.velocity.x, 0 );
@@ -404,7 +404,7 @@ public class CharacterBehaviorRough : ICharacterBehavior {
     public void Fire()
     {
         SoundManager.instance.Play( SoundManager.instance.no, false, 0.5f, 32 );
-        _character.animator.Play( "rough_no" );
+        _character.animator.Play( CAnimation.ROUGH_NO );
     }
 
     public void StopFire()
@@ -415,7 +415,7 @@ public class CharacterBehaviorRough : ICharacterBehavior {
     public void Clone()
     {
         SoundManager.instance.Play( SoundManager.instance.no, false, 0.5f, 32 );
-        _character.animator.Play( "rough_no" );
+        _character.animator.Play( CAnimation.ROUGH_NO );
     }
 
     public void Zombie( bool v )

@@ -38,10 +38,10 @@ public class CharacterGun : BaseCharacterGun {
       
       SoundManager.instance.Play(SoundManager.instance.shootSound);
       
-      GameObject vfx = Gameplay.instance.AddGameobject("bulletAppearVFX");
+      GameObject vfx = Gameplay.instance.AddGameobject(CGameObject.BULLET_APPEAR_VFX);
       vfx.transform.localPosition = new Vector3(_character.position.x + 0.8f * _character.scale.x,  _character.position.y + 0.3f,  _character.position.z);
       
-      GameObject bullet = Gameplay.instance.AddGameobject("bullet");
+      GameObject bullet = Gameplay.instance.AddGameobject(CGameObject.BULLET);
       bullet.transform.localPosition = new Vector3(_character.position.x + 1 * _character.scale.x,  _character.position.y + 0.3f,  _character.position.z);
       bullet.transform.localRotation = Quaternion.Euler(0, 0, _character.scale.x > 0 ? 0 : 180);
       bullet.GetComponent<Bullet>().Init();
@@ -75,12 +75,11 @@ public class CharacterGun : BaseCharacterGun {
   private void ApplyFire() {
     SoundManager.instance.Play(SoundManager.instance.shootSound);
       
-    GameObject vfx = Gameplay.instance.AddGameobject("bulletAppearVFX");
+    GameObject vfx = Gameplay.instance.AddGameobject(CGameObject.BULLET_APPEAR_VFX);
     vfx.transform.localPosition = new Vector3(_character.position.x + 0.8f * _character.scale.x,  _character.position.y + 0.3f,  _character.position.z);
     
-    GameObject bullet = Gameplay.instance.AddGameobject("bullet");
-    Vector3 position = new Vector3(_character.position.x + 1 * _character.scale.x,  _character.position.y + 0.3f,  _character.position.z);
-    bullet.transform.localPosition = position;
+    GameObject bullet = Gameplay.instance.AddGameobject(CGameObject.BULLET);
+    bullet.transform.localPosition = new Vector3(_character.position.x + 1 * _character.scale.x,  _character.position.y + 0.3f,  _character.position.z);
     bullet.transform.localRotation = Quaternion.Euler(0, 0, _character.scale.x > 0 ? 0 : 180);
     bullet.GetComponent<Bullet>().Init();
     
@@ -121,7 +120,7 @@ public class CharacterGun : BaseCharacterGun {
       // A wall ahead spawns the clone right on top of the character instead of 0.5 units ahead.
       Vector3 position = new Vector3(obstacle ? _character.position.x : _character.position.x + 0.5f * _character.scale.x, _character.position.y, _character.position.z);
       Gameplay.instance.AddCharacter(position, _character.scale, _character.gun.type, _character.gun.ammo, _character.gun.maxAmmo, _character.gun.capsules, _character.gun.maxCapsules, _character.gun.maxClones, _character);
-      GameObject cloneFX = Gameplay.instance.AddGameobject("cloneFX");
+      GameObject cloneFX = Gameplay.instance.AddGameobject(CGameObject.CLONE_FX);
       cloneFX.transform.localPosition = new Vector3(position.x, position.y + 0.6f, position.z);
     } else {
       // Without capsules, a single character always gets a bare clone; with more, a bare clone
@@ -149,10 +148,10 @@ public class CharacterGun : BaseCharacterGun {
           SoundManager.instance.Play(SoundManager.instance.laserCutPower, false, 0.35f);
           
           Vector3 position = new Vector3(_character.position.x + 0.5f * _character.scale.x, _character.position.y, _character.position.z);
-          // Bare clone: generic gun with no ammo, capsules or clone limit; the final argument is 6
-          // here where the copy branches pass the character itself.
-          Gameplay.instance.AddCharacter(position, _character.scale, GunProps.GunType.generic, 0, 0, 0, 0, 0, 6);
-          GameObject cloneFX = Gameplay.instance.AddGameobject("cloneFX");
+          // Bare clone: generic gun with no ammo, capsules or clone limit; the final argument is
+          // CBehavior.ROUGH here where the copy branches pass the character itself.
+          Gameplay.instance.AddCharacter(position, _character.scale, GunProps.GunType.generic, 0, 0, 0, 0, 0, CBehavior.ROUGH);
+          GameObject cloneFX = Gameplay.instance.AddGameobject(CGameObject.CLONE_FX);
           cloneFX.transform.localPosition = new Vector3(position.x, position.y + 0.3f, position.z);
         } else {
           SoundManager.instance.Play(SoundManager.instance.clone, false, 0.1f);
@@ -164,15 +163,15 @@ public class CharacterGun : BaseCharacterGun {
           
           Vector3 position = new Vector3(obstacle ? _character.position.x : _character.position.x + 0.5f * _character.scale.x, _character.position.y, _character.position.z);
           Gameplay.instance.AddCharacter(position, _character.scale, _character.gun.type, _character.gun.ammo, _character.gun.maxAmmo, _character.gun.capsules, _character.gun.maxCapsules, _character.gun.maxClones, _character);
-          GameObject cloneFX = Gameplay.instance.AddGameobject("cloneFX");
+          GameObject cloneFX = Gameplay.instance.AddGameobject(CGameObject.CLONE_FX);
           cloneFX.transform.localPosition = new Vector3(position.x, position.y + 0.3f, position.z);
         }
       } else {
         SoundManager.instance.Play(SoundManager.instance.laserCutPower, false, 0.35f);
         
         Vector3 position = new Vector3(_character.position.x + 0.5f * _character.scale.x, _character.position.y, _character.position.z);
-        Gameplay.instance.AddCharacter(position, _character.scale, GunProps.GunType.generic, 0, 0, 0, 0, 0, 6);
-        GameObject cloneFX = Gameplay.instance.AddGameobject("cloneFX");
+        Gameplay.instance.AddCharacter(position, _character.scale, GunProps.GunType.generic, 0, 0, 0, 0, 0, CBehavior.ROUGH);
+        GameObject cloneFX = Gameplay.instance.AddGameobject(CGameObject.CLONE_FX);
         cloneFX.transform.localPosition = new Vector3(position.x, position.y + 0.3f, position.z);
       }
     }

@@ -35,10 +35,10 @@ public class CharacterGunDistant : BaseCharacterGun {
       
       SoundManager.instance.Play(SoundManager.instance.shootSound);
       
-      GameObject vfx = Gameplay.instance.AddGameobject("bulletAppearVFX");
+      GameObject vfx = Gameplay.instance.AddGameobject(CGameObject.BULLET_APPEAR_VFX);
       vfx.transform.localPosition = new Vector3(_character.position.x + 0.8f * _character.scale.x,  _character.position.y + 0.3f,  _character.position.z);
       
-      GameObject bullet = Gameplay.instance.AddGameobject("bullet");
+      GameObject bullet = Gameplay.instance.AddGameobject(CGameObject.BULLET);
       bullet.transform.localPosition = new Vector3(_character.position.x + 1 * _character.scale.x,  _character.position.y + 0.3f,  _character.position.z);
       bullet.transform.localRotation = Quaternion.Euler(0, 0, _character.scale.x > 0 ? 0 : 180);
       bullet.GetComponent<Bullet>().Init();
@@ -71,12 +71,11 @@ public class CharacterGunDistant : BaseCharacterGun {
   private void ApplyFire() {
     SoundManager.instance.Play(SoundManager.instance.shootSound);
       
-    GameObject vfx = Gameplay.instance.AddGameobject("bulletAppearVFX");
+    GameObject vfx = Gameplay.instance.AddGameobject(CGameObject.BULLET_APPEAR_VFX);
     vfx.transform.localPosition = new Vector3(_character.position.x + 0.8f * _character.scale.x,  _character.position.y + 0.3f,  _character.position.z);
     
-    GameObject bullet = Gameplay.instance.AddGameobject("bullet");
-    Vector3 position = new Vector3(_character.position.x + 1 * _character.scale.x,  _character.position.y + 0.3f,  _character.position.z);
-    bullet.transform.localPosition = position;
+    GameObject bullet = Gameplay.instance.AddGameobject(CGameObject.BULLET);
+    bullet.transform.localPosition = new Vector3(_character.position.x + 1 * _character.scale.x,  _character.position.y + 0.3f,  _character.position.z);
     bullet.transform.localRotation = Quaternion.Euler(0, 0, _character.scale.x > 0 ? 0 : 180);
     bullet.GetComponent<Bullet>().Init();
     

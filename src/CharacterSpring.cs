@@ -16,17 +16,17 @@ public class CharacterSpring : Entity {
   /// Throws two arms and a head with a random sideways force of up to 1000 each way.
   /// </summary>
   private void Smash() {
-    _animator.Play("smashed");
+    _animator.Play(CAnimation.SMASHED);
     
-    GameObject arm1 = Gameplay.instance.AddGameobject("arm");
+    GameObject arm1 = Gameplay.instance.AddGameobject(CGameObject.ARM);
     arm1.transform.localPosition = transform.localPosition;
     arm1.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(-1000f, 1000f), 0));
     
-    GameObject arm2 = Gameplay.instance.AddGameobject("arm");
+    GameObject arm2 = Gameplay.instance.AddGameobject(CGameObject.ARM);
     arm2.transform.localPosition = transform.localPosition;
     arm2.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(-1000f, 1000f), 0));
     
-    GameObject head = Gameplay.instance.AddGameobject("head");
+    GameObject head = Gameplay.instance.AddGameobject(CGameObject.HEAD);
     head.transform.localPosition = transform.localPosition;
     head.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(-1000f, 1000f), 0));
   }

@@ -66,19 +66,18 @@ public class CharacterStateBentIdle : ICharacterState {
 	public void Update() {
 		Vector2 right = new Vector2(_b.character.position.x + 0.5f , _b.character.position.y);
 		Vector2 left = new Vector2(_b.character.position.x - 0.5f , _b.character.position.y);
-		Vector2 down = new Vector2(_b.character.position.x, _b.character.position.y + 0.3f);
 		
 		float distance = CHeightLimits.STAND_HEIGHT + 0.2f;
 		
 		int walkCont = 0;
 		int crouchCont = 0;
 		
-		RaycastHit2D ray1 = Physics2D.Raycast(right, Vector2.up, distance, Main.instance.characterRycastMask);
-		if (ray1.collider != null) {
-			if (ray1.fraction != 0) {
-				if (ray1.distance >= CHeightLimits.STAND_HEIGHT) {
+		RaycastHit2D rightHit = Physics2D.Raycast(right, Vector2.up, distance, Main.instance.characterRycastMask);
+		if (rightHit.collider != null) {
+			if (rightHit.fraction != 0) {
+				if (rightHit.distance >= CHeightLimits.STAND_HEIGHT) {
 					walkCont++;
-				} else if (ray1.distance <= CHeightLimits.BENT_HEIGHT) {
+				} else if (rightHit.distance <= CHeightLimits.BENT_HEIGHT) {
 					crouchCont++;
 				}
 			}
@@ -86,12 +85,12 @@ public class CharacterStateBentIdle : ICharacterState {
 			walkCont++;
 		}
 		
-		RaycastHit2D ray0 = Physics2D.Raycast(left, Vector2.up, distance, Main.instance.characterRycastMask);
-		if (ray0.collider != null) {
-			if (ray0.fraction != 0) {
-				if (ray0.distance >= CHeightLimits.STAND_HEIGHT) {
+		RaycastHit2D leftHit = Physics2D.Raycast(left, Vector2.up, distance, Main.instance.characterRycastMask);
+		if (leftHit.collider != null) {
+			if (leftHit.fraction != 0) {
+				if (leftHit.distance >= CHeightLimits.STAND_HEIGHT) {
 					walkCont++;
-				} else if (ray0.distance <= CHeightLimits.BENT_HEIGHT) {
+				} else if (leftHit.distance <= CHeightLimits.BENT_HEIGHT) {
 					crouchCont++;
 				}
 			}

@@ -142,75 +142,75 @@ public class CharacterStateCrouch : ICharacterState
 	}
 	
 	/// <summary>
-	/// The outer rays at ±0.5 decide standing up: both must be open, or hit at 0.8 or more. A hit
-	/// with fraction 0 starts inside a collider and does not count as clear.
+	/// The outer rays at ±0.5 decide standing up: both must be open, or hit at BENT_HEIGHT or
+	/// more. A hit with fraction 0 starts inside a collider and does not count as clear.
 	/// </summary>
 	public void Update()
 	{
-		Vector2 r1o = new Vector2( _b.character.position.x + 0.5f, _b.character.position.y );
-		Vector2 r2o = new Vector2( _b.character.position.x - 0.5f, _b.character.position.y );	
+		Vector2 right = new Vector2( _b.character.position.x + 0.5f, _b.character.position.y );
+		Vector2 left = new Vector2( _b.character.position.x - 0.5f, _b.character.position.y );	
 		
-		Vector2 r1ob = new Vector2( _b.character.position.x + 0.25f, _b.character.position.y );
-		Vector2 r2ob = new Vector2( _b.character.position.x - 0.25f, _b.character.position.y );	
+		Vector2 rightInner = new Vector2( _b.character.position.x + 0.25f, _b.character.position.y );
+		Vector2 leftInner = new Vector2( _b.character.position.x - 0.25f, _b.character.position.y );	
 		
 		float d = 1.5f;
 		
-		RaycastHit2D r1h = Physics2D.Raycast( r1o, Vector2.up, d, (int)Main.instance.characterRycastMask );
-		RaycastHit2D r2h = Physics2D.Raycast( r2o, Vector2.up, d, (int)Main.instance.characterRycastMask );	
-		int endMe = 0;
+		RaycastHit2D rightHit = Physics2D.Raycast( right, Vector2.up, d, Main.instance.characterRycastMask );
+		RaycastHit2D leftHit = Physics2D.Raycast( left, Vector2.up, d, Main.instance.characterRycastMask );	
+		int clearSides = 0;
 		
-		RaycastHit2D r1hb = Physics2D.Raycast( r1ob, Vector2.up, d, (int)Main.instance.characterRycastMask );
-		RaycastHit2D r2hb = Physics2D.Raycast( r2ob, Vector2.up, d, (int)Main.instance.characterRycastMask );
-		int shpeeze = 0;
+		RaycastHit2D rightInnerHit = Physics2D.Raycast( rightInner, Vector2.up, d, Main.instance.characterRycastMask );
+		RaycastHit2D leftInnerHit = Physics2D.Raycast( leftInner, Vector2.up, d, Main.instance.characterRycastMask );
+		int pressHits = 0;
 		
-		if( r1h.collider != null )
+		if( rightHit.collider != null )
 		{
-			if( r1h.fraction != 0 )
+			if( rightHit.fraction != 0 )
 			{
-				if( r1h.distance >= 0.8f )
+				if( rightHit.distance >= CHeightLimits.BENT_HEIGHT )
 				{
-					endMe++;
+					clearSides++;
 				}
 			}
 		}
 		else
 		{
-			endMe++;
+			clearSides++;
 		}
 		
-		if( r2h.collider != null )
+		if( leftHit.collider != null )
 		{
-			if( r2h.fraction != 0 )
+			if( leftHit.fraction != 0 )
 			{
-				if( r2h.distance >= 0.8f )
+				if( leftHit.distance >= CHeightLimits.BENT_HEIGHT )
 				{
-					endMe++;
+					clearSides++;
 				}
 			}
 		}
 		else
 		{
-			endMe++;
+			clearSides++;
 		}
 		
-		// The inner rays at ±0.25 detect a ceiling within 0.3 units; a single hit is enough to
+		// The inner rays at ±0.25 detect a ceiling within PRESS_HEIGHT; a single hit is enough to
 		// press the character.
-		if( r1hb.collider != null && r1hb.distance <= 0.3f )
+		if( rightInnerHit.collider != null && rightInnerHit.distance <= CHeightLimits.PRESS_HEIGHT )
 		{
-			shpeeze++;
+			pressHits++;
 		}
 		
-		if( r2hb.collider != null && r2hb.distance <= 0.3f )
+		if( leftInnerHit.collider != null && leftInnerHit.distance <= CHeightLimits.PRESS_HEIGHT )
 		{
-			shpeeze++;
+			pressHits++;
 		}
 		
-		if( endMe == 2 )
+		if( clearSides == 2 )
 		{
 			_b.Bent();
 		}
 		
-		if( shpeeze > 0 )
+		if( pressHits > 0 )
 		{
 			_b.character.Press();
 		}
@@ -220,7 +220,7 @@ public class CharacterStateCrouch : ICharacterState
 	{
 		// The sign is negative, so a positive direction gives clockwise torque, which rolls the
 		// legs forward.
-		_b.character.legs.AddTorque( -20f * _b.character.direction );
+		_b.character.legs.AddTorque( -CSpeed.CROUCH_TORQUE * _b.character.direction );
 	}
 	
 	public void Freeze()
@@ -246,6 +246,6 @@ public class CharacterStateCrouch : ICharacterState
 	
 	public int ID
 	{
-		get{ return 4;}
+		get{ return CState.CROUCH;}
 	}
 }

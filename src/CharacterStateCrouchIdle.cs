@@ -100,70 +100,70 @@ public class CharacterStateCrouchIdle : ICharacterState
 	/// </summary>
 	public void Update()
 	{
-		Vector2 r1o = new Vector2( _b.character.position.x + 0.5f, _b.character.position.y );
-		Vector2 r2o = new Vector2( _b.character.position.x - 0.5f, _b.character.position.y );	
+		Vector2 right = new Vector2( _b.character.position.x + 0.5f, _b.character.position.y );
+		Vector2 left = new Vector2( _b.character.position.x - 0.5f, _b.character.position.y );	
 		
-		Vector2 r1ob = new Vector2( _b.character.position.x + 0.25f, _b.character.position.y );
-		Vector2 r2ob = new Vector2( _b.character.position.x - 0.25f, _b.character.position.y );	
+		Vector2 rightInner = new Vector2( _b.character.position.x + 0.25f, _b.character.position.y );
+		Vector2 leftInner = new Vector2( _b.character.position.x - 0.25f, _b.character.position.y );	
 		
 		float d = 1.5f;
 		
-		RaycastHit2D r1h = Physics2D.Raycast( r1o, Vector2.up, d, (int)Main.instance.characterRycastMask );
-		RaycastHit2D r2h = Physics2D.Raycast( r2o, Vector2.up, d, (int)Main.instance.characterRycastMask );	
-		int endMe = 0;
+		RaycastHit2D rightHit = Physics2D.Raycast( right, Vector2.up, d, Main.instance.characterRycastMask );
+		RaycastHit2D leftHit = Physics2D.Raycast( left, Vector2.up, d, Main.instance.characterRycastMask );	
+		int clearSides = 0;
 		
-		RaycastHit2D r1hb = Physics2D.Raycast( r1ob, Vector2.up, d, (int)Main.instance.characterRycastMask );
-		RaycastHit2D r2hb = Physics2D.Raycast( r2ob, Vector2.up, d, (int)Main.instance.characterRycastMask );
-		int shpeeze = 0;
+		RaycastHit2D rightInnerHit = Physics2D.Raycast( rightInner, Vector2.up, d, Main.instance.characterRycastMask );
+		RaycastHit2D leftInnerHit = Physics2D.Raycast( leftInner, Vector2.up, d, Main.instance.characterRycastMask );
+		int pressHits = 0;
 		
-		if( r1h.collider != null )
+		if( rightHit.collider != null )
 		{
-			if( r1h.fraction != 0 )
+			if( rightHit.fraction != 0 )
 			{
-				if( r1h.distance >= 0.8f )
+				if( rightHit.distance >= CHeightLimits.BENT_HEIGHT )
 				{
-					endMe++;
+					clearSides++;
 				}
 			}
 		}
 		else
 		{
-			endMe++;
+			clearSides++;
 		}
 		
-		if( r2h.collider != null )
+		if( leftHit.collider != null )
 		{
-			if( r2h.fraction != 0 )
+			if( leftHit.fraction != 0 )
 			{
-				if( r2h.distance >= 0.8f )
+				if( leftHit.distance >= CHeightLimits.BENT_HEIGHT )
 				{
-					endMe++;
+					clearSides++;
 				}
 			}
 		}
 		else
 		{
-			endMe++;
+			clearSides++;
 		}
 		
-		if( r1hb.collider != null && r1hb.distance <= 0.3f )
+		if( rightInnerHit.collider != null && rightInnerHit.distance <= CHeightLimits.PRESS_HEIGHT )
 		{
-			shpeeze++;
+			pressHits++;
 		}
 		
-		if( r2hb.collider != null && r2hb.distance <= 0.3f )
+		if( leftInnerHit.collider != null && leftInnerHit.distance <= CHeightLimits.PRESS_HEIGHT )
 		{
-			shpeeze++;
+			pressHits++;
 		}
 		
 		// Both outer rays must be clear, because one open side under a low ceiling would let the
 		// character stand into it.
-		if( endMe == 2 )
+		if( clearSides == 2 )
 		{
 			_b.BentIdle();
 		}
 		
-		if( shpeeze > 0 )
+		if( pressHits > 0 )
 			_b.character.Press();
 	}
 	
@@ -195,6 +195,6 @@ public class CharacterStateCrouchIdle : ICharacterState
 	
 	public int ID
 	{
-		get{ return 5;}
+		get{ return CState.CROUCH_IDLE;}
 	}
 }

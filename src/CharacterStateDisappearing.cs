@@ -62,7 +62,7 @@ public class CharacterStateDisappearing : ICharacterState
 	public void OnWindAreaExit(){}
 	
 	/// <summary>
-	/// ID 1 is also returned by the idle and landing states.
+	/// CState.IDLE is also returned by the idle and landing states.
 	/// </summary>
-	public int ID{ get{ return 1; } }
+	public int ID{ get{ return CState.IDLE; } }
 }

@@ -97,24 +97,24 @@ public class CharacterStateDoubleJump : ICharacterState
 	}
 	
 	/// <summary>
-	/// Air control: a constant 1200 force, with horizontal speed clamped to ±6 afterwards, so the
-	/// force cannot build speed past the cap.
+	/// Air control: a constant AIR_IMPACT force, with horizontal speed clamped to ±MAX_AIR_SPEED
+	/// afterwards, so the force cannot build speed past the cap.
 	/// </summary>
 	public void FixedUpdate()
 	{
 		if( _b.character.direction != 0 )
 		{
-			_b.character.physicalBody.AddForce( new Vector2( 1200f * _b.character.direction, 0f ) );
+			_b.character.physicalBody.AddForce( new Vector2( CSpeed.AIR_IMPACT * _b.character.direction, 0f ) );
 		}
 		
-		if( _b.character.physicalBody.velocity.x > 6f )
+		if( _b.character.physicalBody.velocity.x > CSpeed.MAX_AIR_SPEED )
 		{
-			_b.character.physicalBody.velocity = new Vector2( 6f, _b.character.physicalBody.velocity.y );
+			_b.character.physicalBody.velocity = new Vector2( CSpeed.MAX_AIR_SPEED, _b.character.physicalBody.velocity.y );
 		}
 		
-		if( _b.character.physicalBody.velocity.x < -6f )
+		if( _b.character.physicalBody.velocity.x < -CSpeed.MAX_AIR_SPEED )
 		{
-			_b.character.physicalBody.velocity = new Vector2( -6f, _b.character.physicalBody.velocity.y );
+			_b.character.physicalBody.velocity = new Vector2( -CSpeed.MAX_AIR_SPEED, _b.character.physicalBody.velocity.y );
 		}
 	}
 	
@@ -141,6 +141,6 @@ public class CharacterStateDoubleJump : ICharacterState
 	
 	public int ID
 	{
-		get{ return 3;}
+		get{ return CState.DOUBLE_JUMP;}
 	}
 }

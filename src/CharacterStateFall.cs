@@ -135,17 +135,17 @@ public class CharacterStateFall : ICharacterState
 	{
 		if( _b.character.direction != 0 )
 		{
-			_b.character.physicalBody.AddForce( new Vector2( 1200f * _b.character.direction, 0f ) );
+			_b.character.physicalBody.AddForce( new Vector2( CSpeed.AIR_IMPACT * _b.character.direction, 0f ) );
 		}
 		
-		if( _b.character.physicalBody.velocity.x > 6f )
+		if( _b.character.physicalBody.velocity.x > CSpeed.MAX_AIR_SPEED )
 		{
-			_b.character.physicalBody.velocity = new Vector2( 6f, _b.character.physicalBody.velocity.y );
+			_b.character.physicalBody.velocity = new Vector2( CSpeed.MAX_AIR_SPEED, _b.character.physicalBody.velocity.y );
 		}
 		
-		if( _b.character.physicalBody.velocity.x < -6f )
+		if( _b.character.physicalBody.velocity.x < -CSpeed.MAX_AIR_SPEED )
 		{
-			_b.character.physicalBody.velocity = new Vector2( -6f, _b.character.physicalBody.velocity.y );
+			_b.character.physicalBody.velocity = new Vector2( -CSpeed.MAX_AIR_SPEED, _b.character.physicalBody.velocity.y );
 		}
 	}
 	
@@ -172,6 +172,6 @@ public class CharacterStateFall : ICharacterState
 	
 	public int ID
 	{
-		get{ return 6;}
+		get{ return CState.FALL;}
 	}
 }

@@ -113,7 +113,7 @@ public class CharacterStateFallWind : ICharacterState {
 
 	public int ID {
 		get {
-			return 15;
+			return CState.FALL_WIND;
 		}
 	}
 }

@@ -28,9 +28,9 @@ public class CharacterStateFly : ICharacterState
 	public void Dispose(){}
 	
 	/// <summary>
-	/// ID 10 is returned only by this state.
+	/// CState.FLY is returned only by this state.
 	/// </summary>
-	public int ID{ get{ return 10;} }
+	public int ID{ get{ return CState.FLY;} }
 	
 	public void Land(){}
 	

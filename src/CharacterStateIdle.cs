@@ -89,74 +89,74 @@ public class CharacterStateIdle : ICharacterState
 	/// </summary>
 	public void Update()
 	{
-		Vector2 r1o = new Vector2( _b.character.position.x + 0.5f, _b.character.position.y );
-		Vector2 r2o = new Vector2( _b.character.position.x - 0.5f, _b.character.position.y );	
-		Vector2 r3o = new Vector2( _b.character.position.x, _b.character.position.y );
+		Vector2 right = new Vector2( _b.character.position.x + 0.5f, _b.character.position.y );
+		Vector2 left = new Vector2( _b.character.position.x - 0.5f, _b.character.position.y );	
+		Vector2 center = new Vector2( _b.character.position.x, _b.character.position.y );
 		
 		float d = 1.5f;
 		
-		RaycastHit2D r1h = Physics2D.Raycast( r1o, Vector2.up, d, (int)Main.instance.characterRycastMask );
-		RaycastHit2D r2h = Physics2D.Raycast( r2o, Vector2.up, d, (int)Main.instance.characterRycastMask );	
-		RaycastHit2D r3h = Physics2D.Raycast( r3o, Vector2.up, d, (int)Main.instance.characterRycastMask );
+		RaycastHit2D rightHit = Physics2D.Raycast( right, Vector2.up, d, Main.instance.characterRycastMask );
+		RaycastHit2D leftHit = Physics2D.Raycast( left, Vector2.up, d, Main.instance.characterRycastMask );	
+		RaycastHit2D centerHit = Physics2D.Raycast( center, Vector2.up, d, Main.instance.characterRycastMask );
 		
-		int bentMe = 0;
-		int hitMe = 0;
+		int lowCeilingHits = 0;
+		int insideHits = 0;
 		
-		if( r1h.collider != null )
+		if( rightHit.collider != null )
 		{
-			if( r1h.fraction != 0 )
+			if( rightHit.fraction != 0 )
 			{
-				// Side rays ignore hits at origin height and count up to 1.3; the centre ray uses
-				// a tighter 0.8.
-				if( r1o.y != r1h.point.y && r1h.distance <= 1.3f )
+				// Side rays ignore hits at origin height and count up to STAND_HEIGHT; the centre
+				// ray uses a tighter 0.8.
+				if( right.y != rightHit.point.y && rightHit.distance <= CHeightLimits.STAND_HEIGHT )
 				{
-					bentMe++;
+					lowCeilingHits++;
 				}
 			}
 			else
 			{
-				hitMe++;
+				insideHits++;
 			}
 		}
 
-		if( r2h.collider != null )
+		if( leftHit.collider != null )
 		{
-			if( r2h.fraction != 0 )
+			if( leftHit.fraction != 0 )
 			{
-				if( r2o.y != r2h.point.y && r2h.distance <= 1.3f )
+				if( left.y != leftHit.point.y && leftHit.distance <= CHeightLimits.STAND_HEIGHT )
 				{
-					bentMe++;
+					lowCeilingHits++;
 				}
 			}
 			else
 			{
-				hitMe++;
+				insideHits++;
 			}
 		}
 
-		if( r3h.collider != null )
+		if( centerHit.collider != null )
 		{
-			if( r3h.fraction != 0 )
+			if( centerHit.fraction != 0 )
 			{
-				if( r3h.distance <= 0.8f )
+				if( centerHit.distance <= 0.8f )
 				{
-					bentMe++;
+					lowCeilingHits++;
 				}
 			}
 			else
 			{
-				hitMe++;
+				insideHits++;
 			}
 		}
 		
-		Debug.Log( hitMe );
+		Debug.Log( insideHits );
 		
-		if( bentMe > 0 )
+		if( lowCeilingHits > 0 )
 		{
 			_b.BentIdle();
 		}
 		
-		if( hitMe == 3 )
+		if( insideHits == 3 )
 		{
 			Hit();
 		}
@@ -194,6 +194,6 @@ public class CharacterStateIdle : ICharacterState
 	
 	public int ID
 	{
-		get{ return 1;}
+		get{ return CState.IDLE;}
 	}
 }

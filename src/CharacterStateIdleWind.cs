@@ -115,7 +115,7 @@ public class CharacterStateIdleWind : ICharacterState {
 
 	public int ID {
 		get {
-			return 1;
+			return CState.IDLE;
 		}
 	}
 }

@@ -28,7 +28,7 @@ public class CharacterStateInactive : ICharacterState
 	
 	public void Kick(){}
 	
-	public int ID{ get{ return 7; } }
+	public int ID{ get{ return CState.INACTIVE; } }
 	
 	public void Land(){}
 	

@@ -100,23 +100,24 @@ public class CharacterStateJump : ICharacterState
 	}
 	
 	/// <summary>
-	/// Same air control as fall: a 1200 force, with horizontal speed clamped to ±6.
+	/// Same air control as fall: an AIR_IMPACT force, with horizontal speed clamped to
+	/// ±MAX_AIR_SPEED.
 	/// </summary>
 	public void FixedUpdate()
 	{
 		if( _b.character.direction != 0 )
 		{
-			_b.character.physicalBody.AddForce( new Vector2( 1200f * _b.character.direction, 0f ) );
+			_b.character.physicalBody.AddForce( new Vector2( CSpeed.AIR_IMPACT * _b.character.direction, 0f ) );
 		}
 		
-		if( _b.character.physicalBody.velocity.x > 6f )
+		if( _b.character.physicalBody.velocity.x > CSpeed.MAX_AIR_SPEED )
 		{
-			_b.character.physicalBody.velocity = new Vector2( 6f, _b.character.physicalBody.velocity.y );
+			_b.character.physicalBody.velocity = new Vector2( CSpeed.MAX_AIR_SPEED, _b.character.physicalBody.velocity.y );
 		}
 		
-		if( _b.character.physicalBody.velocity.x < -6f )
+		if( _b.character.physicalBody.velocity.x < -CSpeed.MAX_AIR_SPEED )
 		{
-			_b.character.physicalBody.velocity = new Vector2( -6f, _b.character.physicalBody.velocity.y );
+			_b.character.physicalBody.velocity = new Vector2( -CSpeed.MAX_AIR_SPEED, _b.character.physicalBody.velocity.y );
 		}
 	}
 	
@@ -143,6 +144,6 @@ public class CharacterStateJump : ICharacterState
 	
 	public int ID
 	{
-		get{ return 2;}
+		get{ return CState.JUMP;}
 	}
 }

@@ -84,12 +84,12 @@ public class CharacterStateJumpWind : ICharacterState {
 
 	public void FixedUpdate() {
 
-		// Pushes left with 6000 every physics step.
-		_b.character.physicalBody.AddForce( new Vector2( -1f * 6000, 0 ) );
+		// Pushes left with WIND_IMPACT every physics step.
+		_b.character.physicalBody.AddForce( new Vector2( -1f * CSpeed.WIND_IMPACT, 0 ) );
 
-		// Leftward speed is capped at 18; rightward speed has no cap here.
-		if( _b.character.physicalBody.velocity.x < -18 ) {
-			_b.character.physicalBody.velocity = new Vector2( -18f, _b.character.physicalBody.velocity.y );
+		// Leftward speed is capped at MAX_AIR_WIND_SPEED; rightward speed has no cap here.
+		if( _b.character.physicalBody.velocity.x < -CSpeed.MAX_AIR_WIND_SPEED ) {
+			_b.character.physicalBody.velocity = new Vector2( -CSpeed.MAX_AIR_WIND_SPEED, _b.character.physicalBody.velocity.y );
 		}
 	}
 
@@ -119,7 +119,7 @@ public class CharacterStateJumpWind : ICharacterState {
 
 	public int ID {
 		get {
-			return 2;
+			return CState.JUMP;
 		}
 	}
 }

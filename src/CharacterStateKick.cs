@@ -32,7 +32,7 @@ public class CharacterStateKick : ICharacterState
 		Vector2 v = new Vector2( _b.character.scale.x, 0f );
 		Vector2 p = new Vector2( _b.character.position.x, _b.character.position.y );
 
-		RaycastHit2D h = Physics2D.Raycast( p, v, 1f, (int)Main.instance.objectsMask );
+		RaycastHit2D h = Physics2D.Raycast( p, v, 1f, Main.instance.objectsMask );
 				
 		if( h.collider != null )
 		{	
@@ -49,7 +49,7 @@ public class CharacterStateKick : ICharacterState
 	
 	private void CompleteDelegate( tk2dSpriteAnimator a, tk2dSpriteAnimationClip c )
 	{
-		if( c.name == "kick_armed" )
+		if( c.name == CAnimation.KICK_ARMED )
 		{
 			if( _b.character.direction == 0 )
 			{
@@ -59,7 +59,7 @@ public class CharacterStateKick : ICharacterState
 			{
 				// The character is turned to the held direction before walking, since it may have
 				// changed during the kick.
-				_b.character.scale = new Vector3( (float)_b.character.direction, 1f, 1f );
+				_b.character.scale = new Vector3( _b.character.direction, 1f, 1f );
 				
 				_b.Walk();
 			}
@@ -76,7 +76,7 @@ public class CharacterStateKick : ICharacterState
 	
 	public void Dispose(){}
 	
-	public int ID{ get{ return 16;} }
+	public int ID{ get{ return CState.KICK;} }
 	
 	public void Land(){}
 	

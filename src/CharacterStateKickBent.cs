@@ -2,8 +2,8 @@ using DG.Tweening;
 using UnityEngine;
 
 /// <summary>
-/// Crouched kick; same timing as the standing kick but returns to a crouched state. It also uses ID
-/// 16.
+/// Crouched kick; same timing as the standing kick but returns to a crouched state. It also uses
+/// CState.KICK.
 /// </summary>
 public class CharacterStateKickBent : ICharacterState
 {	
@@ -29,7 +29,7 @@ public class CharacterStateKickBent : ICharacterState
 		Vector2 v = new Vector2( _b.character.scale.x, 0f );
 		Vector2 p = new Vector2( _b.character.position.x, _b.character.position.y );
 
-		RaycastHit2D h = Physics2D.Raycast( p, v, 1f, (int)Main.instance.objectsMask );
+		RaycastHit2D h = Physics2D.Raycast( p, v, 1f, Main.instance.objectsMask );
 				
 		if( h.collider != null )
 		{	
@@ -47,7 +47,7 @@ public class CharacterStateKickBent : ICharacterState
 	/// </summary>
 	private void CompleteDelegate( tk2dSpriteAnimator a, tk2dSpriteAnimationClip c )
 	{
-		if( c.name == "kick_armed_bent" )
+		if( c.name == CAnimation.KICK_ARMED_BENT )
 		{
 			if( _b.character.direction == 0 )
 			{
@@ -55,7 +55,7 @@ public class CharacterStateKickBent : ICharacterState
 			}
 			else
 			{
-				_b.character.scale = new Vector3( (float)_b.character.direction, 1f, 1f );
+				_b.character.scale = new Vector3( _b.character.direction, 1f, 1f );
 				
 				_b.Bent();
 			}
@@ -72,7 +72,7 @@ public class CharacterStateKickBent : ICharacterState
 	
 	public void Dispose(){}
 	
-	public int ID{ get{ return 16;} }
+	public int ID{ get{ return CState.KICK;} }
 	
 	public void Land(){}
 	

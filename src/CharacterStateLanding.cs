@@ -38,7 +38,7 @@ public class CharacterStateLanding : ICharacterState
 	private void CompleteDelegate( tk2dSpriteAnimator a, tk2dSpriteAnimationClip c )
 	{
 		// Three clip names cover the plain, armed and capsule variants; any other clip is ignored.
-		if( c.name == "landing" || c.name == "landing_armed" || c.name == "landing_capsule" )
+		if( c.name == CAnimation.LANDING || c.name == CAnimation.LANDING_ARMED || c.name == CAnimation.LANDING_CAPSULE )
 		{
 			if( _b.character.direction == 0 )
 			{
@@ -46,7 +46,7 @@ public class CharacterStateLanding : ICharacterState
 			}
 			else
 			{
-				_b.character.scale = new Vector3( (float)_b.character.direction, 1f, 1f );
+				_b.character.scale = new Vector3( _b.character.direction, 1f, 1f );
 				
 				_b.Walk();
 			}
@@ -117,6 +117,6 @@ public class CharacterStateLanding : ICharacterState
 	
 	public int ID
 	{
-		get{ return 1; }
+		get{ return CState.IDLE; }
 	}
 }

@@ -65,7 +65,7 @@ public class CharacterStateLay : ICharacterState
 	public void OnWindAreaExit(){}
 	
 	/// <summary>
-	/// ID 18 is returned only by this state.
+	/// CState.LAY is returned only by this state.
 	/// </summary>
-	public int ID{ get{ return 18; } }
+	public int ID{ get{ return CState.LAY; } }
 }

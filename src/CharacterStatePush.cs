@@ -136,6 +136,6 @@ public class CharacterStatePush : ICharacterState
 	
 	public int ID
 	{
-		get{ return 14;}
+		get{ return CState.PUSH;}
 	}
 }

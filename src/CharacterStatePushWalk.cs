@@ -90,10 +90,11 @@ public class CharacterStatePushWalk : ICharacterState {
 	}
 
 	/// <summary>
-	/// A quarter of the walking torque (-100 against -400), so pushing is slower than walking.
+	/// A quarter of the walking torque (PUSH_TORQUE against WALK_TORQUE), so pushing is slower than
+	/// walking.
 	/// </summary>
 	public void FixedUpdate() {
-		_b.character.legs.AddTorque(-100f * _b.character.direction);
+		_b.character.legs.AddTorque(-CSpeed.PUSH_TORQUE * _b.character.direction);
 	}
 
 	public void Freeze() {
@@ -121,7 +122,7 @@ public class CharacterStatePushWalk : ICharacterState {
 
 	public int ID {
 		get {
-			return 14;
+			return CState.PUSH;
 		}
 	}
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Jump state: air control with a horizontal speed cap of 6.
+/// Jump state: air control with a horizontal speed cap of MAX_AIR_SPEED.
 /// </summary>
 public class CharacterStateRoughJump : ICharacterState {
 
@@ -94,17 +94,17 @@ public class CharacterStateRoughJump : ICharacterState {
 
 		if( _b.character.direction != 0 ) {
 			// Applies a strong push every physics step; the clamp below keeps the speed bounded.
-			_b.character.physicalBody.AddForce( new Vector2( _b.character.direction * 1200f, 0 ) );
+			_b.character.physicalBody.AddForce( new Vector2( _b.character.direction * CSpeed.AIR_IMPACT, 0 ) );
 		}
 
 
-		// Caps horizontal speed at ±6 while leaving vertical speed untouched.
-		if( _b.character.physicalBody.velocity.x > 6 ) {
-			_b.character.physicalBody.velocity = new Vector2( 6, _b.character.physicalBody.velocity.y );
+		// Caps horizontal speed at ±MAX_AIR_SPEED while leaving vertical speed untouched.
+		if( _b.character.physicalBody.velocity.x > CSpeed.MAX_AIR_SPEED ) {
+			_b.character.physicalBody.velocity = new Vector2( CSpeed.MAX_AIR_SPEED, _b.character.physicalBody.velocity.y );
 		}
 
-		if( _b.character.physicalBody.velocity.x < -6 ) {
-			_b.character.physicalBody.velocity = new Vector2( -6, _b.character.physicalBody.velocity.y );
+		if( _b.character.physicalBody.velocity.x < -CSpeed.MAX_AIR_SPEED ) {
+			_b.character.physicalBody.velocity = new Vector2( -CSpeed.MAX_AIR_SPEED, _b.character.physicalBody.velocity.y );
 		}
 	}
 
@@ -134,7 +134,7 @@ public class CharacterStateRoughJump : ICharacterState {
 
 	public int ID {
 		get {
-			return 2;
+			return CState.JUMP;
 		}
 	}
 }

@@ -21,7 +21,7 @@ public class CharacterStateStandUp : ICharacterState {
 
 	void CompleteDelegate(tk2dSpriteAnimator a, tk2dSpriteAnimationClip c) {
 		// Other clips completing are ignored, so only the stand-up clip ends this state.
-		if (c.name == "standup") {
+		if (c.name == CAnimation.STANDUP) {
 			if (_b.character.direction == 0) {
 				_b.Idle();
 			} else {
@@ -123,7 +123,7 @@ public class CharacterStateStandUp : ICharacterState {
 
 	public int ID {
 		get {
-			return 19;
+			return CState.STAND_UP;
 		}
 	}
 }

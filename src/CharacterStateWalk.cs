@@ -97,46 +97,43 @@ public class CharacterStateWalk : ICharacterState {
 
 	public void Update() {
 		// Three probes half a unit apart send rays upward to find an overhang above the character.
-		Vector2 pointLeft = new Vector2( _b.character.position.x + 0.5f, _b.character.position.y );
-		Vector2 pointRight = new Vector2( _b.character.position.x - 0.5f, _b.character.position.y );
+		Vector2 pointRight = new Vector2( _b.character.position.x + 0.5f, _b.character.position.y );
+		Vector2 pointLeft = new Vector2( _b.character.position.x - 0.5f, _b.character.position.y );
 		Vector2 pointCenter = new Vector2( _b.character.position.x, _b.character.position.y );
-
-		Vector2 pointCenterSameAsLegsY = new Vector2( _b.character.position.x, _b.character.position.y + 0.3f );
-
 
 		float distance = 1.5f;
 
 		RaycastHit2D hit;
 
 		int bent = 0;
-		int bentLegsSameAsCenterSameAsLegsY = 0;
+		int insideHits = 0;
 
-		hit = Physics2D.Raycast( pointLeft, Vector2.up, distance, (int)Main.instance.characterRycastMask );
+		hit = Physics2D.Raycast( pointRight, Vector2.up, distance, Main.instance.characterRycastMask );
 		// A fraction of zero means the ray started inside the collider; that is counted apart and
 		// never bends.
 		if( hit.collider != null ) {
 			if( hit.fraction != 0 ) {
 				//окружность, на холм запрыгивает ноги
-				if( ( pointLeft.y != hit.point.y ) && ( hit.distance <= 1.3f ) ) {
+				if( ( pointRight.y != hit.point.y ) && ( hit.distance <= CHeightLimits.STAND_HEIGHT ) ) {
 					bent++;
 				}
 			} else {
-				bentLegsSameAsCenterSameAsLegsY++;
+				insideHits++;
 			}
 		}
 
-		hit = Physics2D.Raycast( pointRight, Vector2.up, distance, (int)Main.instance.characterRycastMask );
+		hit = Physics2D.Raycast( pointLeft, Vector2.up, distance, Main.instance.characterRycastMask );
 		if( hit.collider != null ) {
 			if( hit.fraction != 0 ) {
-				if( ( pointRight.y != hit.point.y ) && ( hit.distance <= 1.3f ) ) {
+				if( ( pointLeft.y != hit.point.y ) && ( hit.distance <= CHeightLimits.STAND_HEIGHT ) ) {
 					bent++;
 				}
 			} else {
-				bentLegsSameAsCenterSameAsLegsY++;
+				insideHits++;
 			}
 		}
 
-		hit = Physics2D.Raycast( pointCenter, Vector2.up, distance, (int)Main.instance.characterRycastMask );
+		hit = Physics2D.Raycast( pointCenter, Vector2.up, distance, Main.instance.characterRycastMask );
 		if( hit.collider != null ) {
 			if( hit.fraction != 0 ) {
 				// The centre ray uses a tighter 0.8 limit, so only a ceiling close overhead bends
@@ -146,7 +143,7 @@ public class CharacterStateWalk : ICharacterState {
 					bent++;
 				}
 			} else {
-				bentLegsSameAsCenterSameAsLegsY++;
+				insideHits++;
 			}
 		}
 
@@ -158,7 +155,7 @@ public class CharacterStateWalk : ICharacterState {
 	}
 
 	public void FixedUpdate() {
-		_b.character.legs.AddTorque( -400f * _b.character.direction );
+		_b.character.legs.AddTorque( -CSpeed.WALK_TORQUE * _b.character.direction );
 	}
 
 	public void Freeze() {
@@ -191,7 +188,7 @@ public class CharacterStateWalk : ICharacterState {
 
 	public int ID {
 		get {
-			return 0;
+			return CState.WALK;
 		}
 	}
 }

@@ -89,7 +89,7 @@ public class CharacterStateWalkByCommand : ICharacterState {
 	public void FixedUpdate() {
 		// Torque follows the facing scale, not the input direction, so player input cannot steer
 		// it.
-		_b.character.legs.AddTorque( -400f * _b.character.scale.x );
+		_b.character.legs.AddTorque( -CSpeed.WALK_TORQUE * _b.character.scale.x );
 
 		// The target counts as reached once it has been passed, never as an exact equality.
 		if( ( _direction > 0 && _b.character.position.x > _to.x )
@@ -132,7 +132,7 @@ public class CharacterStateWalkByCommand : ICharacterState {
 
 	public int ID {
 		get {
-			return 0;
+			return CState.WALK;
 		}
 	}
 }

@@ -78,27 +78,27 @@ public class CharacterStateWalkRough : ICharacterState {
 
 	public void Update() {
 		// Offsets of ±0.5 send two rays upward, 1.5 long.
-		Vector2 pointLeft = new Vector2( _b.character.position.x + 0.5f, _b.character.position.y );
-		Vector2 pointRight = new Vector2( _b.character.position.x - 0.5f, _b.character.position.y );
+		Vector2 pointRight = new Vector2( _b.character.position.x + 0.5f, _b.character.position.y );
+		Vector2 pointLeft = new Vector2( _b.character.position.x - 0.5f, _b.character.position.y );
 
 		float distance = 1.5f;
 
 		int bent = 0;
 
-		RaycastHit2D hit = Physics2D.Raycast( pointLeft, Vector2.up, distance, (int)Main.instance.characterRycastMask );
+		RaycastHit2D hit = Physics2D.Raycast( pointRight, Vector2.up, distance, Main.instance.characterRycastMask );
 		if( hit.collider != null ) {
 			// There is no fraction check here, so a ray starting inside a collider still counts
-			// when its hit point y differs and distance ≤ 1.3.
-			if( ( pointLeft.y != hit.point.y )
-				&& ( hit.distance <= 1.3f ) ){
+			// when its hit point y differs and distance ≤ STAND_HEIGHT.
+			if( ( pointRight.y != hit.point.y )
+				&& ( hit.distance <= CHeightLimits.STAND_HEIGHT ) ){
 				bent++;
 			}
 		}
 
-		hit = Physics2D.Raycast( pointRight, Vector2.up, distance, (int)Main.instance.characterRycastMask );
+		hit = Physics2D.Raycast( pointLeft, Vector2.up, distance, Main.instance.characterRycastMask );
 		if( hit.collider != null ) {
-			if( ( pointRight.y != hit.point.y )
-				&& ( hit.distance <= 1.3f ) ){
+			if( ( pointLeft.y != hit.point.y )
+				&& ( hit.distance <= CHeightLimits.STAND_HEIGHT ) ){
 				bent++;
 			}
 		}
@@ -110,7 +110,7 @@ public class CharacterStateWalkRough : ICharacterState {
 	}
 
 	public void FixedUpdate() {
-		_b.character.legs.AddTorque( -400f * _b.character.direction );
+		_b.character.legs.AddTorque( -CSpeed.WALK_TORQUE * _b.character.direction );
 	}
 
 	public void Freeze() {
@@ -139,7 +139,7 @@ public class CharacterStateWalkRough : ICharacterState {
 
 	public int ID {
 		get {
-			return 0;
+			return CState.WALK;
 		}
 	}
 }

@@ -80,9 +80,9 @@ public class CharacterStateWalkWind : ICharacterState {
 	}
 
 	public void FixedUpdate() {
-		// Holding right gives only -30 torque; anything else, zero included, gives +1000, rolling
-		// the character left.
-		_b.character.legs.AddTorque(_b.character.direction > 0 ? -30 : 1000);
+		// Holding right gives only -WIND_WALK_TORQUE; anything else, zero included, gives
+		// +WIND_FAST_WALK_TORQUE, rolling the character left.
+		_b.character.legs.AddTorque(_b.character.direction > 0 ? -CSpeed.WIND_WALK_TORQUE : CSpeed.WIND_FAST_WALK_TORQUE);
 	}
 
 	public void Freeze() {
@@ -111,7 +111,7 @@ public class CharacterStateWalkWind : ICharacterState {
 
 	public int ID {
 		get {
-			return 0;
+			return CState.WALK;
 		}
 	}
 }

@@ -36,8 +36,8 @@ public class ForesterStateRun : IForesterState
 		// ground below it.
 		Vector2 start2 = new Vector2(_behavior.forester.transform.position.x+_behavior.forester.transform.localScale.x*1.4f,_behavior.forester.transform.position.y);;
 		
-		RaycastHit2D hit1 = Physics2D.Raycast(start1, new Vector2(_behavior.forester.transform.localScale.x, 0), 2f, (int)Main.instance.characterRycastMask);
-		RaycastHit2D hit2 = Physics2D.Raycast(start2, Vector2.down, 1.4f, (int)Main.instance.characterRycastMask);
+		RaycastHit2D hit1 = Physics2D.Raycast(start1, new Vector2(_behavior.forester.transform.localScale.x, 0), 2f, Main.instance.characterRycastMask);
+		RaycastHit2D hit2 = Physics2D.Raycast(start2, Vector2.down, 1.4f, Main.instance.characterRycastMask);
 
 		// Jump when a wall is within 2 units ahead or there is no ground within 1.4 below the
 		// forward point.
@@ -49,7 +49,7 @@ public class ForesterStateRun : IForesterState
 		Vector2 start3 = new Vector2(_behavior.forester.transform.position.x+0.5f,_behavior.forester.transform.position.y);
 
 		int bents = 0;
-		RaycastHit2D hit3 = Physics2D.Raycast(start3, Vector2.up, 1.5f, (int)Main.instance.characterRycastMask);
+		RaycastHit2D hit3 = Physics2D.Raycast(start3, Vector2.up, 1.5f, Main.instance.characterRycastMask);
 
 		if (hit3.collider != null)
 		{
@@ -62,7 +62,7 @@ public class ForesterStateRun : IForesterState
 		}
 
 		start3 = new Vector2(_behavior.forester.transform.position.x-0.5f,_behavior.forester.transform.position.y);
-		hit3 = Physics2D.Raycast(start3, Vector2.up, 1.5f, (int)Main.instance.characterRycastMask);
+		hit3 = Physics2D.Raycast(start3, Vector2.up, 1.5f, Main.instance.characterRycastMask);
 		
 		if (hit3.collider != null)
 		{

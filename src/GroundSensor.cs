@@ -27,7 +27,7 @@ public class GroundSensor : MonoBehaviour
     /// <param name="collider"></param>
     void OnTriggerEnter2D(Collider2D collider)
     {
-        if (collider.tag == "walkable")
+        if (collider.tag == CTags.WALKABLE)
         {
             _walkable++;
 
@@ -41,7 +41,7 @@ public class GroundSensor : MonoBehaviour
                 _character.behavior.state.Land(); // Change the state to Land
             }
         }
-        else if (collider.tag == "characterTop")
+        else if (collider.tag == CTags.CHARACTER_TOP)
         {
             _walkable++;
 
@@ -73,7 +73,7 @@ public class GroundSensor : MonoBehaviour
     /// <param name="collider"></param>
     void OnTriggerExit2D(Collider2D collider)
     {
-        if (collider.tag == "walkable")
+        if (collider.tag == CTags.WALKABLE)
         {
             _walkable--;
 
@@ -83,7 +83,7 @@ public class GroundSensor : MonoBehaviour
                 _character.behavior.state.Fall(); // Change the state to Fall
             }
         }
-        else if (collider.tag == "characterTop")
+        else if (collider.tag == CTags.CHARACTER_TOP)
         {
             _walkable--;
 

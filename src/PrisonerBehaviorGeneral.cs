@@ -40,9 +40,7 @@ public class PrisonerBehaviorGeneral : IPrisonerBehavior
 		_prisoner.animator.Play ("walk");
 
 		// There is a 25% chance of turning around each time walking starts.
-		bool dir = UnityEngine.Random.value > 0.75f;
-		
-		if (dir)
+		if (UnityEngine.Random.value > 0.75f)
 		{
 			_prisoner.transform.localScale = new Vector3(_prisoner.transform.localScale.x * -1, 1 , 1);
 		}

@@ -40,7 +40,7 @@ public class PrisonerStateRun : IPrisonerState
 		Vector2 direction = new Vector2(_b.prisoner.gameObject.transform.localScale.x, 0);
 		Vector2 start = new Vector2( _b.prisoner.transform.localPosition.x, _b.prisoner.transform.localPosition.y);
 
-		RaycastHit2D hit = Physics2D.Raycast(start, direction, 1f, (int)Main.instance.terrainsMask);
+		RaycastHit2D hit = Physics2D.Raycast(start, direction, 1f, Main.instance.terrainsMask);
 
 		// A run only turns at walls; unlike walking, it does not check for ledges, so it can go
 		// over an edge.

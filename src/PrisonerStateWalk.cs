@@ -45,8 +45,8 @@ public class PrisonerStateWalk : IPrisonerState
 		// Probes down from half a unit ahead to find a ledge.
 		Vector2 startStep = new Vector2( _b.prisoner.transform.localPosition.x + 0.5f * _b.prisoner.transform.localScale.x, _b.prisoner.transform.localPosition.y);
 
-		RaycastHit2D hit = Physics2D.Raycast(start, direction, 1f, (int)Main.instance.terrainsMask);
-		RaycastHit2D hitStep = Physics2D.Raycast(startStep, Vector2.down, 1f, (int)Main.instance.terrainsMask);
+		RaycastHit2D hit = Physics2D.Raycast(start, direction, 1f, Main.instance.terrainsMask);
+		RaycastHit2D hitStep = Physics2D.Raycast(startStep, Vector2.down, 1f, Main.instance.terrainsMask);
 
 		// Turns back at a wall within 1 unit or where there is no ground ahead.
 		if(hit.collider != null || hitStep.collider == null)
@@ -55,7 +55,7 @@ public class PrisonerStateWalk : IPrisonerState
 		}
 
 		// A character seen up to 32 units ahead in the facing direction triggers the charge.
-		hit = Physics2D.Raycast(start, direction, 32f, (int)Main.instance.characterMask);
+		hit = Physics2D.Raycast(start, direction, 32f, Main.instance.characterMask);
 		
 		if(hit.collider != null)
 		{
