@@ -11,7 +11,7 @@ public class AllCollectablesMenu : Menu
 
     public override void Init()
     {
-        _id = "allCollectablesMenu";
+        _id = UIManager.ALL_COLLECTABLES_MENU;
 
         base.Init();
     }

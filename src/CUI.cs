@@ -1,7 +1,6 @@
  
 /// <summary>
-/// Keys for localized UI text. ChapterMenu looks up "chapter" as a literal that matches
-/// INS_CHAPTER, so a changed value no longer matches it.
+/// Keys for localized UI text.
 /// </summary>
 public class CUI
 {

@@ -11,7 +11,7 @@ public class ChapterMenu : Menu
 
     private void Awake()
     {
-        this._id = "chapterMenu";
+        this._id = UIManager.CHAPTER_MENU;
     }
 
     protected override void OnEnable()
@@ -46,6 +46,6 @@ public class ChapterMenu : Menu
     /// </summary>
     public void SetChapter(int chapter)
     {
-        this._txt.text = TextManager.instance.GetUIName("chapter") + " " + chapter.ToString();
+        this._txt.text = TextManager.instance.GetUIName(CUI.INS_CHAPTER) + " " + chapter.ToString();
     }
 }

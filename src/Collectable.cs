@@ -5,7 +5,7 @@ public class Collectable : Entity {
 	[SerializeField]
 	private string _id;
 
-	private float _z;
+	private float _phase;
 	
 	private Vector3 _initPos;
 
@@ -14,7 +14,7 @@ public class Collectable : Entity {
 	
 	public override void Init ()
 	{
-		_z = 0;
+		_phase = 0;
 
 		_initPos = transform.localPosition;
 
@@ -25,7 +25,7 @@ public class Collectable : Entity {
 	{
 		// Bobs ±0.1 around the start position; the phase advances by 0.05 per frame, so the bob
 		// speed depends on frame rate.
-		transform.localPosition = new Vector3(_initPos.x,_initPos.y + Mathf.Sin(_z+=0.05f)*0.1f,_initPos.z);
+		transform.localPosition = new Vector3(_initPos.x,_initPos.y + Mathf.Sin(_phase+=0.05f)*0.1f,_initPos.z);
 	}
 
 	public override void OnCharacterEnter(ICharacter character)
@@ -35,7 +35,7 @@ public class Collectable : Entity {
 		DataManager.instance.Save();
 		Remove ();
 
-		UIManager.instance.Add("collectableMenu");
+		UIManager.instance.Add(UIManager.COLLECTABLE_MENU);
 		UIManager.instance.collectableMenu.ShowCollectable(_id);
 	}
 }

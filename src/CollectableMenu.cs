@@ -26,11 +26,11 @@ public class CollectableMenu : Menu
     private void Awake()
     {
         this._close.OnClick += Close;
-        this._id = "collectableMenu";
+        this._id = UIManager.COLLECTABLE_MENU;
     }
 
     /// <summary>
-    /// Exits return to gameplay by default. Only system button 10 opens the full collectables list
+    /// Exits return to gameplay by default. Only UI_Select opens the full collectables list
     /// instead.
     /// </summary>
     protected override void OnEnable()
@@ -50,12 +50,12 @@ public class CollectableMenu : Menu
 
             string hardwareTypeGuid = ControlsManager.instance.player.controllers.Joysticks[0].hardwareTypeGuid.ToString();
 
-            if (hardwareTypeGuid == "cd9718bf-a87a-44bc-8716-60a0def28a9f")
+            if (hardwareTypeGuid == CControls.SONY_DS4)
             {
                 _closeIcon.SetSprite("PS4_Circle");
                 _showAllIcon.SetSprite("PS4_Square");
             }
-            else if (hardwareTypeGuid == "d74a350e-fe8b-4e9e-bbcd-efff16d34115" || hardwareTypeGuid == "19002688-7406-4f4a-8340-8d25335406c8" || hardwareTypeGuid == "d068ac3b-1ee4-4dd3-b2ae-b7cb12cc537e")
+            else if (hardwareTypeGuid == CControls.XBOX_360 || hardwareTypeGuid == CControls.XBOX_ONE || hardwareTypeGuid == CControls.XBOX_ONE_WIN10)
             {
                 _closeIcon.SetSprite("XboxOne_B");
                 _showAllIcon.SetSprite("XboxOne_A");
@@ -75,8 +75,8 @@ public class CollectableMenu : Menu
 
         // Only mobile shows the tappable close button, and only PC shows the close text. Other
         // platforms show neither.
-        this._close.gameObject.SetActive(Main.instance.platform == "platformMobile");
-        this._closeText.SetActive(Main.instance.platform == "platformPC");
+        this._close.gameObject.SetActive(Main.instance.platform == Main.PLATFORM_MOBILE);
+        this._closeText.SetActive(Main.instance.platform == Main.PLATFORM_PC);
 
         // For example "3/12".
         this._progress.text = DataManager.instance.Collected + "/" + DataManager.instance.TotalCollectable;
@@ -93,13 +93,13 @@ public class CollectableMenu : Menu
 
     public override void Step()
     {
-        if (ControlsManager.instance.systemPlayer.GetButtonDown(11) || ControlsManager.instance.systemPlayer.GetButtonDown(21))
+        if (ControlsManager.instance.systemPlayer.GetButtonDown(RewiredActions.UI_Cancel) || ControlsManager.instance.systemPlayer.GetButtonDown(RewiredActions.UI_Menu))
         {
             _toGameplay = true;
             this.Exit();
         }
 
-        if (ControlsManager.instance.systemPlayer.GetButtonDown(10))
+        if (ControlsManager.instance.systemPlayer.GetButtonDown(RewiredActions.UI_Select))
         {
             _toGameplay = false;
             this.Exit();
@@ -147,7 +147,7 @@ public class CollectableMenu : Menu
         }
         else
         {
-            UIManager.instance.Add("allCollectablesMenu");
+            UIManager.instance.Add(UIManager.ALL_COLLECTABLES_MENU);
         }
     }
 

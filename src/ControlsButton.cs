@@ -9,7 +9,7 @@ public class ControlsButton : GardeVo.Button
     /// </summary>
     private void OnEnable()
     {
-        ControllerMap map = ControlsManager.instance.player.controllers.maps.GetMap(ControllerType.Keyboard, 0, "Gameplay", "Player");
+        ControllerMap map = ControlsManager.instance.player.controllers.maps.GetMap(ControllerType.Keyboard, 0, ControlsManager.CATEGORY_GAMEPLAY, ControlsManager.LAYOUT_PLAYER);
 
         if (map != null)
         {
@@ -35,7 +35,7 @@ public class ControlsButton : GardeVo.Button
     /// </summary>
     public override void FocusOn()
     {
-        ControllerMap map = ControlsManager.instance.player.controllers.maps.GetMap(ControllerType.Keyboard, 0, "Gameplay", "Player");
+        ControllerMap map = ControlsManager.instance.player.controllers.maps.GetMap(ControllerType.Keyboard, 0, ControlsManager.CATEGORY_GAMEPLAY, ControlsManager.LAYOUT_PLAYER);
 
         if (map != null)
         {

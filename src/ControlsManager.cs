@@ -177,11 +177,11 @@ public class ControlsManager : MonoBehaviour
 			if (aem == null) return null;
 			// Hardware GUIDs are compared as their string form. Any GUID that matches neither
 			// branch falls back to the Xbox glyphs.
-			if (hardwareId == "cd9718bf-a87a-44bc-8716-60a0def28a9f")
+			if (hardwareId == CControls.SONY_DS4)
 			{
 				return _ds4Buttons[aem.elementIdentifierId];
 			}
-			else if (hardwareId == "d74a350e-fe8b-4e9e-bbcd-efff16d34115" || hardwareId == "19002688-7406-4f4a-8340-8d25335406c8" || hardwareId == "d068ac3b-1ee4-4dd3-b2ae-b7cb12cc537e")
+			else if (hardwareId == CControls.XBOX_360 || hardwareId == CControls.XBOX_ONE || hardwareId == CControls.XBOX_ONE_WIN10)
 			{
 				return _xboxButtons[aem.elementIdentifierId];
 			}
@@ -206,11 +206,11 @@ public class ControlsManager : MonoBehaviour
 			ControllerMap map = _player.controllers.maps.GetMap(ControllerType.Joystick, j.id, CATEGORY_GAMEPLAY, LAYOUT_PLAYER);
 			ActionElementMap aem = map.GetFirstElementMapWithAction(actionName);
 			if (aem == null) return null;
-			if (hardwareId == "cd9718bf-a87a-44bc-8716-60a0def28a9f")
+			if (hardwareId == CControls.SONY_DS4)
 			{
 				return _ds4Buttons[aem.elementIdentifierId];
 			}
-			else if (hardwareId == "d74a350e-fe8b-4e9e-bbcd-efff16d34115" || hardwareId == "19002688-7406-4f4a-8340-8d25335406c8" || hardwareId == "d068ac3b-1ee4-4dd3-b2ae-b7cb12cc537e")
+			else if (hardwareId == CControls.XBOX_360 || hardwareId == CControls.XBOX_ONE || hardwareId == CControls.XBOX_ONE_WIN10)
 			{
 				return _xboxButtons[aem.elementIdentifierId];
 			}

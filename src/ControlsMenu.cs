@@ -4,7 +4,7 @@ public class ControlsMenu : Menu
 {
     private void Awake()
     {
-        this._id = "controlsMenu";
+        this._id = UIManager.CONTROLS_MENU;
     }
 
     protected override void OnEnable()
@@ -21,7 +21,7 @@ public class ControlsMenu : Menu
             {
                 if (touch.phase == TouchPhase.Began)
                 {
-                    UIManager.instance.Remove("controlsMenu");
+                    UIManager.instance.Remove(UIManager.CONTROLS_MENU);
                 }
             }
         

@@ -7,7 +7,7 @@ public class CreditsMenu : Menu
     /// </summary>
     public override void Init()
     {
-        this._id = "creditsMenu";
+        this._id = UIManager.CREDITS_MENU;
 
         base.Init();
     }
@@ -27,7 +27,7 @@ public class CreditsMenu : Menu
     public override void Step()
     {
       
-        if (ControlsManager.instance.systemPlayer.GetButtonDown(11) || ControlsManager.instance.systemPlayer.GetButtonDown(21))
+        if (ControlsManager.instance.systemPlayer.GetButtonDown(RewiredActions.UI_Cancel) || ControlsManager.instance.systemPlayer.GetButtonDown(RewiredActions.UI_Menu))
         {
             this.Exit();
         }

@@ -33,7 +33,7 @@ public class GameOverMenu : Menu
 
     private void Awake()
     {
-        this._id = "gameOverMenu";
+        this._id = UIManager.GAME_OVER_MENU;
     }
 
     /// <summary>
@@ -124,6 +124,6 @@ public class GameOverMenu : Menu
         this.Remove();
         this.Destroy();
 
-        UIManager.instance.Add("mainMenu");
+        UIManager.instance.Add(UIManager.MAIN_MENU);
     }
 }

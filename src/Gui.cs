@@ -20,7 +20,7 @@ public class Gui : Menu
     
     private void Awake()
     {
-        _id = "guiMenu";
+        _id = UIManager.GUI_MENU;
     }
 
     /// <summary>
@@ -41,9 +41,9 @@ public class Gui : Menu
 
     public override void Step()
     {
-        if (ControlsManager.instance.systemPlayer.GetButtonDown(21))
+        if (ControlsManager.instance.systemPlayer.GetButtonDown(RewiredActions.UI_Menu))
         {
-            UIManager.instance.Add("pauseMenu");
+            UIManager.instance.Add(UIManager.PAUSE_MENU);
         }
     }
 
@@ -53,11 +53,11 @@ public class Gui : Menu
     /// </summary>
     public override void Init()
     {
-        float _screenWidth = (float)Screen.width * Main.instance.resolutionRatio * 0.1f;
-        float _screenHeight = (float)Screen.height * Main.instance.resolutionRatio * 0.1f;
+        float screenWidth = Screen.width * Main.instance.resolutionRatio * 0.1f;
+        float screenHeight = Screen.height * Main.instance.resolutionRatio * 0.1f;
 
-        this._gunBar.transform.localPosition = new Vector3(_screenWidth * -0.5f + 2.7f, _screenHeight * 0.5f - 1.5f, 0 );
-        this._clonesBar.transform.localPosition = new Vector3(_screenWidth * -0.5f + 2.7f, _gunBar.transform.localPosition.y - 1f, _gunBar.transform.localPosition.z);
+        this._gunBar.transform.localPosition = new Vector3(screenWidth * -0.5f + 2.7f, screenHeight * 0.5f - 1.5f, 0 );
+        this._clonesBar.transform.localPosition = new Vector3(screenWidth * -0.5f + 2.7f, _gunBar.transform.localPosition.y - 1f, _gunBar.transform.localPosition.z);
 
         base.Init();
     }

@@ -82,7 +82,7 @@ public class KeyboardBlock : MenuBlock
     /// </summary>
     private void OnKey(Button button)
     {
-        UIManager.instance.Add("typeKeyMenu");
+        UIManager.instance.Add(UIManager.TYPE_KEY_MENU);
 
         UIManager.instance.typeKeyMenu.transform.localPosition = new Vector3(0.0f, Main.instance.uiCamera.transform.position.y, 0.0f);
         // The button's GameObject name is passed as the action to rebind. Renaming a button in the

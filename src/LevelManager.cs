@@ -87,14 +87,13 @@ public class LevelManager : MonoBehaviour
 	
 	private void ToNext()
 	{
-		int next = _levelNum + 1;
-		LoadGameplay(next, Vector3.zero, DataManager.instance.TempCapsules);
+		LoadGameplay(_levelNum + 1, Vector3.zero, DataManager.instance.TempCapsules);
 	}
 	
 	private void OnGameplayLoad()
 	{
 		UIManager.instance.DestroyAll();
-		UIManager.instance.Add("guiMenu");
+		UIManager.instance.Add(UIManager.GUI_MENU);
 		ControlsManager.instance.ToGameplay();
 		_gameplay.Resume();
 		Time.timeScale = 1;
@@ -117,13 +116,13 @@ public class LevelManager : MonoBehaviour
 			
 			GoogleAnalyticsManager.instance.googleAnalytics.LogEvent("Gameplay", "LoadLevel", string.Empty, num);
 			_levelNum = num;
-			_level = Instantiate(_levels[_levelNum]) as GameObject;
+			_level = Instantiate(_levels[_levelNum]);
 			_gameplay.Load(_level, checkpoint, capsules);
 		}
 		else
 		{
 			GoogleAnalyticsManager.instance.googleAnalytics.LogEvent("Gameplay", "GameOver", string.Empty, 1);
-			UIManager.instance.Add("gameOverMenu");
+			UIManager.instance.Add(UIManager.GAME_OVER_MENU);
 		}
 	}
 	

@@ -20,6 +20,6 @@ public class LevelRewind : Entity
     
     private void AddMenu()
     {
-        UIManager.instance.Add("rewindMenu");
+        UIManager.instance.Add(UIManager.REWIND_MENU);
     }
 }

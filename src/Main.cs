@@ -116,6 +116,6 @@ public class Main : MonoBehaviour
 
     void GoToMenu()
     {
-        UIManager.instance.Add("mainMenu");
+        UIManager.instance.Add(UIManager.MAIN_MENU);
     }
 }

@@ -54,7 +54,7 @@ public class MainMenu : Menu, IMenuBlock
 
     public override void Init()
     {
-        _id = "mainMenu";
+        _id = UIManager.MAIN_MENU;
 
         _mainBlock.Init();
         _optionsBlock.Init();
@@ -256,12 +256,12 @@ public class MainMenu : Menu, IMenuBlock
 
     public void ToCredits()
     {
-        UIManager.instance.Add("creditsMenu");
+        UIManager.instance.Add(UIManager.CREDITS_MENU);
     }
 
     public void ToTrophees()
     {
-        UIManager.instance.Add("allCollectablesMenu");
+        UIManager.instance.Add(UIManager.ALL_COLLECTABLES_MENU);
     }
 
     public void ToOptions()
@@ -298,12 +298,12 @@ public class MainMenu : Menu, IMenuBlock
 
     public void ToResetData()
     {
-        UIManager.instance.Add("resetDataMenu");
+        UIManager.instance.Add(UIManager.RESET_DATA_MENU);
     }
 
     public void ToLevels()
     {
-        UIManager.instance.Add("levelsMenu");
+        UIManager.instance.Add(UIManager.LEVELS_MENU);
     }
 
     public void ToStart()

@@ -23,8 +23,7 @@ public class MainMenuLogo : MonoBehaviour
 		while (true)
 		{
 			// _sprites must hold at least one sprite, or indexing throws.
-			var spriteid = Random.Range(0, _sprites.Count);
-			sprite = _sprites[spriteid];
+			sprite = _sprites[Random.Range(0, _sprites.Count)];
 			var loops = Random.Range(2, 6);
 			// Range(2, 6) yields 2 to 5; odd counts drop to 2 or 4 so the yoyo always ends fully
 			// visible.

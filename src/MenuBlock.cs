@@ -45,7 +45,7 @@ public class MenuBlock : MonoBehaviour
 	{
 		_buttonList.Step();
 		// On mobile, Escape (the Android back key) quits the app instead of navigating.
-		if (Input.GetKeyDown(KeyCode.Escape) && Main.instance.platform == "platformMobile")
+		if (Input.GetKeyDown(KeyCode.Escape) && Main.instance.platform == Main.PLATFORM_MOBILE)
 		{
 			Application.Quit();
 		}

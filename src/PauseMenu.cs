@@ -33,7 +33,7 @@ public class PauseMenu : Menu, IMenuBlock
     /// </summary>
     public override void Init()
     {
-        this._id = "pauseMenu";
+        this._id = UIManager.PAUSE_MENU;
 
         this._mainBlock.Init();
         this._optionsBlock.Init();
@@ -85,7 +85,7 @@ public class PauseMenu : Menu, IMenuBlock
     private void Menu(GardeVo.Button button)
     {
         LevelManager.instance.Destroy();
-        UIManager.instance.Add("mainMenu");
+        UIManager.instance.Add(UIManager.MAIN_MENU);
     }
 
     private void Continue(GardeVo.Button button)
@@ -95,7 +95,7 @@ public class PauseMenu : Menu, IMenuBlock
 
     private void Controls(GardeVo.Button button)
     {
-        UIManager.instance.Add("controlsMenu");
+        UIManager.instance.Add(UIManager.CONTROLS_MENU);
     }
 
     /// <summary>

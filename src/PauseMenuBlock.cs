@@ -26,7 +26,7 @@ public class PauseMenuBlock : MenuBlock
 	{
 		// The level is torn down before the main menu is added.
 		LevelManager.instance.Destroy();
-		UIManager.instance.Add("mainMenu");
+		UIManager.instance.Add(UIManager.MAIN_MENU);
 	}
 
 	private void OnOptions(GardeVo.Button button)

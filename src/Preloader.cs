@@ -40,15 +40,15 @@ public class Preloader : MonoBehaviour
 
         DontDestroyOnLoad(gameObject);
 
-        this.halfScrHeight = (float)Screen.height * 0.5f;
-        this.halfScrWidth = (float)Screen.width * 0.5f;
-        resolutionRatio = Preloader.NATIVE_SCR_WIDTH / (float)Screen.width;
+        this.halfScrHeight = Screen.height * 0.5f;
+        this.halfScrWidth = Screen.width * 0.5f;
+        resolutionRatio = Preloader.NATIVE_SCR_WIDTH / Screen.width;
         border_x = Preloader.HALF_INITIAL_WIDTH;
         border_y = 9f;
         // Screen size in world units. At 1920x1080 the ratio is 320/1920, which gives 32 x 18, the
         // same as INITIAL_WIDTH and INITIAL_HEIGHT.
-        this.screenWidth = (float)Screen.width * this.resolutionRatio * 0.1f;
-        this.screenHeight = (float)Screen.height * this.resolutionRatio * 0.1f;
+        this.screenWidth = Screen.width * this.resolutionRatio * 0.1f;
+        this.screenHeight = Screen.height * this.resolutionRatio * 0.1f;
 
         Screen.SetResolution(Screen.currentResolution.width, Screen.currentResolution.height, true);
         

@@ -13,7 +13,7 @@ public class ResetDataMenu : Menu
 
     public override void Init()
     {
-        _id = "resetDataMenu";
+        _id = UIManager.RESET_DATA_MENU;
         _buttonList.Init();
         _yes.OnClick += OnYes;
         _no.OnClick += OnNo;

@@ -14,7 +14,7 @@ public class RewindMenu : Menu
 
     public override void Init()
     {
-        _id = "rewindMenu";
+        _id = UIManager.REWIND_MENU;
 
         base.Init();
     }

@@ -20,17 +20,17 @@ public class TutorialKeyboard : MonoBehaviour
 		
 		// keys
 		KeyCode key = ControlsManager.instance.GetKeyCodeForAction(type);
-		string str = key.ToString();
+		string keyText = key.ToString();
 		
 		// Each action needs a second binding named with the "Alternative" suffix.
 		KeyCode keyAlternative = ControlsManager.instance.GetKeyCodeForAction(type + "Alternative");
-		string strAlternative = keyAlternative.ToString();
+		string keyAlternativeText = keyAlternative.ToString();
 		
 		_button.SetSprite(IsLong(key) == true ? "key_long" : "key_normal");
 		_buttonAlternative.SetSprite(IsLong(keyAlternative) == true ? "key_long" : "key_normal");
 		
-		_buttonTxt.text = str;
-		_buttonAlternativeTxt.text = strAlternative;
+		_buttonTxt.text = keyText;
+		_buttonAlternativeTxt.text = keyAlternativeText;
 		
 		_txt.text = TextManager.instance.GetTutorial("tutorial_" + type + "_Keyboard");
 		

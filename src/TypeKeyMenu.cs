@@ -10,7 +10,7 @@ public class TypeKeyMenu : Menu
 
     public override void Init()
     {
-        _id = "typeKeyMenu";
+        _id = UIManager.TYPE_KEY_MENU;
 
         base.Init();
     }

@@ -9,7 +9,7 @@ public class UIManager : MonoBehaviour {
 	public const string SPLASH_SCREEN = "splashScreen";
 	public const string CHAPTER_MENU = "chapterMenu";
 	public const string COLLECTABLE_MENU = "collectableMenu";
-	public const string All_COLLECTABLES_MENU = "allCollectablesMenu";
+	public const string ALL_COLLECTABLES_MENU = "allCollectablesMenu";
 	public const string GAME_OVER_MENU = "gameOverMenu";
 	public const string PAUSE_MENU = "pauseMenu";
 	public const string LANGUAGE_MENU = "languageMenu";
@@ -72,8 +72,8 @@ public class UIManager : MonoBehaviour {
 		menu.Init();
 		_dictionary.Add(REWIND_MENU, menu);
 		
-		// Any platform value other than platformPC gets the mobile pause menu.
-		string pauseMenuPath = Main.instance.platform == "platformPC" ? "prefabs/ui/pauseMenuPC" : "prefabs/ui/pauseMenuMobile";
+		// Any platform value other than PLATFORM_PC gets the mobile pause menu.
+		string pauseMenuPath = Main.instance.platform == Main.PLATFORM_PC ? "prefabs/ui/pauseMenuPC" : "prefabs/ui/pauseMenuMobile";
 		GameObject pauseGo = Instantiate(Resources.Load(pauseMenuPath)) as GameObject;
 		menu = pauseGo.GetComponent<Menu>();
 		menu.Init();
@@ -88,7 +88,7 @@ public class UIManager : MonoBehaviour {
 		go = Instantiate(Resources.Load("prefabs/ui/allCollectablesMenu")) as GameObject;
 		menu = go.GetComponent<Menu>();
 		menu.Init();
-		_dictionary.Add(All_COLLECTABLES_MENU, menu);
+		_dictionary.Add(ALL_COLLECTABLES_MENU, menu);
 
 		go = Instantiate(Resources.Load("prefabs/ui/creditsMenu")) as GameObject;
 		menu = go.GetComponent<Menu>();

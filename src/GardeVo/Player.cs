@@ -113,35 +113,35 @@ namespace GardeVo
 		/// </summary>
 		void UpdateControls ()
 		{
-			if (ControlsManager.instance.player.GetButtonDown (13) || ControlsManager.instance.player.GetButtonDown (40)) {
+			if (ControlsManager.instance.player.GetButtonDown (RewiredActions.Gameplay_Jump) || ControlsManager.instance.player.GetButtonDown (RewiredActions.Gameplay_JumpAlternative)) {
 				if (_currentControllable != null) {
 					_currentControllable.Jump ();
 				}
 			}
 
-			if (ControlsManager.instance.player.GetButtonDown (16) || ControlsManager.instance.player.GetButtonDown (43)) {
+			if (ControlsManager.instance.player.GetButtonDown (RewiredActions.Gameplay_Switch) || ControlsManager.instance.player.GetButtonDown (RewiredActions.Gameplay_SwitchAlternative)) {
 				if (_currentControllable != null) {
 					SwitchCharacter ();
 				}
 			}
-			if (ControlsManager.instance.player.GetButtonDown (15) || ControlsManager.instance.player.GetButtonDown (42)) {
+			if (ControlsManager.instance.player.GetButtonDown (RewiredActions.Gameplay_Clone) || ControlsManager.instance.player.GetButtonDown (RewiredActions.Gameplay_CloneAlternative)) {
 				if (_currentControllable != null) {
 					_currentControllable.Clone ();
 				}
 			}
 
-			if (ControlsManager.instance.player.GetButtonDown (14) || ControlsManager.instance.player.GetButtonDown (41)) {
+			if (ControlsManager.instance.player.GetButtonDown (RewiredActions.Gameplay_Shoot) || ControlsManager.instance.player.GetButtonDown (RewiredActions.Gameplay_ShootAlternative)) {
 				if (_currentControllable != null) {
 					_currentControllable.Shoot ();
 				}
 			}
-			if (ControlsManager.instance.player.GetButtonUp (14) || ControlsManager.instance.player.GetButtonUp (41)) {
+			if (ControlsManager.instance.player.GetButtonUp (RewiredActions.Gameplay_Shoot) || ControlsManager.instance.player.GetButtonUp (RewiredActions.Gameplay_ShootAlternative)) {
 				if (_currentControllable != null) {
 					_currentControllable.StopShooting ();
 				}
 			}
 
-			if (ControlsManager.instance.player.GetButtonDown (18) || ControlsManager.instance.player.GetButtonDown (44)) {
+			if (ControlsManager.instance.player.GetButtonDown (RewiredActions.Gameplay_Action) || ControlsManager.instance.player.GetButtonDown (RewiredActions.Gameplay_ActionAlternative)) {
 				if (_currentControllable != null) {
 					_currentControllable.Select ();
 				}
@@ -149,28 +149,28 @@ namespace GardeVo
 
 			// The release checks run before the press checks. This way, a direction released and
 			// another pressed in the same frame ends with Move on the new one, not with Stop.
-			if (ControlsManager.instance.player.GetAxisRaw (7) == 0 && _pressedLeft) {
+			if (ControlsManager.instance.player.GetAxisRaw (RewiredActions.Gameplay_MoveLeft) == 0 && _pressedLeft) {
 				if (_currentControllable != null) {
 					_currentControllable.Stop ();
 				}
 				_pressedLeft = false;
 			}
 
-			if (ControlsManager.instance.player.GetAxisRaw (38) == 0 && _pressedLeftAlternative) {
+			if (ControlsManager.instance.player.GetAxisRaw (RewiredActions.Gameplay_MoveLeftAlternative) == 0 && _pressedLeftAlternative) {
 				if (_currentControllable != null) {
 					_currentControllable.Stop ();
 				}
 				_pressedLeftAlternative = false;
 			}
 
-			if (ControlsManager.instance.player.GetAxisRaw (20) == 0 && _pressedRight) {
+			if (ControlsManager.instance.player.GetAxisRaw (RewiredActions.Gameplay_MoveRight) == 0 && _pressedRight) {
 				if (_currentControllable != null) {
 					_currentControllable.Stop ();
 				}
 				_pressedRight = false;
 			}
 
-			if (ControlsManager.instance.player.GetAxisRaw (39) == 0 && _pressedRightAlternative) {
+			if (ControlsManager.instance.player.GetAxisRaw (RewiredActions.Gameplay_MoveRightAlternative) == 0 && _pressedRightAlternative) {
 				if (_currentControllable != null) {
 					_currentControllable.Stop ();
 				}
@@ -180,7 +180,7 @@ namespace GardeVo
 			// Pressing left clears only the primary right flag, and the alternative pair is
 			// handled separately. Holding left on one binding and right on the other therefore
 			// leaves both flags set, and the later Move wins.
-			if (ControlsManager.instance.player.GetAxisRaw (7) != 0 && !_pressedLeft) {
+			if (ControlsManager.instance.player.GetAxisRaw (RewiredActions.Gameplay_MoveLeft) != 0 && !_pressedLeft) {
 				_pressedLeft = true;
 				_pressedRight = false;
 				if (_currentControllable != null) {
@@ -188,7 +188,7 @@ namespace GardeVo
 				}
 			}
 
-			if (ControlsManager.instance.player.GetAxisRaw (38) != 0 && !_pressedLeftAlternative) {
+			if (ControlsManager.instance.player.GetAxisRaw (RewiredActions.Gameplay_MoveLeftAlternative) != 0 && !_pressedLeftAlternative) {
 				_pressedLeftAlternative = true;
 				_pressedRightAlternative = false;
 				if (_currentControllable != null) {
@@ -196,7 +196,7 @@ namespace GardeVo
 				}
 			}
 
-			if (ControlsManager.instance.player.GetAxisRaw (20) != 0 && !_pressedRight) {
+			if (ControlsManager.instance.player.GetAxisRaw (RewiredActions.Gameplay_MoveRight) != 0 && !_pressedRight) {
 				_pressedLeft = false;
 				_pressedRight = true;
 				if (_currentControllable != null) {
@@ -204,7 +204,7 @@ namespace GardeVo
 				}
 			}
 
-			if (ControlsManager.instance.player.GetAxisRaw (39) != 0 && !_pressedRightAlternative) {
+			if (ControlsManager.instance.player.GetAxisRaw (RewiredActions.Gameplay_MoveRightAlternative) != 0 && !_pressedRightAlternative) {
 				_pressedLeftAlternative = false;
 				_pressedRightAlternative = true;
 				if (_currentControllable != null) {
