@@ -33,11 +33,11 @@ public class BrokenBridge : Entity {
 		if( !_triggered ) {
 			_triggered = true;
 
-			Brake();
+			Break();
 		}
 	}
 
-	void Brake() {
+	void Break() {
 		foreach( GameObject g in _stones ) {
 			// Each tween gets its own random delay up to 0.3 s, so move and fade are out of step.
 			g.transform.DOLocalMoveY(-6, 0.25f).SetEase(Ease.Linear).SetDelay( Random.Range(0,0.3f) );

@@ -3,5 +3,5 @@
 /// </summary>
 public class CLayer {
 
-	public const string ENVIRONMETN_PARTICLES = "environmentParticles";
+	public const string ENVIRONMENT_PARTICLES = "environmentParticles";
 }

@@ -22,7 +22,7 @@ public class Cache : MonoBehaviour {
 		_pool = new List<GameObject>();
 
 		for (int i = 0; i < _amount; i++) {
-			GameObject obj = (GameObject)Object.Instantiate(_prefab);
+			GameObject obj = Object.Instantiate(_prefab);
 			obj.transform.parent = gameObject.transform;
 			obj.name = _prefab.name;
 			obj.SetActive(false);
@@ -31,7 +31,7 @@ public class Cache : MonoBehaviour {
 	}
 
 	GameObject getNewObject() {
-		GameObject obj = (GameObject)Object.Instantiate(_prefab);
+		GameObject obj = Object.Instantiate(_prefab);
 		obj.name = _prefab.name;
 		obj.SetActive(true);
 		_pool.Add(obj);

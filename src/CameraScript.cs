@@ -28,7 +28,7 @@ public class CameraScript : MonoBehaviour {
     private UpdateBehaviorDel UpdateBehavior;
 
     private float _y0;
-    private float _z;
+    private float _phase;
     private float _shakeOffset;
 
     public void Init() {
@@ -96,7 +96,7 @@ public class CameraScript : MonoBehaviour {
             float x = 0.8f*transform.position.x + 0.2f*(_target.position.x + _target.area.camOffsetX);
             // Height stays fixed at the starting y plus a sine bob of amplitude 0.1. The phase
             // advances 0.07 per frame, a period of about 90 frames.
-            float y = _y0 + _target.area.camOffsetY + Mathf.Sin(_z+=0.07f)* SHAKE_OFFSET ;
+            float y = _y0 + _target.area.camOffsetY + Mathf.Sin(_phase+=0.07f)* SHAKE_OFFSET ;
             if (x < _target.area.leftBorder) {
                 x = _target.area.leftBorder;
             }

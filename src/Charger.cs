@@ -220,7 +220,7 @@ public class Charger : Entity
 		_wheel.transform.localPosition = _wheelInitPos;
 		_wheel.transform.localScale = Vector3.one;
 
-		GameObject go = Gameplay.instance.AddGameobject("capsule");
+		GameObject go = Gameplay.instance.AddGameobject(CGameObject.CAPSULE);
 		// The world position of the launch point is written into localPosition, so this assumes
 		// the spawned object's parent has no offset.
 		go.transform.localPosition = _point.transform.position;

@@ -107,13 +107,13 @@ public class CircleDoor : Entity, ISelectable
 			// Only one popup exists at a time; its text depends on the platform.
 			if (_popup == null)
 			{
-				if (Main.instance.platform == "platformPC")
+				if (Main.instance.platform == Main.PLATFORM_PC)
 				{
-					AddPopup("actionPopup");
+					AddPopup(CGameObject.POPUP_ACTION);
 				}
 				else
 				{
-					AddPopup("tapToAction");
+					AddPopup(CGameObject.POPUP_TAP);
 				}
 			}
 		}

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Crate : CrateBase {
 	
-	private string _hit = "_h";
+	private string _hitSuffix = "_h";
 	
 	public Crate() {
 	}
@@ -20,7 +20,7 @@ public class Crate : CrateBase {
 
 	public override void Destroy ()
 	{
-		_hit = null;
+		_hitSuffix = null;
 
 		base.Destroy ();
 	}
@@ -32,7 +32,7 @@ public class Crate : CrateBase {
 		// The first hit switches to the damaged "_h" sprite; the second removes the crate.
 		if (_health == 1)
 		{
-			_sprite.SetSprite(_name + _hit);
+			_sprite.SetSprite(_name + _hitSuffix);
 			SoundManager.instance.Play(SoundManager.instance.crateHitSound, false, 0.25f, 32);
 		}
 		else
@@ -53,7 +53,7 @@ public class Crate : CrateBase {
 	{
 		SoundManager.instance.Play(SoundManager.instance.crateSmashSound, false, 0.5f, 32);
 
-		GameObject go = Gameplay.instance.AddGameobject("flinders");
+		GameObject go = Gameplay.instance.AddGameobject(CGameObject.FLINDERS);
 		go.transform.position = transform.position;
 		
 		base.Remove();

@@ -69,16 +69,15 @@ public class CrateBase : Entity
 
     private IEnumerator Move(float y)
     {
-        float offset = _offset;
         // Target is fixed from the pending offset at start; e.g. at y 10 with 2.8 pending the
         // crate stops at 7.2.
-        float final = transform.position.y - offset;
-        float oy = 0;
+        float final = transform.position.y - _offset;
+        float step = 0;
         while (transform.position.y != final)
         {
-            oy = 10f * Time.deltaTime;
-            _offset -= oy;
-            transform.position = new Vector3(transform.position.x, transform.position.y - oy, transform.position.z);
+            step = 10f * Time.deltaTime;
+            _offset -= step;
+            transform.position = new Vector3(transform.position.x, transform.position.y - step, transform.position.z);
             // Snaps to the target on overshoot so the exact-equality loop test can end.
             if (transform.position.y < final)
             {

@@ -31,10 +31,10 @@ public class CrateRock : CrateBase
 
     public override void Explode()
     {      
-        var ray = new Vector2(transform.position.x + 1*_direction, 
+        var origin = new Vector2(transform.position.x + 1*_direction, 
             transform.position.y);
         
-        var hit = Physics2D.Raycast(ray, (_direction>0) ? Vector2.right : Vector2.left, 100, (int)Main.instance.characterRycastMask);
+        var hit = Physics2D.Raycast(origin, (_direction>0) ? Vector2.right : Vector2.left, 100, Main.instance.characterRycastMask);
 
         // A zero fraction means the ray started inside a collider, so the crate stays put.
         if (hit.fraction != 0)
@@ -64,10 +64,10 @@ public class CrateRock : CrateBase
 
     private void Stop()
     {
-        var ray = new Vector2(transform.position.x, transform.position.y - 1);
+        var origin = new Vector2(transform.position.x, transform.position.y - 1);
         
         // After the slide, casts down to drop the crate onto whatever is below.
-        var hit = Physics2D.Raycast(ray, Vector2.down, 32, (int)Main.instance.characterRycastMask);
+        var hit = Physics2D.Raycast(origin, Vector2.down, 32, Main.instance.characterRycastMask);
 
         if (hit.fraction != 0)
         {

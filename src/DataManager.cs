@@ -66,16 +66,16 @@ public class DataManager : MonoBehaviour
 		// A fresh save starts with level 4 already marked as completed.
 		_ints.Add("lastCompletedLevelNum", 4);
 		
-		List<string> bk = new List<string>(_bools.Keys);
-		List<string> sk = new List<string>(_strings.Keys);
-		List<string> ik = new List<string>(_ints.Keys);
+		List<string> boolKeys = new List<string>(_bools.Keys);
+		List<string> stringKeys = new List<string>(_strings.Keys);
+		List<string> intKeys = new List<string>(_ints.Keys);
 		
 		// Keys missing from an existing save are filled with their defaults, so older files gain
 		// new fields. These additions are only written to disk on the next Save.
 		if (File.Exists(Application.persistentDataPath + "/saves.sav"))
 		{
 			_data = JSONObject.Parse(File.ReadAllText(Application.persistentDataPath + "/saves.sav"));
-			foreach (string key in bk)
+			foreach (string key in boolKeys)
 			{
 				if (!_data.ContainsKey(key))
 				{
@@ -83,7 +83,7 @@ public class DataManager : MonoBehaviour
 				}
 			}
 			
-			foreach (string key in sk)
+			foreach (string key in stringKeys)
 			{
 				if (!_data.ContainsKey(key))
 				{
@@ -91,7 +91,7 @@ public class DataManager : MonoBehaviour
 				}
 			}
 			
-			foreach (string key in ik)
+			foreach (string key in intKeys)
 			{
 				if (!_data.ContainsKey(key))
 				{
@@ -104,17 +104,17 @@ public class DataManager : MonoBehaviour
 		else
 		{
 			_data = new JSONObject();
-			foreach (string key in bk)
+			foreach (string key in boolKeys)
 			{
 				_data.Add(key, _bools[key]);
 			}
 			
-			foreach (string key in sk)
+			foreach (string key in stringKeys)
 			{
 				_data.Add(key, _strings[key]);
 			}
 			
-			foreach (string key in ik)
+			foreach (string key in intKeys)
 			{
 				_data.Add(key, (double)_ints[key]);
 			}
@@ -122,9 +122,9 @@ public class DataManager : MonoBehaviour
 			Save();
 		}
 		
-		sk.Clear();
-		bk.Clear();
-		ik.Clear();
+		stringKeys.Clear();
+		boolKeys.Clear();
+		intKeys.Clear();
 	}
 	
 	/// <summary>

@@ -155,10 +155,10 @@ public class Door : Entity, ISelectable
         if (_popup == null)
         {
             // The popup shows a different hint on PC than on other platforms.
-            if (Main.instance.platform == "platformPC")
-                AddPopup("actionPopup");
+            if (Main.instance.platform == Main.PLATFORM_PC)
+                AddPopup(CGameObject.POPUP_ACTION);
             else
-                AddPopup("tapToAction");
+                AddPopup(CGameObject.POPUP_TAP);
         }
     }
 

@@ -17,10 +17,10 @@ public class CageButton : Entity, ISelectable
 
 			// One popup at a time. Enter can fire again while it shows.
 			if (_popup == null) {
-				if (Main.instance.platform == "platformPC") {
-					AddPopup("actionPopup");
+				if (Main.instance.platform == Main.PLATFORM_PC) {
+					AddPopup(CGameObject.POPUP_ACTION);
 				} else {
-					AddPopup("tapToAction");
+					AddPopup(CGameObject.POPUP_TAP);
 				}
 			}
 		}
@@ -150,10 +150,10 @@ public class Caller : Entity, ISelectable
 			character.selectable = this;
 
 			if (_popup == null) {
-				if (Main.instance.platform == "platformPC") {
-					AddPopup("actionPopup");
+				if (Main.instance.platform == Main.PLATFORM_PC) {
+					AddPopup(CGameObject.POPUP_ACTION);
 				} else {
-					AddPopup("tapToAction");
+					AddPopup(CGameObject.POPUP_TAP);
 				}
 			}
 		}
@@ -293,10 +293,10 @@ public class CapsuleBox : CrateBase
 	public override void Remove()
 	{
 		SoundManager.instance.Play(SoundManager.instance.glass, false, 0.5f, 32);
-		GameObject glass = Gameplay.instance.AddGameobject("glassPieces");
+		GameObject glass = Gameplay.instance.AddGameobject(CGameObject.GLASS);
 		glass.transform.position = transform.position;
 
-		GameObject c = Gameplay.instance.AddGameobject("capsule");
+		GameObject c = Gameplay.instance.AddGameobject(CGameObject.CAPSULE);
 		c.transform.position = transform.position;
 		Capsule capsule = c.GetComponent<Capsule>();
 		// Each box spawns one capsule launched upward (1000 to 1500) with a random sideways push
@@ -466,7 +466,7 @@ public class CharacterShadow : Entity
 		_sprite = GetComponent<tk2dSprite>();
 		_sprite.SortingOrder = 3;
 		_animator = GetComponent<tk2dSpriteAnimator>();
-		_animator.Play("idle_armed");
+		_animator.Play(CAnimation.IDLE_ARMED);
 		base.Init();
 	}
 
@@ -476,7 +476,7 @@ public class CharacterShadow : Entity
 		int dir = (transform.localPosition.x > _x) ? -1 : 1;
 
 		transform.localScale = new Vector3(dir, 1, 1);
-		_animator.Play("walk_armed");
+		_animator.Play(CAnimation.WALK_ARMED);
 	
 		transform.DOLocalMoveX(_x, _duration)
 			.OnComplete(InDoor)
@@ -485,7 +485,7 @@ public class CharacterShadow : Entity
 
 	private void InDoor()
 	{
-		_animator.Play("idle_armed");
+		_animator.Play(CAnimation.IDLE_ARMED);
 		// The sorting order drops from 3 to 1 at the door so the figure draws behind it. It is
 		// removed 0.4 seconds later.
 		_sprite.SortingOrder = 1;
@@ -585,14 +585,14 @@ public class GGroundSensor : MonoBehaviour
 
 	private void OnTriggerEnter2D(Collider2D collider) 
 	{
-		if (collider.tag == "walkable") {
+		if (collider.tag == CTags.WALKABLE) {
 			_walkable++;
 		}
 	}
 
 	private void OnTriggerExit2D(Collider2D collider) 
 	{
-		if (collider.tag == "walkable") {
+		if (collider.tag == CTags.WALKABLE) {
 			_walkable--;
 		}
 	}
@@ -645,7 +645,7 @@ public class Forester : Entity, ISawable, ISpringable
 	public void Press()
 	{
 		SoundManager.instance.Play(SoundManager.instance.death, false, 1, 32);
-		GameObject fx = Gameplay.instance.AddGameobject("characterPressFx");
+		GameObject fx = Gameplay.instance.AddGameobject(CGameObject.CHARACTER_PRESS_FX);
 		fx.transform.localPosition = transform.localPosition;
 		Remove();
 	}
@@ -722,15 +722,15 @@ public class ForesterSpring : Entity
 	{
 		_animator.Play("smashed");
 
-		GameObject s1 = Gameplay.instance.AddGameobject("arm");
-		s1.transform.localPosition = transform.localPosition;
-		s1.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(-1000f, 1000f), 0));
-		GameObject s2 = Gameplay.instance.AddGameobject("arm");
-		s2.transform.localPosition = transform.localPosition;
-		s2.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(-1000f, 1000f), 0));
-		GameObject s3 = Gameplay.instance.AddGameobject("head");
-		s3.transform.localPosition = transform.localPosition;
-		s3.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(-1000f, 1000f), 0));
+		GameObject arm1 = Gameplay.instance.AddGameobject(CGameObject.ARM);
+		arm1.transform.localPosition = transform.localPosition;
+		arm1.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(-1000f, 1000f), 0));
+		GameObject arm2 = Gameplay.instance.AddGameobject(CGameObject.ARM);
+		arm2.transform.localPosition = transform.localPosition;
+		arm2.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(-1000f, 1000f), 0));
+		GameObject head = Gameplay.instance.AddGameobject(CGameObject.HEAD);
+		head.transform.localPosition = transform.localPosition;
+		head.GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(-1000f, 1000f), 0));
 	}
 
 	public void Launch()
@@ -940,10 +940,11 @@ public class ForesterStateBent : IForesterState
 		// only when the hit lies more than 0.1 above the feet, which skips the floor the enemy
 		// stands in.
 		Vector2 org = new Vector2(_behavior.forester.transform.localPosition.x + 0.5f, _behavior.forester.transform.localPosition.y);
-		// safeLeft starts at 2 and loses one for each side that is open or high (no hit, or a hit
-		// 1.3 or farther). Only when both sides are clear does the enemy stand up and run again.
-		int safeLeft = 2;
-		int countLeft = 0;
+		// blockedSides starts at 2 and loses one for each side that is open or high (no hit, or a
+		// hit 1.3 or farther). Only when both sides are clear does the enemy stand up and run
+		// again.
+		int blockedSides = 2;
+		int lowHits = 0;
 		RaycastHit2D hit = Physics2D.Raycast(org, Vector2.up, 1.5f, Main.instance.characterRycastMask);
 
 		if (hit.collider != null) {
@@ -951,13 +952,13 @@ public class ForesterStateBent : IForesterState
 				// Hits between 0.7 and 1.3 change neither counter, so the bent state holds under a
 				// ceiling of middling height.
 				if (hit.distance >= 1.3f) {
-					safeLeft -= 1;
+					blockedSides -= 1;
 				} else if (hit.distance <= 0.7f) {
-					countLeft += 1;
+					lowHits += 1;
 				}
 			}
 		} else {
-			safeLeft -= 1;
+			blockedSides -= 1;
 		}
 
 		org = new Vector2(_behavior.forester.transform.localPosition.x - 0.5f, _behavior.forester.transform.localPosition.y);
@@ -966,22 +967,22 @@ public class ForesterStateBent : IForesterState
 		if (hit.collider != null) {
 			if (Mathf.Abs(_behavior.forester.transform.localPosition.y - hit.point.y) > 0.1f) {
 				if (hit.distance >= 1.3f) {
-					safeLeft -= 1;
+					blockedSides -= 1;
 				} else if (hit.distance <= 0.7f) {
-					countLeft += 1;
+					lowHits += 1;
 				}
 			}
 		} else {
-			safeLeft -= 1;
+			blockedSides -= 1;
 		}
 
 		// Both checks can pass in one frame, with one ray missing and the other hitting low.
 		// Crouch then runs after Run and wins.
-		if (safeLeft == 0) {
+		if (blockedSides == 0) {
 			_behavior.Run();
 		}
 
-		if (countLeft > 0) {
+		if (lowHits > 0) {
 			_behavior.Crouch();
 		}
 	}
@@ -1055,22 +1056,22 @@ public class ForesterStateCrouch : IForesterState
 		// In the crouch state the probes are placed by facing (localScale.x), but with offsets of
 		// plus and minus 0.5 they still cover both sides.
 		Vector2 org = new Vector2(_behavior.forester.transform.localPosition.x + _behavior.forester.transform.localScale.x * 0.5f, _behavior.forester.transform.localPosition.y);
-		// countLeft starts at 2 and loses one per side whose ceiling is 0.7 or more away or
+		// blockedSides starts at 2 and loses one per side whose ceiling is 0.7 or more away or
 		// absent. Only when both sides give room does the enemy rise to bent.
-		int safeLeft = 0;
-		int countLeft = 2;
+		int pressHits = 0;
+		int blockedSides = 2;
 		RaycastHit2D hit = Physics2D.Raycast(org, Vector2.up, 1.5f, Main.instance.characterRycastMask);
 
 		if (hit.collider != null) {
 			if (Mathf.Abs(_behavior.forester.transform.localPosition.y - hit.point.y) > 0.1f) {
 				if (hit.distance >= 0.7f) {
-					countLeft -= 1;
+					blockedSides -= 1;
 				} else if (hit.distance < 0.3f) {
-					safeLeft += 1;
+					pressHits += 1;
 				}
 			}
 		} else {
-			countLeft -= 1;
+			blockedSides -= 1;
 		}
 
 		org = new Vector2(_behavior.forester.transform.localPosition.x - _behavior.forester.transform.localScale.x * 0.5f, _behavior.forester.transform.localPosition.y);
@@ -1079,21 +1080,21 @@ public class ForesterStateCrouch : IForesterState
 		if (hit.collider != null) {
 			if (Mathf.Abs(_behavior.forester.transform.localPosition.y - hit.point.y) > 0.1f) {
 				if (hit.distance >= 0.7f) {
-					countLeft -= 1;
+					blockedSides -= 1;
 				} else if (hit.distance < 0.3f) {
-					safeLeft += 1;
+					pressHits += 1;
 				}
 			}
 		} else {
-			countLeft -= 1;
+			blockedSides -= 1;
 		}
 
-		if (countLeft == 0) {
+		if (blockedSides == 0) {
 			_behavior.Bent();
 		}
 
 		// A ceiling closer than 0.3 on both sides crushes the enemy, since Press removes it.
-		if (safeLeft > 1) {
+		if (pressHits > 1) {
 			_behavior.forester.Press();
 		}
 	}

@@ -163,21 +163,16 @@ public class Gameplay : MonoBehaviour
     /// </summary>
     public void Load(GameObject level, Vector3 checkpoint, int tempCapsules = -1)
     {
-        var camGo = Main.instance.gameplayCamera.gameObject.transform;
-
-        var x = -1000f;
-        var y = -1000f;
-
-        camGo.position = new Vector3(x, y, Main.instance.gameplayCamera.gameObject.transform.position.z);
+        Main.instance.gameplayCamera.gameObject.transform.position = new Vector3(-1000f, -1000f, Main.instance.gameplayCamera.gameObject.transform.position.z);
 
         _level = level;
         // Only the level's direct children named OBJECTS, AREAS, DOORS, SOUNDS and CONTAINERS are
         // scanned. Children with other names are ignored.
-        foreach (Transform goGo in level.gameObject.transform)
+        foreach (Transform section in level.gameObject.transform)
         {
-            if (goGo.gameObject.name == "OBJECTS")
+            if (section.gameObject.name == "OBJECTS")
             {
-                foreach (Transform child in goGo)
+                foreach (Transform child in section)
                 {
                     // Start character
                     if (child.gameObject.tag == "start")
@@ -227,9 +222,9 @@ public class Gameplay : MonoBehaviour
                     }
                 }
             }
-            else if (goGo.gameObject.name == "AREAS")
+            else if (section.gameObject.name == "AREAS")
             {
-                foreach (Transform child in goGo)
+                foreach (Transform child in section)
                 {
                     var entity = child.gameObject.GetComponent<Entity>();
                     if (entity != null)
@@ -239,9 +234,9 @@ public class Gameplay : MonoBehaviour
                     }
                 }
             }
-            else if (goGo.gameObject.name == "DOORS")
+            else if (section.gameObject.name == "DOORS")
             {
-                foreach (Transform child in goGo)
+                foreach (Transform child in section)
                 {
                     var entity = child.gameObject.GetComponent<Entity>();
                     if (entity != null)
@@ -251,19 +246,19 @@ public class Gameplay : MonoBehaviour
                     }
                 }
             }
-            else if (goGo.gameObject.name == "SOUNDS")
+            else if (section.gameObject.name == "SOUNDS")
             {
-                foreach (Transform child in goGo)
+                foreach (Transform child in section)
                 {
                     var src = child.gameObject.GetComponent<AudioSource>();
                     if (src != null) SoundManager.instance.AddGameplayAudioSource(src);
                 }
             }
-            else if (goGo.gameObject.name == "CONTAINERS")
+            else if (section.gameObject.name == "CONTAINERS")
             {
                 // A container is registered as an entity itself, and so are its nested OBJECTS and
                 // DOORS children. They go into the same lists as top-level objects and doors.
-                foreach (Transform container in goGo)
+                foreach (Transform container in section)
                 {
                     // The entity itself
                     var entity = container.gameObject.GetComponent<Entity>();
@@ -339,7 +334,7 @@ public class Gameplay : MonoBehaviour
     {
         // Removed first so the crate is never compared against itself in the loop below.
         _crates.Remove(crate);
-        var exp = crate is Jerrycan;
+        var isJerrycan = crate is Jerrycan;
         for (var i = 0; i < _crates.Count; i++)
         {
             var c = _crates[i];
@@ -355,7 +350,7 @@ public class Gameplay : MonoBehaviour
             // Only a Jerrycan triggers this. Affected crates are queued and explode in LateUpdate
             // rather than now. A crate to the left of the jerrycan gets direction -1, one to the
             // right gets +1.
-            if (exp)
+            if (isJerrycan)
             {
                 var crateV = new Vector2(crate.transform.position.x, crate.transform.position.y);
                 var cV = new Vector2(c.transform.position.x, c.transform.position.y);
@@ -370,7 +365,7 @@ public class Gameplay : MonoBehaviour
 
         // Every character within 3 units of a removed jerrycan is hit; a hit removes the character
         // from _characters, so the loop goes over a copy.
-        if (exp)
+        if (isJerrycan)
         {
             foreach (var go in _characters.ToArray())
             {
@@ -419,7 +414,7 @@ public class Gameplay : MonoBehaviour
     /// </summary>
     public GameObject AddCharacter(Vector3 position, Vector3 scale, GunProps.GunType gunType, int ammo, int maxAmmo, int capsules, int maxCapsules, int maxClones, ICharacter prevCharacter)
     {
-        var go = GameobjectCache.instance.Get("character");
+        var go = GameobjectCache.instance.Get(CGameObject.CHARACTER);
         _characters.Add(go);
         var v = GameobjectCache.instance.Get("character_visuals").GetComponent<CharacterVisuals>();
         var character = go.GetComponent<ICharacter>();
@@ -444,7 +439,7 @@ public class Gameplay : MonoBehaviour
     /// </summary>
     public GameObject AddCharacter(Vector3 position, Vector3 scale, GunProps.GunType gunType, int ammo, int maxAmmo, int capsules, int maxCapsules, int maxClones, int behaviorID)
     {
-        var go = GameobjectCache.instance.Get("character");
+        var go = GameobjectCache.instance.Get(CGameObject.CHARACTER);
         _characters.Add(go);
         var v = GameobjectCache.instance.Get("character_visuals").GetComponent<CharacterVisuals>();
         var c = go.GetComponent<ICharacter>();

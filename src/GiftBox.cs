@@ -28,11 +28,11 @@ public class GiftBox : Entity, ISelectable
     private bool _opened;
     private Entity _popup;
     private ICharacter _character;
-    private float _z;
+    private float _phase;
 
     public override void Init()
     {
-        _z = 0;
+        _phase = 0;
         
         foreach (var door in _doors)
         {
@@ -79,13 +79,13 @@ public class GiftBox : Entity, ISelectable
         // No prompt is added twice or shown to a character already held kinematic by a box.
         if (_popup == null && !character.legs.isKinematic)
         {
-            if (Main.instance.platform == "platformPC")
+            if (Main.instance.platform == Main.PLATFORM_PC)
             {
-                AddPopup("actionPopup");
+                AddPopup(CGameObject.POPUP_ACTION);
             }
             else
             {
-                AddPopup("tapToAction");
+                AddPopup(CGameObject.POPUP_TAP);
             }
         }
     }
@@ -212,8 +212,8 @@ public class GiftBox : Entity, ISelectable
 
     void Update()
     {
-        // _z grows by 0.05 per frame, so the bob of ±0.15 units runs at frame rate.
-        var y = _gifty0 + Mathf.Sin(_z += 0.05f) * 0.15f;
+        // _phase grows by 0.05 per frame, so the bob of ±0.15 units runs at frame rate.
+        var y = _gifty0 + Mathf.Sin(_phase += 0.05f) * 0.15f;
         _gift.transform.localPosition = new Vector3(_gift.transform.localPosition.x, y, 0);
     }
     

@@ -28,12 +28,12 @@ public class Gun : Entity
     [SerializeField]
     private int _maxClones;
     
-    private float _z = 0f;
+    private float _phase = 0f;
     private Vector3 _initPos;
 
     public override void Init()
     {
-        _z = 0;
+        _phase = 0;
         _initPos = _gun.transform.localPosition;
 
         // Background pulses between scale 1 and 1.1 for as long as the pickup exists.
@@ -66,7 +66,7 @@ public class Gun : Entity
     private void Update()
     {
         // Bobs ±0.1 units around the start position; the step is per frame.
-        _gun.transform.localPosition = new Vector3(_initPos.x, _initPos.y + Mathf.Sin(_z += 0.05f) * 0.1f, _initPos.z);
+        _gun.transform.localPosition = new Vector3(_initPos.x, _initPos.y + Mathf.Sin(_phase += 0.05f) * 0.1f, _initPos.z);
     }
 
     public override void Destroy()

@@ -92,8 +92,7 @@ public class Jerrycan : CrateBase
         Main.instance.cameraScript.Shake(0.25f);
         ControlsManager.instance.Vibrate(0.1f, 1f);
         SoundManager.instance.Play(SoundManager.instance.explosion);
-        var explosion = Gameplay.instance.AddGameobject("explosion");
-        explosion.transform.localPosition = transform.localPosition;
+        Gameplay.instance.AddGameobject("explosion").transform.localPosition = transform.localPosition;
 
         if (_fire != null)
         {

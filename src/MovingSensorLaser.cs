@@ -28,7 +28,7 @@ public class MovingSensorLaser: Entity
 	/// Start coordinate on the moving axis: y when _h is false, x when true.
 	/// </summary>
 	private float _p0;
-	private float _z;
+	private float _phase;
 	private int _prevDirection;
 
 	public override void Init ()
@@ -43,7 +43,7 @@ public class MovingSensorLaser: Entity
 			_p0 = transform.position.x;
 		}
 		// _direction is used as the starting phase of the sine, not as a sign.
-		_z = _direction;
+		_phase = _direction;
 		base.Init ();
 	}
 
@@ -80,7 +80,7 @@ public class MovingSensorLaser: Entity
 	{
 		// The phase grows by _speed radians per second, so one full swing of ±_distance takes
 		// 2π/_speed seconds.
-		float value = Mathf.Sin(_z+=_speed * Time.deltaTime);
+		float value = Mathf.Sin(_phase+=_speed * Time.deltaTime);
 
 		float newP = _p0 + _distance * value;
 

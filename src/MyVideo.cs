@@ -18,8 +18,7 @@ public class MyVideo : MonoBehaviour
     /// </summary>
     public void Init()
     {
-        Renderer rend = GetComponent<Renderer>();
-        rend.material.mainTexture = _video;
+        GetComponent<Renderer>().material.mainTexture = _video;
         _as.clip = _video.audioClip;
 
         _playing = false;

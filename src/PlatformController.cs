@@ -77,13 +77,13 @@ public class PlatformController: Entity, ISelectable
 		character.selectable = this;
 		if(_popup == null)
 		{
-			if(Main.instance.platform == "platformPC")
+			if(Main.instance.platform == Main.PLATFORM_PC)
 			{
-				AddPopup("actionPopup");
+				AddPopup(CGameObject.POPUP_ACTION);
 			}
 			else
 			{
-				AddPopup("tapToAction");
+				AddPopup(CGameObject.POPUP_TAP);
 			}
 		}
 	}

@@ -44,8 +44,8 @@ public class TrainObstacleController : Entity, ISelectable
 		character.selectable = this;
 		if (_popup == null)
 		{
-			if (Main.instance.platform == "platformPC") AddPopup("actionPopup");
-			else AddPopup("tapToAction");
+			if (Main.instance.platform == Main.PLATFORM_PC) AddPopup(CGameObject.POPUP_ACTION);
+			else AddPopup(CGameObject.POPUP_TAP);
 		}
 	}
 

@@ -7,13 +7,13 @@ public class WoodBlockButton : Entity
 	[SerializeField] private bool _movement;
 	[SerializeField] private float _width;
 	
-	private float _z;
+	private float _phase;
 	private float _x0;
 	private bool _pushed;
 
 	public override void Init()
 	{
-		_z = 0;
+		_phase = 0;
 		_x0 = transform.localPosition.x;
 		
 		base.Init();
@@ -49,9 +49,9 @@ public class WoodBlockButton : Entity
 	{
 		if(_movement == true)
 		{
-			// _z is a phase in radians that grows by 1 per second, so the button swings between
+			// _phase is a phase in radians that grows by 1 per second, so the button swings between
 			// _x0 - _width and _x0 + _width with a period of about 6.28 seconds.
-			transform.localPosition = new Vector3(_x0 + _width * Mathf.Sin(_z += 1 * Time.deltaTime), transform.localPosition.y, transform.localPosition.z);
+			transform.localPosition = new Vector3(_x0 + _width * Mathf.Sin(_phase += 1 * Time.deltaTime), transform.localPosition.y, transform.localPosition.z);
 		}
 	}
 }
